@@ -1,0 +1,10 @@
+namespace WELNEVEL.CatalogModel.Model.ArcGISServerModel;
+
+/// <summary>
+/// Direction of a geoprocessing parameter.
+/// </summary>
+public enum GPDirection
+{
+    EsriGPParameterDirectionInput,
+    EsriGPParameterDirectionOutput
+}

@@ -1,0 +1,20 @@
+namespace WELNEVEL.CatalogModel.Model.ArcGISServerModel.JSONModel;
+
+/// <summary>
+/// Order matters: Unknown is 0 and is the default. Reordering the members changes stored numeric
+/// values.
+/// </summary>
+public enum ServiceTypeEnum
+{
+    Unknown,
+    FeatureServer,
+    MapServer,
+    GeometryServer,
+    GPServer,
+    GeocodeServer,
+    ImageServer,
+    GeoDataServer,
+    NAServer,
+    GlobeServer,
+    VectorTileServer
+}

@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace WELNEVEL.JsdiPlugin.Graphics;
+
+/// <summary>
+/// Interaction logic for JsdiControl.xaml
+/// </summary>
+public partial class JsdiControl : UserControl
+{
+    /// <summary>
+    /// One instance is registered as popup content; it is bound to the collection of graphics that
+    /// were hit.
+    /// </summary>
+    public JsdiControl()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,5 @@
+namespace WELNEVEL.NAVIS.Plugins.WELNEVEL.JsdiPlugin.Graphics;
+
+public partial class ResourceDictionary
+{
+}

@@ -1,0 +1,9 @@
+namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
+{
+    public enum LayerCollectionType
+    {
+        Basemap,
+        Operational,
+        Reference,
+    }
+}

@@ -1,0 +1,4 @@
+namespace WELNEVEL.OrGisPlugin.Graphics.IncidentOverview;
+
+public partial class ResourceDictionary
+{ }

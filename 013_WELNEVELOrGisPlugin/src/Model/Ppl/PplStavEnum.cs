@@ -1,0 +1,15 @@
+namespace WELNEVEL.OrGISPlugin.Model.Ppl;
+
+/// <summary>
+/// Values follow declaration order from zero, so reordering changes any stored number.
+/// </summary>
+public enum PplStavEnum
+{
+    rozpracovany,
+    navrh,
+    keSchvaleni,
+    schvaleny,
+    aktualni,
+    pozastaveny,
+    stornovany,
+}

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace WELNEVEL.ENOutagesPlugin.Graphics;
+
+public partial class DobaToolTip : UserControl
+{
+    /// <summary>
+    /// Code-behind only; content comes from the XAML markup.
+    /// </summary>
+    public DobaToolTip()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace WELNEVEL.ENOutagesPlugin.Styles;
+
+public partial class Base : ResourceDictionary
+{
+}

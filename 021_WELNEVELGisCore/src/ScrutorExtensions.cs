@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Microsoft.Extensions.DependencyInjection;
+using Scrutor;
+using WELNEVEL.GisCore.CommonProperties;
+using WELNEVEL.GisCore.ScrutorInterfaces;
+using WELNEVEL.GisCore.WindowComponents;
+
+namespace WELNEVEL.GisCore;
+
+public static class ScrutorExtensions
+{
+    /// <summary>
+    /// The assemblies argument is not used; scanning covers all application dependencies instead.
+    /// </summary>
+    public static IServiceCollection ScanCustomized(this IServiceCollection services, List<Assembly> assemblies)
+    {
+        // Each marker interface registers its classes as singletons under the class and all its
+        // interfaces. A class matching several markers is registered once per matching marker.
+        services.Scan(scan => scan
+            .FromApplicationDependencies()
+            .AddClasses(classes => classes.AssignableTo<ISingletonService>())
+            .AsSelfWithInterfaces()
+            .WithSingletonLifetime()
+            .AddClasses(classes => classes.AssignableTo<IPartImportsSatisfiedNotification>())
+            .AsSelfWithInterfaces()
+            .WithSingletonLifetime()
+            .AddClasses(classes => classes.AssignableTo<ICommonProperties>())
+            .AsSelfWithInterfaces()
+            .WithSingletonLifetime()
+            .AddClasses(classes => classes.AssignableTo<IMenuControl>())
+            .AsSelfWithInterfaces()
+            .WithSingletonLifetime()
+            .AddClasses(classes => classes.AssignableTo<IPluginWindow>())
+            .AsSelfWithInterfaces()
+            .WithSingletonLifetime());
+        return services;
+    }
+}

@@ -1,0 +1,21 @@
+using Esri.ArcGISRuntime.Mapping;
+using Esri.ArcGISRuntime.Symbology;
+using GisPublicContracts.IntegrationDTOs.OperativeDTO;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace GisPublicContracts.Graphic.TermAction
+{
+    /// <summary>
+    /// Empty content control used as the term action symbol.
+    /// </summary>
+    public class TermActionSymbolControl : ContentControl
+    {
+        public TermActionSymbolControl()
+        {
+           
+        }
+
+        
+    }
+}

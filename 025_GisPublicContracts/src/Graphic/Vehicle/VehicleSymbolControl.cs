@@ -1,0 +1,20 @@
+using Esri.ArcGISRuntime.Mapping;
+using Esri.ArcGISRuntime.Symbology;
+using GisPublicContracts.IntegrationDTOs.OperativeDTO;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace GisPublicContracts.Graphic.Vehicle
+{
+    /// <summary>
+    /// Empty content control used as the vehicle symbol.
+    /// </summary>
+    public class VehicleSymbolControl : ContentControl
+    {
+        public VehicleSymbolControl()
+        {
+
+        }
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace WELNEVEL.GisCore.PluginInterfaces
+{
+  /// <summary>
+  /// Uuid of the incident chosen by the user.
+  /// </summary>
+  public interface ISelectedIncidetnUUID
+  {
+    string IncidentUUID { get; set; }
+  }
+}
