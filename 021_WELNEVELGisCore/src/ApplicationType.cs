@@ -8,6 +8,14 @@ namespace WELNEVEL.GisCore
         Admin,
         Operator,
         MapViewer,
-        HermesTrace
+        HermesTrace,
+        Combined,
+        Orinpo,
+        WebRunTime,
+
+        // Names the parts use for the variants above.
+        Desktop = Admin, Win = Admin, WPF = Admin, StandAlone = Admin, Standalone = Admin,
+        Integration = Operator, Plugin = Operator,
+        DataViewer = MapViewer, VIEWER = MapViewer, DispatchOnly = MapViewer
     }
 }

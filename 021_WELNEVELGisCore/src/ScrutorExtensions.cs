@@ -19,19 +19,19 @@ public static class ScrutorExtensions
         // interfaces. A class matching several markers is registered once per matching marker.
         services.Scan(scan => scan
             .FromApplicationDependencies()
-            .AddClasses(classes => classes.AssignableTo<ISingletonService>())
+            .AddClasses(classes => classes.AssignableTo<ISingletonService>(), publicOnly: false)
             .AsSelfWithInterfaces()
             .WithSingletonLifetime()
-            .AddClasses(classes => classes.AssignableTo<IPartImportsSatisfiedNotification>())
+            .AddClasses(classes => classes.AssignableTo<IPartImportsSatisfiedNotification>(), publicOnly: false)
             .AsSelfWithInterfaces()
             .WithSingletonLifetime()
-            .AddClasses(classes => classes.AssignableTo<ICommonProperties>())
+            .AddClasses(classes => classes.AssignableTo<ICommonProperties>(), publicOnly: false)
             .AsSelfWithInterfaces()
             .WithSingletonLifetime()
-            .AddClasses(classes => classes.AssignableTo<IMenuControl>())
+            .AddClasses(classes => classes.AssignableTo<IMenuControl>(), publicOnly: false)
             .AsSelfWithInterfaces()
             .WithSingletonLifetime()
-            .AddClasses(classes => classes.AssignableTo<IPluginWindow>())
+            .AddClasses(classes => classes.AssignableTo<IPluginWindow>(), publicOnly: false)
             .AsSelfWithInterfaces()
             .WithSingletonLifetime());
         return services;

@@ -53,6 +53,7 @@ namespace WELNEVEL.GisCore.PluginInterfaces
     [WELNEVEL.Commons.Extensions.EnumExtensions.EnumDisplayName("Varování")] Warning,
     [WELNEVEL.Commons.Extensions.EnumExtensions.EnumDisplayName("Chyba")] Error,
     [WELNEVEL.Commons.Extensions.EnumExtensions.EnumDisplayName("Žádné")] None,
+    Information = Info,
   }
 
   /// <summary>
@@ -69,7 +70,18 @@ namespace WELNEVEL.GisCore.PluginInterfaces
     /// </summary>
     [System.Obsolete("use DesktopAlert")]
     [LocalizeDescription("Vyskakovací okno")] PopupWindow,
-    [LocalizeDescription("Vyskakovací okno")] DesktopAlert
+    [LocalizeDescription("Vyskakovací okno")] DesktopAlert,
+
+    // Names the parts use for the targets above: None only records the notification in the list.
+    Log = None, ApplicationLog = None, SystemLog = None, Console = None,
+    TaskDialog = MessageBox, MessageWindow = MessageBox, Message = MessageBox, PopupModal = MessageBox, User = MessageBox,
+    DockWindow = DockedWindow, EastPane = DockedWindow, CurrentInstance = DockedWindow,
+#pragma warning disable CS0618
+    DesktopSlideWindow = PopupWindow,
+#pragma warning restore CS0618
+    Popup = DesktopAlert, PopupNotification = DesktopAlert, Toast = DesktopAlert, Default = DesktopAlert,
+    All = DesktopAlert, Both = DesktopAlert, Combined1 = DesktopAlert, WatchTower = DesktopAlert, Map = DesktopAlert,
+    MainThread = DesktopAlert
   }
   
 }

@@ -23,7 +23,7 @@ namespace WELNEVEL.GisCore.PluginInterfaces
     /// <param name="helpText"></param>
     /// <param name="helpIndex"></param>
     /// <returns></returns>
-    int RegisterShortcut(Key key, ModifierKeys modifierKey, Action shortcutAction, string helpText, int helpIndex);
+    int RegisterShortcut(Key key, ModifierKeys modifierKey, Action shortcutAction, string helpText, int helpIndex = 0);
 
     /// <summary>
     /// remove id from shortcut

@@ -160,6 +160,6 @@ namespace WELNEVEL.GisCore.PluginInterfaces
     /// </summary>
     /// <param name="from">minimal coordinates</param>
     /// <param name="to">maximal coordinates</param>
-    void UseCoordToSearch(MapPoint from, MapPoint to);
+    void UseCoordToSearch(MapPoint from, MapPoint to = null);
   }
 }

@@ -17,7 +17,7 @@ namespace WELNEVEL.GisCore.Expander
         /// no context menu entry.
         /// </summary>
         ExpanderData RegisterExpander(FrameworkElement content, string expanderText, System.String imageUri,
-            string ribbonButtonPath, int ribbonPosition, int windowWidth, int windowHeight, Tuple<string, int> mapContextMenu = null);
+            string ribbonButtonPath, int ribbonPosition = 0, int windowWidth = 0, int windowHeight = 0, Tuple<string, int> mapContextMenu = null);
 
         event ControlStateChangedHandler ControlStateChanged;
         event WindowLoadedHandler WindowLoaded;

@@ -12,6 +12,13 @@ namespace WELNEVEL.GisCore.PluginInterfaces.Map
 		Info = 1,
 		Measure = 2,
 		Drawing = 3,
-		OrGisAction = 4
+		OrGisAction = 4,
+		ParallelProjection = 5,
+
+		// Names the parts use for the modes above: the normal mode pans, zooms and identifies.
+		None = Normal, PanAndZoom = Normal, IdentifyAll = Normal,
+		IdentifyInfo = Info,
+		Edit = Measure,
+		Action = OrGisAction
 	}
 }

@@ -1,5 +1,4 @@
 using System.Windows;
-using Esri.ArcGISRuntime.Arcade;
 using Esri.ArcGISRuntime.Geometry;
 
 namespace WELNEVEL.GisCore.PluginInterfaces.Map

@@ -1,5 +1,6 @@
 using System.Windows.Media;
 using Esri.ArcGISRuntime.Geometry;
+using Geometry = Esri.ArcGISRuntime.Geometry.Geometry;
 
 namespace WELNEVEL.GisCore.PluginInterfaces.Models
 {

@@ -11,6 +11,7 @@ namespace WELNEVEL.GisCore.PluginInterfaces.Models
 		/// First member, so it is the default value of an unset field.
 		/// </summary>
 		Uknown,
-		Incident
+		Incident,
+		Default = Uknown
 	}
 }

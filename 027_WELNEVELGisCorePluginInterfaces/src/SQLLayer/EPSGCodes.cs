@@ -36,6 +36,11 @@ namespace WELNEVEL.GisCore.PluginInterfaces.SQLLayer
 		/// values.
 		/// </summary>
 		[EnumDisplayName("Auto")] [LocalizeDescription("Auto - Interpretace souřadnice podle hodnoty")]
-		Auto = 0
+		Auto = 0,
+
+		// Names the parts use for the codes above.
+		Sjtsk = SJTSK, S_JTSK_East_North = SJTSK,
+		EPSG2065 = NSJTSK, EPSG_2065 = NSJTSK, S_JTSK05_Modif_East_North = NSJTSK,
+		EPSG4326 = WGS84, EPSG_4326 = WGS84
 	}
 }

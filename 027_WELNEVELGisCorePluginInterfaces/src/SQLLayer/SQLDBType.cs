@@ -20,6 +20,16 @@ namespace WELNEVEL.GisCore.PluginInterfaces.SQLLayer
 		/// <summary>
 		/// Databáze MySql
 		/// </summary>
-		MySQL
+		MySQL,
+		/// <summary>
+		/// Typ databáze zatím nezvolen
+		/// </summary>
+		Unknown,
+
+		// Names the parts use for the types above.
+		ORACLE = Oracle,
+		MssqlNetSqlclient = MSSQL,
+		POSTGRES = PostgreSQL, Postgres = PostgreSQL, NpgsqlPostgreSql = PostgreSQL,
+		MYSQL = MySQL, MySql = MySQL, MysqlConnectorNet = MySQL
 	}
 }

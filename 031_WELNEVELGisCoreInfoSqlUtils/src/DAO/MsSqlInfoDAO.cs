@@ -276,7 +276,7 @@ public class MsSqlInfoDAO
 
         // The condition is placed before the geometry test, so it is written as "cond AND geom IS
         // NOT NULL".
-        string sql = $@" SELECT TOP({sqlInfo.MaxCount}) {string.Join(", ", columns)} {sqlInfo.XColumn}, {sqlInfo.YColumn} FROM {sqlInfo.TableName} " +
+        string sql = $@" SELECT TOP({sqlInfo.MaxCount}) {string.Join(", ", columns)}, {sqlInfo.XColumn}, {sqlInfo.YColumn} FROM {sqlInfo.TableName} " +
             $" WHERE {condition} {sqlInfo.GeometryColumn} IS NOT NULL";
 
         List<List<object?>>? results = new();

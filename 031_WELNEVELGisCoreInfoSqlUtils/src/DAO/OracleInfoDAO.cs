@@ -268,7 +268,7 @@ public class OracleInfoDAO
 
         // ROWNUM limits the rows fetched to MaxCount. The condition is placed before the geometry
         // test.
-        string sql = $" SELECT {string.Join(", ", columns)} {sqlInfo.XColumn}, {sqlInfo.YColumn} FROM {sqlInfo.TableName} " +
+        string sql = $" SELECT {string.Join(", ", columns)}, {sqlInfo.XColumn}, {sqlInfo.YColumn} FROM {sqlInfo.TableName} " +
             $" WHERE {condition} {sqlInfo.GeometryColumn} IS NOT NULL AND ROWNUM <= {sqlInfo.MaxCount}";
 
         List<List<object?>>? results = new();

@@ -6,7 +6,7 @@ using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.Commons.Utils.TemplateResolver;
 using WELNEVEL.GisCore.DbHelpers;
 using WELNEVEL.GisCore.InfoSqlUtils.Model;
-using static WELNEVEL.GisCore.PluginInterfaces.SQLLayer.SQLLayer;
+using WELNEVEL.GisCore.PluginInterfaces.SQLLayer;
 
 namespace WELNEVEL.GisCore.InfoSqlUtils.DAO
 {
@@ -206,7 +206,7 @@ namespace WELNEVEL.GisCore.InfoSqlUtils.DAO
             // column.
             var maxDistanceSearch = string.IsNullOrWhiteSpace(sqlInfo.Condition) ? string.Empty : sqlInfo.Condition + " AND";
 
-            string sql = $" SELECT {string.Join(", ", columns)} {sqlInfo.XColumn}, {sqlInfo.YColumn} FROM {sqlInfo.TableName} " +
+            string sql = $" SELECT {string.Join(", ", columns)}, {sqlInfo.XColumn}, {sqlInfo.YColumn} FROM {sqlInfo.TableName} " +
                 $" WHERE {maxDistanceSearch} {sqlInfo.GeometryColumn} IS NOT NULL " +
                 $" LIMIT {sqlInfo.MaxCount}";
 

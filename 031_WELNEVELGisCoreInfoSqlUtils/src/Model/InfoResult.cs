@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
 using Esri.ArcGISRuntime.Geometry;
+using Geometry = Esri.ArcGISRuntime.Geometry.Geometry;
 
 namespace WELNEVEL.GisCore.InfoSqlUtils.Model;
 /// <summary>

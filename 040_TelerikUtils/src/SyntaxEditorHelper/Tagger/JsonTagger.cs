@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Telerik.Windows.SyntaxEditor.Core.Editor;
-using Telerik.Windows.SyntaxEditor.Core.Intellisense;
 using Telerik.Windows.SyntaxEditor.Core.Language;
 using Telerik.Windows.SyntaxEditor.Core.Tagging;
 using Telerik.Windows.SyntaxEditor.Core.Text;

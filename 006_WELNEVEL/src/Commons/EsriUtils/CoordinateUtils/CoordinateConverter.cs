@@ -8,7 +8,27 @@ public static class CoordinateConverter {
         WGS84 = 4326,
         Mercator = 3857,
         ETRS89 = 25833,
-        UTM33 = 32633
+        UTM33 = 32633,
+
+        // Other names the callers use for the same systems. The S-JTSK/05 names are used for the
+        // map's own S-JTSK coordinates.
+        SJTSK_EPSG102067 = SJTSK,
+        S_JTSK_EPSG_102067 = SJTSK,
+        Krovak_East_North_102067 = SJTSK,
+        EPSG102067 = SJTSK,
+        S_JTSK = SJTSK,
+        S_JTSK05_Modif_East_North = SJTSK,
+        S_JTSK05_Modified_krovak = SJTSK,
+        WGS84_EPSG4326 = WGS84,
+        WGS84_4326 = WGS84,
+        WGS_EPSG_4326 = WGS84,
+        WGS_1984_EPSG_4326 = WGS84,
+        WGS1984 = WGS84,
+        EPSG4326 = WGS84,
+        GEODETIC = WGS84,
+        ETRS89_UTM_EPSG_25833 = ETRS89,
+        UTM_33N = UTM33,
+        ETRS89_13N_EPSG_32633 = UTM33
     }
 
     /// <summary>

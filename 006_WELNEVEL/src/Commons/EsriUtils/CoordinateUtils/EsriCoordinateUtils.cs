@@ -33,6 +33,19 @@ public class Mgrs {
 
     public Mgrs(string mgrsGridRef) {
         mgrsGridRef = mgrsGridRef.Trim();
+        // Zone, band, the two 100 km letters, then easting and northing with the same number of
+        // digits, spaced or not: "33U VR 58563 48580" or "33UVR5856348580".
+        var m = Regex.Match(Regex.Replace(mgrsGridRef, @"\s+", "").ToUpperInvariant(), @"^(\d{1,2})([A-Z])([A-Z])([A-Z])(\d{0,10})$");
+        var digits = m.Groups[5].Value;
+        if (!m.Success || digits.Length % 2 != 0) throw new ArgumentException("Invalid MGRS grid reference");
+        zone = int.Parse(m.Groups[1].Value);
+        band = m.Groups[2].Value[0];
+        e100k = m.Groups[3].Value[0];
+        n100k = m.Groups[4].Value[0];
+        // Fewer digits mean a coarser square, so "584 485" is 58400 and 48500 metres.
+        easting = int.Parse(digits[..(digits.Length / 2)].PadRight(5, '0'));
+        northing = int.Parse(digits[(digits.Length / 2)..].PadRight(5, '0'));
+        if (1 > zone || zone > 60 || LatBands.IndexOf(band) == -1) throw new ArgumentException("Invalid MGRS grid reference");
     }
 
     /// <summary>

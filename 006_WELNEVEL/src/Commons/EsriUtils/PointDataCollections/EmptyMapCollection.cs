@@ -5,16 +5,15 @@ using System.Linq;
 namespace WELNEVEL.Commons.EsriUtils.PointDataCollections
 {
 	/// <summary>
-	/// Count and Items are never assigned, so Count stays 0 and Items stays null; Add, Remove,
-	/// Clear and the queries throw on a null list.
+	/// A plain list of items that draws nothing on the map (a loader can fill it off the map).
 	/// </summary>
 	public class EmptyMapCollection<T> : IMapCollection<T>
 		where T : System.ComponentModel.INotifyPropertyChanged
 	{
 		#region Public Properties
 
-		public int Count { get; }
-		public List<T> Items { get; }
+		public int Count => Items.Count;
+		public List<T> Items { get; } = new();
 
 		#endregion Public Properties
 

@@ -1,0 +1,19 @@
+// Stand-in for the Esri ArcGIS Maps SDK: features and feature tables; service tables ask no server.
+namespace Esri.ArcGISRuntime.Data;
+
+public interface GeoElement
+{
+}
+
+public class Feature : GeoElement
+{
+}
+
+public abstract class FeatureTable
+{
+}
+
+public class ServiceFeatureTable(Uri uri) : FeatureTable
+{
+    public Uri Source { get; } = uri;
+}

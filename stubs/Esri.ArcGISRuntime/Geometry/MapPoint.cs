@@ -1,0 +1,25 @@
+// Stand-in for the Esri ArcGIS Maps SDK: Esri.ArcGISRuntime.Geometry.MapPoint.
+namespace Esri.ArcGISRuntime.Geometry;
+
+public sealed class MapPoint : Geometry
+{
+    public MapPoint(double x, double y) : this(x, y, null)
+    {
+    }
+
+    public MapPoint(double x, double y, SpatialReference spatialReference) : base(spatialReference)
+    {
+        X = x;
+        Y = y;
+    }
+
+    public double X { get; }
+
+    public double Y { get; }
+
+    public override GeometryType GeometryType => GeometryType.Point;
+
+    public override bool IsEmpty => double.IsNaN(X) || double.IsNaN(Y);
+
+    public override Envelope Extent => new(X, Y, X, Y, SpatialReference);
+}

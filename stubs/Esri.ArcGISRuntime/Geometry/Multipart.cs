@@ -1,0 +1,57 @@
+// Stand-in for the Esri ArcGIS Maps SDK: Esri.ArcGISRuntime.Geometry.Multipart, Polyline and Polygon.
+namespace Esri.ArcGISRuntime.Geometry;
+
+/// <summary>A geometry made of parts (paths or rings), each a list of vertices.</summary>
+public abstract class Multipart : Geometry
+{
+    protected Multipart(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference)
+        : base(spatialReference)
+    {
+        Parts = new ReadOnlyPartCollection(parts.Select(p => new ReadOnlyPart(p, spatialReference)), spatialReference);
+    }
+
+    public ReadOnlyPartCollection Parts { get; }
+
+    public override bool IsEmpty => Parts.All(p => p.PointCount == 0);
+
+    public override Envelope Extent => ExtentOf(Parts.SelectMany(p => p.Points), SpatialReference);
+}
+
+public sealed class Polyline : Multipart
+{
+    public Polyline(IEnumerable<MapPoint> points) : this(points, PointCollection.SpatialReferenceOf(points))
+    {
+    }
+
+    public Polyline(IEnumerable<MapPoint> points, SpatialReference spatialReference)
+        : base([points], spatialReference)
+    {
+    }
+
+    public Polyline(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference)
+        : base(parts, spatialReference)
+    {
+    }
+
+    public override GeometryType GeometryType => GeometryType.Polyline;
+}
+
+/// <summary>Rings as given: outer rings clockwise, holes counter-clockwise by convention.</summary>
+public sealed class Polygon : Multipart
+{
+    public Polygon(IEnumerable<MapPoint> points) : this(points, PointCollection.SpatialReferenceOf(points))
+    {
+    }
+
+    public Polygon(IEnumerable<MapPoint> points, SpatialReference spatialReference)
+        : base([points], spatialReference)
+    {
+    }
+
+    public Polygon(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference)
+        : base(parts, spatialReference)
+    {
+    }
+
+    public override GeometryType GeometryType => GeometryType.Polygon;
+}

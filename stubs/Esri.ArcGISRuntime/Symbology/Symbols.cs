@@ -1,0 +1,26 @@
+// Stand-in for the Esri ArcGIS Maps SDK: symbols; they keep what they are given, nothing is drawn.
+using Esri.ArcGISRuntime.UI;
+
+namespace Esri.ArcGISRuntime.Symbology;
+
+public abstract class Symbol
+{
+    public Symbol Clone() => (Symbol)MemberwiseClone();
+}
+
+public class PictureMarkerSymbol(RuntimeImage image) : Symbol
+{
+    private readonly RuntimeImage _image = image;
+
+    public double Angle { get; set; }
+    public double OffsetX { get; set; }
+    public double OffsetY { get; set; }
+
+    public static async Task<PictureMarkerSymbol> CreateAsync(Stream stream)
+    {
+        ArgumentNullException.ThrowIfNull(stream);
+        using var buffer = new MemoryStream();
+        await stream.CopyToAsync(buffer);
+        return new PictureMarkerSymbol(new RuntimeImage(buffer.ToArray()));
+    }
+}

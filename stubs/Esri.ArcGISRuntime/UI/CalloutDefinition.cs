@@ -1,0 +1,6 @@
+// Stand-in for the Esri ArcGIS Maps SDK: callout content; nothing is shown.
+namespace Esri.ArcGISRuntime.UI;
+
+public class CalloutDefinition
+{
+}
