@@ -11,7 +11,14 @@ public class RadButton : Button { }
 
 public class RadProgressBar : ProgressBar { }
 
-public class RadBusyIndicator : ContentControl { }
+// While busy, its content is disabled.
+public class RadBusyIndicator : ContentControl
+{
+    public static readonly DependencyProperty IsBusyProperty = DependencyProperty.Register(nameof(IsBusy), typeof(bool),
+        typeof(RadBusyIndicator), new PropertyMetadata(false, (d, e) => ((UIElement)d).IsEnabled = !(bool)e.NewValue));
+
+    public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
+}
 
 public static class RadGlyph
 {

@@ -7,7 +7,7 @@ public abstract class Multipart : Geometry
     protected Multipart(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference)
         : base(spatialReference)
     {
-        Parts = new ReadOnlyPartCollection(parts.Select(p => new ReadOnlyPart(p, spatialReference)), spatialReference);
+        Parts = new ReadOnlyPartCollection(parts.Select(p => new ReadOnlyPart(p)));
     }
 
     public ReadOnlyPartCollection Parts { get; }
@@ -19,15 +19,6 @@ public abstract class Multipart : Geometry
 
 public sealed class Polyline : Multipart
 {
-    public Polyline(IEnumerable<MapPoint> points) : this(points, PointCollection.SpatialReferenceOf(points))
-    {
-    }
-
-    public Polyline(IEnumerable<MapPoint> points, SpatialReference spatialReference)
-        : base([points], spatialReference)
-    {
-    }
-
     public Polyline(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference)
         : base(parts, spatialReference)
     {
@@ -39,12 +30,8 @@ public sealed class Polyline : Multipart
 /// <summary>Rings as given: outer rings clockwise, holes counter-clockwise by convention.</summary>
 public sealed class Polygon : Multipart
 {
-    public Polygon(IEnumerable<MapPoint> points) : this(points, PointCollection.SpatialReferenceOf(points))
-    {
-    }
-
-    public Polygon(IEnumerable<MapPoint> points, SpatialReference spatialReference)
-        : base([points], spatialReference)
+    /// <summary>One ring, in the reference of the point collection (else of its first point).</summary>
+    public Polygon(IEnumerable<MapPoint> points) : base([points], PointCollection.SpatialReferenceOf(points))
     {
     }
 

@@ -6,12 +6,7 @@ public sealed class Multipoint : Geometry
     public Multipoint(IEnumerable<MapPoint> points, SpatialReference spatialReference)
         : base(spatialReference)
     {
-        Points = new ReadOnlyPointCollection(points, spatialReference);
-    }
-
-    public Multipoint(IEnumerable<MapPoint> points)
-        : this(points, PointCollection.SpatialReferenceOf(points))
-    {
+        Points = new ReadOnlyPointCollection(points);
     }
 
     public ReadOnlyPointCollection Points { get; }

@@ -11,15 +11,9 @@ public sealed class SpatialReference
 
     public int Wkid { get; }
 
-    public bool IsGeographic => Wkid == 4326;
-
-    public bool IsProjected => !IsGeographic;
-
     public static SpatialReference Create(int wkid) => new(wkid);
 
     public bool IsEqual(SpatialReference other) => other != null && other.Wkid == Wkid;
-
-    public override string ToString() => "WKID " + Wkid;
 }
 
 public static class SpatialReferences

@@ -70,14 +70,14 @@ namespace WELNEVEL.EsriUtils.WKTUtils
 
         private static Polyline ToPolyline(List<List<MapPoint>> lines)
         {
-            var builder = new PolylineBuilder((SpatialReference)null);
+            var builder = new PolylineBuilder(null);
             lines.ForEach(builder.AddPart);
             return builder.ToGeometry();
         }
 
         private static Polygon ToPolygon(List<List<MapPoint>> rings)
         {
-            var builder = new PolygonBuilder((SpatialReference)null);
+            var builder = new PolygonBuilder(null);
             rings.ForEach(builder.AddPart);
             return builder.ToGeometry();
         }

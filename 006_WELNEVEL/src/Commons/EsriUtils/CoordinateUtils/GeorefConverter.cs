@@ -20,13 +20,14 @@ public static class GeorefConverter {
     /// [15.89515, 49.76117] gives "PKAE5370945670".
     /// </summary>
     public static string WgsToGeoref(double[] lonLat) {
-        // Shifted to 0..360 and 0..180; the east and north edges fall into the last cell.
-        var lon = Math.Clamp(lonLat[0] + 180, 0, 360 - 1e-9);
-        var lat = Math.Clamp(lonLat[1] + 90, 0, 180 - 1e-9);
-        var lonMinutes = (long)Math.Floor(lon * 60000) % 60000;
-        var latMinutes = (long)Math.Floor(lat * 60000) % 60000;
-        return $"{LonZones[(int)lon / 15]}{LatBands[(int)lat / 15]}{Degrees[(int)lon % 15]}{Degrees[(int)lat % 15]}" +
-               $"{lonMinutes:00000}{latMinutes:00000}";
+        // Thousandths of a minute from 180° W and 90° S, cut and not rounded; the east and north
+        // edges fall into the last cell. The tiny addend keeps a cell corner read back by
+        // GeorefToWgs from falling into the cell before it through rounding of the double.
+        var lon = (long)Math.Floor(Math.Clamp(lonLat[0] + 180, 0, 360 - 1e-9) * 60000 + 1e-6);
+        var lat = (long)Math.Floor(Math.Clamp(lonLat[1] + 90, 0, 180 - 1e-9) * 60000 + 1e-6);
+        var (lonDegrees, latDegrees) = ((int)(lon / 60000), (int)(lat / 60000));
+        return $"{LonZones[lonDegrees / 15]}{LatBands[latDegrees / 15]}{Degrees[lonDegrees % 15]}{Degrees[latDegrees % 15]}" +
+               $"{lon % 60000:00000}{lat % 60000:00000}";
     }
 
     /// <summary>
