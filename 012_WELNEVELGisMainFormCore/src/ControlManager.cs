@@ -294,7 +294,7 @@ public class ControlManager : IControlManager, ISingletonService
             }
         }
 
-        public void AttacheMapMenuItem(MenuItem menuItem, int position)
+        public void AttacheMapMenuItem(System.Windows.Controls.MenuItem menuItem, int position)
         {
             _mapContainer.MapContextMenu.Items.Insert(position, menuItem);
         }

@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Controls;
 using WELNEVEL.GisCore.PluginComponents;
-using WELNEVEL.Commons.Extensions.WPFExtensions;
 using WELNEVEL.GisCore.CommonProperties;
 using WELNEVEL.Commons.Extensions.SystemExtensions;
 using System.Timers;

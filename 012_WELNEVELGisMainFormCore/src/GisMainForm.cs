@@ -90,7 +90,7 @@ public class GisMainForm : IGisMainForm, IDisposable, ISingletonService
     /// <summary>
     /// The variants with "new generation" share a version label; HermesTrace returns an empty one.
     /// </summary>
-    public static (string? appName, string appVersion) GetAppName(ApplicationType applicationType)
+    public static (string? MainText, string MinorText) GetAppName(ApplicationType applicationType)
     {
         switch (applicationType)
         {
@@ -206,7 +206,7 @@ public class GisMainForm : IGisMainForm, IDisposable, ISingletonService
     /// Uses the variant from the last Init, so callers without an instance get the same name as the
     /// ribbon.
     /// </summary>
-    public static (string? appName, string appVersion) GetAppName()
+    public static (string? MainText, string MinorText) GetAppName()
     {
         return GetAppName(_applicationType);
     }

@@ -108,6 +108,7 @@ namespace WELNEVEL.GisMainFormCore
             _generalProperties.CommonPropertiesUpdated += _generalProperties_CommonPropertiesUpdated;
             _propertiesManager.ConfigurationLoaded += _propertiesManager_ConfigurationLoaded;
             _appProperties.PrepareForSave += AppPropertiesOnPrepareForSave;
+            _commonPropertiesSaver.PropertiesStateChanged += _commonPropertiesSaver_PropertiesStateChanged;
 
             _infoGroup = _controlManager.GetMenuControl(typeof(InfoRibbonGroup)).Control as RadRibbonGroup;
             // This must run after the services above are resolved, because it uses _controlManager

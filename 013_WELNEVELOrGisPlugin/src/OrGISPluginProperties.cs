@@ -6,8 +6,6 @@ using Microsoft.Extensions.DependencyInjection;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.GisCore.CommonProperties;
 using WELNEVEL.GisCore.PluginComponents;
-using PropertyGridUtils;
-using WELNEVEL.OrGIS.Plugin.UserSettings;
 using Microsoft.Extensions.Logging;
 using System.Text.Json;
 using System.Windows.Media;

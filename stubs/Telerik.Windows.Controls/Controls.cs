@@ -18,6 +18,7 @@ public class RadBusyIndicator : ContentControl
         typeof(RadBusyIndicator), new PropertyMetadata(false, (d, e) => ((UIElement)d).IsEnabled = !(bool)e.NewValue));
 
     public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
+    public object BusyContent { get; set; }
 }
 
 public static class RadGlyph

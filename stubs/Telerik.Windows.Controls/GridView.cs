@@ -23,6 +23,24 @@ namespace Telerik.Windows.Controls
 
         public new GridViewColumnCollection Columns { get; } = new();
         public bool ShowGroupPanel { get; set; }
+        public Visibility FrozenColumnsSplitterVisibility { get; set; }
+
+        public bool ShowColumnHeaders
+        {
+            get => HeadersVisibility.HasFlag(DataGridHeadersVisibility.Column);
+            set => HeadersVisibility = value ? HeadersVisibility | DataGridHeadersVisibility.Column : HeadersVisibility & ~DataGridHeadersVisibility.Column;
+        }
+
+        public Visibility RowIndicatorVisibility
+        {
+            get => HeadersVisibility.HasFlag(DataGridHeadersVisibility.Row) ? Visibility.Visible : Visibility.Collapsed;
+            set => HeadersVisibility = value == Visibility.Visible ? HeadersVisibility | DataGridHeadersVisibility.Row : HeadersVisibility & ~DataGridHeadersVisibility.Row;
+        }
+
+        public new GridLinesVisibility GridLinesVisibility
+        {
+            set => base.GridLinesVisibility = Enum.Parse<DataGridGridLinesVisibility>(value.ToString());
+        }
 
         protected override DependencyObject GetContainerForItemOverride() => new GridViewRow();
 
@@ -33,6 +51,8 @@ namespace Telerik.Windows.Controls
                 base.Columns.Add(column);
         }
     }
+
+    public enum GridLinesVisibility { None }
 
     public class GridViewColumnCollection : ObservableCollection<GridViewColumn> { }
 

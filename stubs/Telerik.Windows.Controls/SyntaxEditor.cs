@@ -11,7 +11,17 @@ namespace Telerik.Windows.SyntaxEditor.Core.Text
     {
         public TextDocument(string text) => CurrentSnapshot = new TextSnapshot(text);
 
-        public TextSnapshot CurrentSnapshot { get; }
+        public TextSnapshot CurrentSnapshot { get; private set; }
+
+        public event EventHandler<TextContentChangedEventArgs> TextContentChanged;
+
+        // The editor hands over its whole text after each edit.
+        internal void SetText(string text)
+        {
+            var before = CurrentSnapshot;
+            CurrentSnapshot = new TextSnapshot(text);
+            TextContentChanged?.Invoke(this, new TextContentChangedEventArgs(before, CurrentSnapshot));
+        }
     }
 
     public class TextSnapshot

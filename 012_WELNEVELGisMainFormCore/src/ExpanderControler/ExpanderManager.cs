@@ -10,6 +10,8 @@ using WELNEVEL.GisCore.ScrutorInterfaces;
 
 namespace WELNEVEL.GisMainFormCore.ExpanderControler;
 
+using MenuItem = System.Windows.Controls.MenuItem;
+
 /// <summary>
 /// Creates the panels, puts their expanders into the map's right panel, and passes their ribbon and
 /// context-menu entries to the ControlManager.

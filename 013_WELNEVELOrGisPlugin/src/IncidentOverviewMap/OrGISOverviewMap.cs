@@ -1,8 +1,6 @@
 using Esri.ArcGISRuntime.Geometry;
 using Esri.ArcGISRuntime.UI;
 using GisPublicContracts.Graphic;
-using GisPublicContracts.Graphic.SimpleLine;
-using GisPublicContracts.Graphic.SimpleMarker;
 using GisPublicContracts.IntegrationDTOs.GeometryDTO;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -2,7 +2,6 @@ using Esri.ArcGISRuntime.Geometry;
 using Esri.ArcGISRuntime.Symbology;
 using Esri.ArcGISRuntime.UI;
 using GisPublicContracts.Graphic;
-using GisPublicContracts.Graphic.SimpleMarker;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Windows;

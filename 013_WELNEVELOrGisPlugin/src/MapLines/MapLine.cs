@@ -10,7 +10,6 @@ using WELNEVEL.OrGISPlugin.Model.OrFeatures;
 using WELNEVEL.OrGISPlugin.Model.SAPFeature;
 using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.LogHelpers;
-using WELNEVEL.GisCore.Settings;
 using Microsoft.Extensions.Logging;
 using GisPublicContracts.IntegrationDTOs.GeometryDTO;
 using WELNEVEL.Commons.Extensions;

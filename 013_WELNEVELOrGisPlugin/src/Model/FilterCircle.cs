@@ -3,7 +3,6 @@ using System.ComponentModel;
 
 using Point = GisPublicContracts.IntegrationDTOs.GeometryDTO.Point;
 using WELNEVEL.Commons.EsriUtils.Geometry;
-using WELNEVEL.OrGISPlugin.Commands;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using GisPublicContracts.IntegrationDTOs.GeometryDTO;
 using WELNEVEL.Commons.Utils.WPF;

@@ -9,23 +9,19 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Threading;
 using Esri.ArcGISRuntime.Geometry;
-using GisPublicContracts.Extensions;
 using GisPublicContracts.IntegrationDTOs.GeneralDTO;
 using GisPublicContracts.IntegrationDTOs.VehicleDTO;
 using Microsoft.Extensions.DependencyInjection;
 using WELNEVEL.Commons.EsriUtils.PointDataCollections;
 using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
-using WELNEVEL.Commons.Utils.Logging;
 using WELNEVEL.GisCore;
-using WELNEVEL.GisCore.LogFormat;
 using WELNEVEL.GisCore.PluginInterfaces;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.ScrutorInterfaces;
 using WELNEVEL.OrGISPlugin.IncidentOverviewMap.Model;
 using WELNEVEL.OrGISPlugin.Model.OrFeatures;
 using Point = GisPublicContracts.IntegrationDTOs.GeometryDTO.Point;
-using WELNEVEL.OrGISPlugin.Dialogs.Edit;
 
 namespace WELNEVEL.OrGISPlugin.Model
 {

@@ -8,20 +8,16 @@ using Esri.ArcGISRuntime.Symbology;
 using Esri.ArcGISRuntime.Tasks.Geocoding;
 using Esri.ArcGISRuntime.UI;
 
-using GisDB;
 using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.DbHelpers;
 using WELNEVEL.GisCore.PluginInterfaces;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.ScrutorInterfaces;
-using WELNEVEL.GisCore.Tools;
 
-using GisTabControl;
 using Bitmap = System.Drawing.Bitmap;
 
 using Telerik.Windows.Controls;
 
-using GisSuiteSAPService;
 
 namespace WELNEVEL.OrGISPlugin.ViewModels;
 

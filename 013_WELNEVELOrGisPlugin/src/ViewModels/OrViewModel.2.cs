@@ -23,13 +23,11 @@ using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.OrGISPlugin.Model;
 using WELNEVEL.OrGISPlugin.Model.IkisFeatures;
 using WELNEVEL.OrGISPlugin.Model.OrFeatures;
-using WELNEVEL.OrGISPlugin.View;
 using Colors = System.Windows.Media.Colors;
 using Binding = System.Windows.Data.Binding;
 using MessageBox = System.Windows.MessageBox;
 using Point = GisPublicContracts.IntegrationDTOs.GeometryDTO.Point;
 using Task = System.Threading.Tasks.Task;
-using WELNEVEL.GisCore.PluginInterfaces.Sapmo;
 
 namespace WELNEVEL.OrGISPlugin.ViewModels
 {

@@ -16,9 +16,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Threading;
 using WELNEVEL.GisCore;
-using WELNEVEL.GisCore.Map;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
-using WELNEVEL.Language;
 using WELNEVEL.OrGISPlugin.Converters;
 using WELNEVEL.OrGISPlugin.Model;
 using WELNEVEL.OrGISPlugin.Model.IkisFeatures;
@@ -38,7 +36,6 @@ using GisPublicContracts.IntegrationDTOs.ObjectDTO;
 using GisPublicContracts.IntegrationDTOs.TermActionDTO;
 using GisPublicContracts.IntegrationDTOs.ZpvDTO;
 using GisPublicContracts.IntegrationDTOs.SirenyDTO;
-using WELNEVEL.OrGISPlugin.Model.OrFeatures.VehicleFeatures;
 using GisPublicContracts.IntegrationDTOs.VehicleDTO;
 using BooleanToVisibilityConverter = System.Windows.Controls.BooleanToVisibilityConverter;
 

@@ -1,5 +1,4 @@
 using GisPublicContracts.IntegrationDTOs.FireUnitDTO;
-using Esri.ArcGISRuntime.Mapping.Popups;
 using Esri.ArcGISRuntime.Symbology;
 using System.Windows;
 

@@ -122,7 +122,7 @@ namespace GisPublicContracts.IntegrationInterfaces
         /// <summary>
         /// Both scales are nullable, so either can be left out.
         /// </summary>
-        void ZoomToIncident(long id, double? scale1, double? scale2);
+        void ZoomToIncident(long id, double? scale1 = null, double? scale2 = null);
 
         Task ZoomToFeatures();
 

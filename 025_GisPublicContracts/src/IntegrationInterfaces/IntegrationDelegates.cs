@@ -52,6 +52,25 @@ namespace GisPublicContracts.IntegrationInterfaces
         AedLayer,
         FrLayer,
         MrLayer,
+        Directions,
+        IkisZasahLayer,
+
+        // Other names the callers use for the layers above.
+        IkisObjekt = IkisObjektLayer, IkisObjects = IkisObjektLayer,
+        IkisFireUnitLayer = FireUnitLayer, FireUnit = FireUnitLayer, FireUnits = FireUnitLayer, FireUnitsLayer = FireUnitLayer,
+        IncidentsLayer = IncidentLayer,
+        Feature = FeatureLayer,
+        IkisTermActionLayer = TermActionLayer,
+        IkisVehicleLayer = VehicleLayer, Vehicle = VehicleLayer, Vehicles = VehicleLayer,
+        Trace = VehicleTraceLayer,
+        History = HistoryTrackLayer,
+        IkisZpvLayer = ZpvLayer, Zpv = ZpvLayer,
+        IkisVoxSireneLayer = VoxSireneLayer, VoxSirens = VoxSireneLayer,
+        IkisPegasLayer = PegasLayer, Pegas = PegasLayer,
+        MeteoAlarm = MeteoAlarmLayer,
+        IkisCampLayer = CampLayer, Camp = CampLayer,
+        VehicleOthers = OtherVehicleLayers,
+        JPO = AedLayer, JSDHZS = FrLayer, JRES = MrLayer,
     }
 
     /// <summary>
@@ -67,6 +86,18 @@ namespace GisPublicContracts.IntegrationInterfaces
         SOSGraphicsLayer = 8,
         ZpvLayer = 16,
         SelectedIncidentLayer = 32,
+        VehicleLayer = 64,
+        IncidentLayer = 128,
+        SapLayers = 256,
+
+        // Other names the callers use for the layers above.
+        IkisObjects = IkisObjektLayer, BaseLayers = IkisObjektLayer,
+        FireUnits = FireUnitLayer, JPO = FireUnitLayer,
+        Notes = NoteMapGraphicsLayer, Message = NoteMapGraphicsLayer,
+        Sos = SOSGraphicsLayer, OSOS = SOSGraphicsLayer,
+        SelectedIncidents = SelectedIncidentLayer,
+        Vehicles = VehicleLayer,
+        Incidents = IncidentLayer,
     }
 
     public enum WsdpType

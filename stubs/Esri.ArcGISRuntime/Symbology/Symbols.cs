@@ -13,6 +13,8 @@ public class PictureMarkerSymbol(RuntimeImage image) : Symbol
     private readonly RuntimeImage _image = image;
 
     public double Angle { get; set; }
+    public double Width { get; set; }
+    public double Height { get; set; }
     public double OffsetX { get; set; }
     public double OffsetY { get; set; }
 

@@ -7,8 +7,6 @@ using WELNEVEL.GisCore;
 using WELNEVEL.OrGISPlugin.MapLines;
 using WELNEVEL.OrGISPlugin.Model.OrFeatures;
 using WELNEVEL.OrGISPlugin.Model.SAPFeature;
-using WELNEVEL.OrGISPlugin.Model.FeatureClasses;
-using WELNEVEL.OrGISPlugin.MapLines.FeatureConvertor;
 
 namespace WELNEVEL.OrGISPlugin.MenuItems.MapContextMenu;
 

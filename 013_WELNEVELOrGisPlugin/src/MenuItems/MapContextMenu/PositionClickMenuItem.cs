@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.WindowComponents;
-using WELNEVEL.GisCore.WindowComponents.Repository;
 
 namespace WELNEVEL.OrGISPlugin.MenuItems.MapContextMenu;
 

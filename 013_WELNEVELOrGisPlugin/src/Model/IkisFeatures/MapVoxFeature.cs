@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.OrGISPlugin.Model.IkisFeatures.OracleDao;
-using PropertyChangedEventArgs = WELNEVEL.Commons.EsriUtils.PropertyChangedEventArgs;
 
 #endregion
 

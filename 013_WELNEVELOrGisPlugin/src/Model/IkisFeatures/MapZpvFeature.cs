@@ -11,7 +11,6 @@ using System.Runtime.CompilerServices;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using static GisPublicContracts.Graphic.Zpv.ZpvRenderer;
 using WELNEVEL.OrGISPlugin.Model.IkisFeatures.OracleDao;
-using PropertyChangedEventArgs = WELNEVEL.Commons.EsriUtils.PropertyChangedEventArgs;
 
 #endregion
 

@@ -1,4 +1,3 @@
-using GisPublicContracts.Constants;
 using GisPublicContracts.IntegrationDTOs.VehicleDTO;
 
 namespace WELNEVEL.OrGISPlugin.Model.OrFeatures;

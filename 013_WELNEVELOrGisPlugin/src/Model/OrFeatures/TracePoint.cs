@@ -4,7 +4,6 @@ using Esri.ArcGISRuntime.Geometry;
 using Esri.ArcGISRuntime.Mapping;
 using Esri.ArcGISRuntime.Symbology;
 using Esri.ArcGISRuntime.UI;
-using GisPublicContracts.Constants;
 using GisPublicContracts.IntegrationDTOs.VehicleDTO;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 

@@ -8,7 +8,6 @@ using WELNEVEL.OrGISPlugin.Utils;
 using System.Net.Http;
 using WELNEVEL.Commons.EsriUtils.CoordinateUtils;
 using System.ComponentModel.Design;
-using GisPublicContracts.Constants;
 using System.Net.Sockets;
 using System.Windows.Media.Media3D;
 using System.Diagnostics.Metrics;

@@ -11,7 +11,7 @@ namespace GisPublicContracts.Graphic.Aed
     /// </summary>
     public class AedContextMenu : ContextMenu
     {
-        public static Func<List<Object>> GetMenuItems { get; set; }
+        public static Func<List<object>> GetMenuItems { get; set; }
 
         public AedContextMenu()
         {

@@ -11,7 +11,7 @@ namespace GisPublicContracts.Graphic.Camp
     /// </summary>
     public class CampContextMenu : ContextMenu
     {
-        public static Func<List<Object>> GetMenuItems { get; set; }
+        public static Func<List<object>> GetMenuItems { get; set; }
 
         public CampContextMenu()
         {

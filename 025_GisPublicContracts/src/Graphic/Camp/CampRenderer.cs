@@ -44,7 +44,7 @@ namespace GisPublicContracts.Graphic.Camp
         /// Returns null when the embedded image resource cannot be found; otherwise it returns a 26
         /// by 26 picture symbol.
         /// </summary>
-        private static async Task<UniqueValue> AddUniqueValue(Assembly assembly, string label, Object value, string image)
+        private static async Task<UniqueValue> AddUniqueValue(Assembly assembly, string label, object value, string image)
         {
             var stream = assembly.GetManifestResourceStream(image);
 

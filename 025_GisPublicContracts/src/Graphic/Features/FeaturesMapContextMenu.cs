@@ -1,6 +1,5 @@
 using GisPublicContracts.Graphic.Features;
 using GisPublicContracts.Graphic.FireUnit;
-using OGIS_Client.Module;
 
 namespace GisPublicContracts.Graphic.Features
 {

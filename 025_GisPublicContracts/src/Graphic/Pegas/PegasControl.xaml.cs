@@ -1,5 +1,3 @@
-using GisPublicContracts.Options;
-using GisPublicContracts.Resources;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

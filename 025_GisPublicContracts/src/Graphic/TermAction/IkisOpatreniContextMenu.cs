@@ -1,5 +1,3 @@
-using GisPublicContracts.Localization;
-using GisPublicContracts.Options;
 using System;
 using System.Collections.Generic;
 using System.Windows;

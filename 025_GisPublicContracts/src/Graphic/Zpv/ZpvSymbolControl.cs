@@ -1,6 +1,5 @@
 using Esri.ArcGISRuntime.Mapping;
 using Esri.ArcGISRuntime.Symbology;
-using GisPublicContracts.IntegrationDTOs.OperativeDTO;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -26,6 +26,15 @@ public enum FeatureTypes {
     RuianZsj,
     
     RuianStavebniObjekt,
+    
+    // Other names the callers use for the types above.
+    [XmlIgnore] Obec = RuianObec,
+    [XmlIgnore] Municipality = RuianObec,
+    [XmlIgnore] CastObce = RuianCastObce,
+    [XmlIgnore] BuildingZone = RuianCastObce,
+    [XmlIgnore] Ulice = RuianUlice,
+    [XmlIgnore] Street = RuianUlice,
+    [XmlIgnore] Zsj = RuianZsj,
 }
 
 #pragma warning restore 1591

@@ -1,5 +1,4 @@
 using GisPublicContracts.IntegrationDTOs.GeneralDTO;
-using GisPublicContracts.IntegrationDTOs.GisEventDTO;
 using GisPublicContracts.IntegrationDTOs.IncidentDTO;
 using System;
 using System.CodeDom.Compiler;

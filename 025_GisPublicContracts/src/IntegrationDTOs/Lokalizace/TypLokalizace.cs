@@ -18,6 +18,11 @@ public enum TypLokalizace {
     TM,
     
     VF,
+    
+    // Other names the callers use for the types above.
+    [XmlIgnore] Info35S41 = Info35,
+    [XmlIgnore] TMobile = TM,
+    [XmlIgnore] Vodafone = VF,
 }
 
 #pragma warning restore 1591

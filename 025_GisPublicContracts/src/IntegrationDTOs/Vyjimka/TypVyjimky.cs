@@ -66,6 +66,9 @@ public enum TypVyjimky {
     
     [XmlEnumAttribute("chybnyCid")]
     ChybnyCid,
+    
+    [XmlEnumAttribute("existujiIkisObjektyNavazaneNaKonfiguraci")]
+    ExistujiIkisObjektyNavazaneNaKonfiguraci,
 }
 
 #pragma warning restore 1591

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.ServiceModel;
 using System.Windows;
@@ -22,6 +23,8 @@ using WELNEVEL.GisCore.LogHelpers;
 using WELNEVEL.GisCore.PluginInterfaces;
 using Point = GisPublicContracts.IntegrationDTOs.GeometryDTO.Point;
 using Geometry = GisPublicContracts.IntegrationDTOs.GeometryDTO.Geometry;
+using NewRouteHandler = GisPublicContracts.IntegrationInterfaces.NewRouteHandler;
+using MouseOnOrpHandler = GisPublicContracts.IntegrationInterfaces.MouseOnOrpHandler;
 
 namespace WELNEVEL.RALRIROIntegrationPlugin;
 
