@@ -401,7 +401,7 @@ namespace WELNEVEL.GisMainFormCore
                 helpExpander.CloseButton.Command = new RelayCommand(p => { HelpActive = false; });
                 // Visibility follows HelpActive through BooleanToVisibilityConverter: true shows
                 // the panel and false collapses it.
-                helpExpander.Control.SetBinding(VisibilityProperty, new Binding(nameof(HelpActive)) { Source = this, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged, Converter = new BooleanToVisibilityConverter() });
+                helpExpander.Control.SetBinding(VisibilityProperty, new Binding(nameof(HelpActive)) { Source = this, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged, Converter = new System.Windows.Controls.BooleanToVisibilityConverter() });
                 helpExpander.HelpGridView.ItemsSource = _shortcutManager.ShortcutHelpViewSource.View;
             }
             if (_controlManager.GetMenuControl(typeof(ShowHelpRibonButton)).Control is { } showHelpButton)

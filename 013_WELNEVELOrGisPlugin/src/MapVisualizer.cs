@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Esri.ArcGISRuntime.Geometry;
 using Esri.ArcGISRuntime.Mapping;
+using Esri.ArcGISRuntime.Mapping.Labeling;
 using Esri.ArcGISRuntime.Symbology;
 using Esri.ArcGISRuntime.UI;
 using GisPublicContracts.Graphic;

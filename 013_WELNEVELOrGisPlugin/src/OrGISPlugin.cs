@@ -2251,7 +2251,7 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
             OrModel.IncAndObjVisibility.Objects.Add(OrModel.IncidentsVisibility);
         }
 
-        if (_properties.ActiveConnection == Infrastructure.ActiveConnection.HZS)
+        if (_properties.ActiveConnection == OrGISPluginProperties.ConnectionType.HZS)
         {
             if (_properties.ShowDynamicLayerTmi)
             {

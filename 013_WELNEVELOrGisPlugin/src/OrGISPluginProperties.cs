@@ -1164,6 +1164,9 @@ namespace WELNEVEL.OrGISPlugin
         {
             Database = 0,
             None = 1,
+            // The database connection under the names its readers use: the Oracle IS OR / IKIS of the HZS.
+            Oracle = Database,
+            HZS = Database,
         }
     }
 }

@@ -11,3 +11,5 @@ public static class ArcGISRuntimeEnvironment
 public class TimeExtent
 {
 }
+
+public enum LoadStatus { Loaded, FailedToLoad }

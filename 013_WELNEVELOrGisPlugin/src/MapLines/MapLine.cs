@@ -101,7 +101,7 @@ public class MapLine
             return;
 
         MapPoint geom = GetGeometry(point1, point2, extent, out double angle, out double distance);
-        var textSymbol = OrGisPlugin.Graphics.OrGisSymbols.LineText;
+        var textSymbol = global::OrGisPlugin.Graphics.OrGisSymbols.LineText;
         // Distances up to 1000 are shown in metres, larger ones in whole kilometres. For example
         // 999.6 gives "1000 m" and 1499 gives "1 km". Math.Round rounds halves to even, so 2500
         // gives "2 km".
@@ -206,7 +206,7 @@ public class MapLine
         Graphic.Geometry = GetPolyline(point1, point2);
         MapPoint geom = GetGeometry(point1, point2, extent, out double angle, out double distance);
         TextGraphic.Geometry = geom;
-        var textSymbol = OrGisPlugin.Graphics.OrGisSymbols.LineText;
+        var textSymbol = global::OrGisPlugin.Graphics.OrGisSymbols.LineText;
         // The same metres/kilometres formatting is applied as in CreateTextGraphic. The two must
         // stay in step.
         textSymbol.Text = distance > 1000 ? Math.Round(distance / 1000).ToString() + " km" : Math.Round(distance).ToString() + " m";

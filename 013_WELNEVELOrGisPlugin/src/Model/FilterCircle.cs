@@ -2,6 +2,7 @@ using Esri.ArcGISRuntime.Geometry;
 using System.ComponentModel;
 
 using Point = GisPublicContracts.IntegrationDTOs.GeometryDTO.Point;
+using Polygon = Esri.ArcGISRuntime.Geometry.Polygon;
 using WELNEVEL.Commons.EsriUtils.Geometry;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using GisPublicContracts.IntegrationDTOs.GeometryDTO;

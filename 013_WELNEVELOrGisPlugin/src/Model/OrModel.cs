@@ -356,6 +356,11 @@ namespace WELNEVEL.OrGISPlugin.Model
 
 		public bool DrawTempFeatures { get; set; }
 
+		/// <summary>
+		/// The CAS boat marker, a fresh clone on each read.
+		/// </summary>
+		public Esri.ArcGISRuntime.Symbology.PictureMarkerSymbol CasBoatSymbolPictureMarkerOld => global::OrGisPlugin.Graphics.OrGisSymbols.GetCasBoat();
+
 		public List<MapVehicle> HandledCasBoatList
 		{
 			get => _handledCasBoatList;

@@ -52,6 +52,7 @@ using DrawMode = System.Windows.Forms.DrawMode;
 using Graphic = Esri.ArcGISRuntime.UI.Graphic;
 using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;
 using BooleanToVisibilityConverter = System.Windows.Controls.BooleanToVisibilityConverter;
+using ConnectionTypeEnum = WELNEVEL.OrGISPlugin.OrGISPluginProperties.ConnectionType;
 
 
 namespace WELNEVEL.OrGISPlugin.ViewModels

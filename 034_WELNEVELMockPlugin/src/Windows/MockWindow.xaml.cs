@@ -12,7 +12,6 @@ using System.Windows.Threading;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using GisPublicContracts.IntegrationDTOs.MapDTO;
 
 namespace WELNEVEL.MockPlugin.Windows
 {

@@ -1,7 +1,7 @@
 // Stand-in for the Esri ArcGIS Maps SDK: Esri.ArcGISRuntime.Geometry.GeometryEngine (projection through ProjNET).
 namespace Esri.ArcGISRuntime.Geometry;
 
-public static class GeometryEngine
+public static partial class GeometryEngine
 {
     /// <summary>
     /// Returns the geometry in the output reference; the same geometry when both references have one WKID.

@@ -19,6 +19,16 @@ public abstract class Multipart : Geometry
 
 public sealed class Polyline : Multipart
 {
+    /// <summary>One path, in the reference of the point collection (else of its first point).</summary>
+    public Polyline(IEnumerable<MapPoint> points) : base([points], PointCollection.SpatialReferenceOf(points))
+    {
+    }
+
+    /// <summary>Connected segments make one path; a segment not starting where the last ended starts a new path.</summary>
+    public Polyline(IEnumerable<Segment> segments) : this(Segment.ToPaths(segments), segments.FirstOrDefault()?.SpatialReference)
+    {
+    }
+
     public Polyline(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference)
         : base(parts, spatialReference)
     {

@@ -9,6 +9,10 @@ public sealed class Multipoint : Geometry
         Points = new ReadOnlyPointCollection(points);
     }
 
+    public Multipoint(IEnumerable<MapPoint> points) : this(points, PointCollection.SpatialReferenceOf(points))
+    {
+    }
+
     public ReadOnlyPointCollection Points { get; }
 
     public override GeometryType GeometryType => GeometryType.Multipoint;

@@ -35,8 +35,8 @@ public sealed class ReadOnlyPointCollection : ReadOnlyCollection<MapPoint>
     }
 }
 
-/// <summary>One path or ring of a Polyline or Polygon.</summary>
-public sealed class ReadOnlyPart
+/// <summary>One path or ring of a Polyline or Polygon; enumerates the line segments between its vertices.</summary>
+public sealed class ReadOnlyPart : IReadOnlyList<Segment>
 {
     internal ReadOnlyPart(IEnumerable<MapPoint> points)
     {
@@ -46,6 +46,18 @@ public sealed class ReadOnlyPart
     public ReadOnlyPointCollection Points { get; }
 
     public int PointCount => Points.Count;
+
+    public int Count => Math.Max(0, Points.Count - 1);
+
+    public Segment this[int index] => new LineSegment(Points[index], Points[index + 1]);
+
+    public IEnumerator<Segment> GetEnumerator()
+    {
+        for (var i = 0; i < Count; i++)
+            yield return this[i];
+    }
+
+    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 }
 
 public sealed class ReadOnlyPartCollection : ReadOnlyCollection<ReadOnlyPart>

@@ -2,17 +2,25 @@
 using System.Collections.ObjectModel;
 using Esri.ArcGISRuntime.Data;
 using Esri.ArcGISRuntime.Rasters;
+using Esri.ArcGISRuntime.Symbology;
 
 namespace Esri.ArcGISRuntime.Mapping;
 
 public class LoadStatusEventArgs : EventArgs
 {
+    public LoadStatus Status { get; init; }
 }
 
 public abstract class Layer
 {
     public string Id { get; set; }
     public string Name { get; set; }
+    public bool IsVisible { get; set; } = true;
+    public double Opacity { get; set; } = 1;
+    public bool ShowInLegend { get; set; } = true;
+
+    // Nothing is loaded, so a retry has nothing to do.
+    public Task RetryLoadAsync() => Task.CompletedTask;
 
     public event EventHandler Loaded;
     public event EventHandler<LoadStatusEventArgs> LoadStatusChanged;
@@ -31,6 +39,8 @@ public class FeatureLayer : Layer
     public FeatureLayer(Uri featureServiceUri) => FeatureTable = new ServiceFeatureTable(featureServiceUri);
 
     public FeatureTable FeatureTable { get; }
+    public string DefinitionExpression { get; set; }
+    public Renderer Renderer { get; set; }
 }
 
 public class RasterLayer : Layer
@@ -51,6 +61,20 @@ public class ArcGISVectorTiledLayer(Uri source) : Layer
 public class ArcGISMapImageLayer(Uri source) : Layer
 {
     public Uri Source { get; } = source;
+
+    // The service is not asked, so no sublayer is known.
+    public IReadOnlyList<ArcGISSublayer> Sublayers { get; } = [];
+}
+
+public abstract class ArcGISSublayer
+{
+    public long Id { get; set; }
+    public bool IsVisible { get; set; } = true;
+}
+
+public class ArcGISMapImageSublayer : ArcGISSublayer
+{
+    public Renderer Renderer { get; set; }
 }
 
 public class WmsLayer(Uri source, IEnumerable<string> layerNames) : Layer

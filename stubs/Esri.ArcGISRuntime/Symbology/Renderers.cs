@@ -5,6 +5,15 @@ public abstract class Renderer
 {
 }
 
+public class SimpleRenderer(Symbol symbol) : Renderer
+{
+    public SimpleRenderer() : this(null)
+    {
+    }
+
+    public Symbol Symbol { get; set; } = symbol;
+}
+
 public class UniqueValueRenderer : Renderer
 {
     public IList<string> FieldNames { get; } = new List<string>();

@@ -3,19 +3,19 @@ using System.Drawing;
 
 namespace Esri.ArcGISRuntime.Symbology;
 
-public enum SimpleMarkerSymbolStyle { Circle, Diamond }
+public enum SimpleMarkerSymbolStyle { Circle, Diamond, X }
 
-public enum SimpleLineSymbolStyle { Solid }
+public enum SimpleLineSymbolStyle { Solid, Dash, DashDot, DashDotDot, Dot, ShortDash, ShortDot }
 
-public enum SimpleFillSymbolStyle { Solid }
+public enum SimpleFillSymbolStyle { Solid, Null }
 
 public enum HorizontalAlignment { Left }
 
-public enum VerticalAlignment { Middle }
+public enum VerticalAlignment { Middle, Top, Center = Middle }
 
 public enum FontWeight { Normal }
 
-public class SimpleMarkerSymbol : Symbol
+public class SimpleMarkerSymbol : MarkerSymbol
 {
     public SimpleMarkerSymbol()
     {
@@ -31,15 +31,19 @@ public class SimpleMarkerSymbol : Symbol
     public SimpleMarkerSymbolStyle Style { get; set; }
     public Color Color { get; set; }
     public double Size { get; set; }
+    public SimpleLineSymbol Outline { get; set; }
+    public double Angle { get; set; }
     public double OffsetX { get; set; }
     public double OffsetY { get; set; }
 }
 
-public class SimpleLineSymbol(SimpleLineSymbolStyle style, Color color, double width) : Symbol
+public class SimpleLineSymbol(SimpleLineSymbolStyle style, Color color, double width) : LineSymbol(color, width)
 {
+    public SimpleLineSymbol() : this(SimpleLineSymbolStyle.Solid, Color.Empty, 1)
+    {
+    }
+
     public SimpleLineSymbolStyle Style { get; set; } = style;
-    public Color Color { get; set; } = color;
-    public double Width { get; set; } = width;
 }
 
 public class SimpleFillSymbol(SimpleFillSymbolStyle style, Color color, SimpleLineSymbol outline) : Symbol
@@ -60,7 +64,7 @@ public class CompositeSymbol : Symbol
     public List<Symbol> Symbols { get; } = new();
 }
 
-public class TextSymbol : Symbol
+public class TextSymbol : MarkerSymbol
 {
     public TextSymbol()
     {
@@ -81,6 +85,11 @@ public class TextSymbol : Symbol
     public HorizontalAlignment HorizontalAlignment { get; set; }
     public VerticalAlignment VerticalAlignment { get; set; }
     public FontWeight FontWeight { get; set; }
+    public string FontFamily { get; set; }
+    public Color BackgroundColor { get; set; }
+    public Color OutlineColor { get; set; }
+    public double OutlineWidth { get; set; }
+    public double Angle { get; set; }
     public double OffsetX { get; set; }
     public double OffsetY { get; set; }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the Esri ArcGIS Maps SDK: symbols; they keep what they are given, nothing is drawn.
+using System.Drawing;
 using Esri.ArcGISRuntime.UI;
 
 namespace Esri.ArcGISRuntime.Symbology;
@@ -8,7 +9,17 @@ public abstract class Symbol
     public Symbol Clone() => (Symbol)MemberwiseClone();
 }
 
-public class PictureMarkerSymbol(RuntimeImage image) : Symbol
+public abstract class MarkerSymbol : Symbol
+{
+}
+
+public abstract class LineSymbol(Color color, double width) : Symbol
+{
+    public Color Color { get; set; } = color;
+    public double Width { get; set; } = width;
+}
+
+public class PictureMarkerSymbol(RuntimeImage image) : MarkerSymbol
 {
     private readonly RuntimeImage _image = image;
 

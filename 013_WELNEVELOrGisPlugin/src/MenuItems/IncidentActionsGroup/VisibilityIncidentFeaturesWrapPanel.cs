@@ -4,6 +4,7 @@ using System.Windows;
 using WELNEVEL.GisCore.WindowComponents;
 using Telerik.Windows.Controls.RibbonView;
 using Telerik.Windows.Controls;
+using KeyTipService = Telerik.Windows.Controls.KeyTipService;
 
 namespace WELNEVEL.OrGISPlugin.MenuItems.IncidentActionsGroup;
 

@@ -18,7 +18,7 @@ public class CopyToGoogleButton : MenuControl
         return button;
     }
 
-    public override MenuControlRegistration? GetRegistration()
+    public override MenuControlRegistration GetRegistration()
     {
         return new MenuControlRegistration
         {

@@ -29,7 +29,7 @@ public class RoutesToIncidentToggleButton : MenuControl
         return button;
     }
 
-    public override MenuControlRegistration? GetRegistration()
+    public override MenuControlRegistration GetRegistration()
     {
         return new MenuControlRegistration
         {

@@ -16,14 +16,14 @@ public interface IIkisDao
     /// The force flag lets a caller reload even when other parameters alone would not.
     /// </summary>
     public Task ReloadAsync(IMapCollection<MapFeature> handledFeatures,
-        double xMin, double yMin, double xMax, double yMax, double scale, bool force);
+        double xMin, double yMin, double xMax, double yMax, double scale, bool force = false);
 
     /// <summary>
     /// Returns void unlike the other overloads, so callers cannot await it.
     /// </summary>
     public void ReloadAsync(IMapCollection<MapFeature> handledFeatures, long featureId);
 
-    public Task ReloadAsync(IMapCollection<MapFeature> handledPegasFeatures, bool force);
+    public Task ReloadAsync(IMapCollection<MapFeature> handledPegasFeatures, bool force = false);
 
     public void CreateNew(Point pnt);
     public void CreateNew(Point pnt, long id);

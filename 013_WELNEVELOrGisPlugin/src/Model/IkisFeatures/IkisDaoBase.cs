@@ -110,7 +110,7 @@ public abstract class IkisDaoBase(OrModel orModel, OrGISPluginProperties propert
         }
     }
 
-    public async Task ReloadAsync(IMapCollection<MapFeature> handledFeatures, double xMin, double yMin, double xMax, double yMax, double scale, bool force)
+    public async Task ReloadAsync(IMapCollection<MapFeature> handledFeatures, double xMin, double yMin, double xMax, double yMax, double scale, bool force = false)
     {
         Logger.LogDebug("+ scale:{0}, force:{1}", scale, force);
         if (force)
@@ -236,7 +236,7 @@ public abstract class IkisDaoBase(OrModel orModel, OrGISPluginProperties propert
     /// Same merge as the extent reload, but over every feature. The token created here is not
     /// passed to FindAll, so Cancel cannot stop this query.
     /// </summary>
-    public async Task ReloadAsync(IMapCollection<MapFeature> handledFeatures, bool force)
+    public async Task ReloadAsync(IMapCollection<MapFeature> handledFeatures, bool force = false)
     {
         Logger.LogDebug("+ force:{0}", force);
         if (force)

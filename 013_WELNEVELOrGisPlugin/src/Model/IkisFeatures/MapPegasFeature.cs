@@ -1,4 +1,5 @@
 using System.Globalization;
+using GisPublicContracts.IntegrationDTOs.GeneralDTO;
 using GisPublicContracts.IntegrationDTOs.GeometryDTO;
 using GisPublicContracts.IntegrationDTOs.PegasDTO;
 using GisPublicContracts.IntegrationDTOs.ZpvDTO;

@@ -12,4 +12,6 @@ public enum PplStavEnum
     aktualni,
     pozastaveny,
     stornovany,
+    // No specific state: what an unchecked state button leaves (matches no KC_PPL_STAV row).
+    Vse,
 }

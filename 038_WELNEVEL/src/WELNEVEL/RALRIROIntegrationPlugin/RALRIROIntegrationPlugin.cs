@@ -46,6 +46,7 @@ public class RALRIROIntegrationPlugin
   private System.Timers.Timer _loadVehiclesTimer;
   private bool _mapRendering;
   private RalriroGisCfgPortClient _configurationClient;
+  private RALRIROIntegrationPluginProperties _properties;
 
   public RALRIROIntegrationPlugin(
     IServiceProvider serviceProvider,
@@ -841,6 +842,7 @@ public class RALRIROIntegrationPlugin
     _orGIS = _serviceProvider.GetService<IOrGIS>();
     _controlManager = _serviceProvider.GetService<IControlManager>();
     _ososPlugin = _serviceProvider.GetService<IOsosPlugin>();
+    _properties = _serviceProvider.GetService<RALRIROIntegrationPluginProperties>();
 
     if (_ososPlugin != null)
     {
@@ -869,6 +871,13 @@ public class RALRIROIntegrationPlugin
     LoadAllVehicles();
   }
 
+  /// <summary>
+  /// The GisData client for the endpoint in the settings, with the same message size limit as the
+  /// configuration client; an empty endpoint throws, so the load fails into its retry timer.
+  /// </summary>
+  private RalriroGisDataPortClient CreateGisDataClient() =>
+    new(new BasicHttpBinding { MaxReceivedMessageSize = 1073741824 }, new EndpointAddress(_properties.GisDataEndPoint));
+
   private void loadIncidentsTimer_Elapsed(object sender, EventArgs e)
   {
     // Stop first so the timer fires once per failure; LoadAllIncidents restarts it only if the
@@ -890,7 +899,7 @@ public class RALRIROIntegrationPlugin
 
     try
     {
-      RalriroGisDataPortClient client = new RalriroGisDataPortClient();
+      RalriroGisDataPortClient client = CreateGisDataClient();
       GetIncidentListResponse incidents = await client.GetIncidentListAsync(new GetIncidentList());
       // A null list is neither treated as success nor as failure: the method returns without
       // adding anything and without scheduling a retry.
@@ -946,7 +955,7 @@ public class RALRIROIntegrationPlugin
 
     try
     {
-      RalriroGisDataPortClient client = new RalriroGisDataPortClient();
+      RalriroGisDataPortClient client = CreateGisDataClient();
       GetVehicleListResponse vehicles = await client.GetVehicleListAsync(new GetVehicleList());
       if (vehicles.GetVehicleListResponse1 is not null)
       {

@@ -5,9 +5,9 @@ namespace WELNEVEL.Commons.EsriUtils.Extensions;
 public static class EnvelopeExtensions {
     /// <summary>
     /// Scales width and height about the center by factor: 1 keeps the size, 2 doubles it, and 0
-    /// collapses it to the center point.
+    /// collapses it to the center point. Without a factor, 1.2, the margin the callers give elsewhere.
     /// </summary>
-    public static Envelope Expand(this Envelope envelope, double factor) {
+    public static Envelope Expand(this Envelope envelope, double factor = 1.2) {
         if (envelope == null)
             throw new ArgumentOutOfRangeException(nameof(envelope), "envelope is null");
         if (factor < 0.0)

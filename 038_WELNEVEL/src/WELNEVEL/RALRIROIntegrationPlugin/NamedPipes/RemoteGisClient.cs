@@ -1115,6 +1115,11 @@ public class RemoteGisClient : IPartImportsSatisfiedNotification
             };
             _ralriroAdapter.OSOSSaved += delegate (List<object> grafikaLists)
             {
+                SendGisMessage(new GisMessage
+                {
+                    MethodName = EventMethodEnum.OSOSSaved.ToString(),
+                    ParamList = grafikaLists.Select(SerializeUtils.ToXml).ToList()
+                });
             };
             _ralriroAdapter.NewZpv += delegate (Geometry geometry, long id, Dictionary<string, string> info)
             {
