@@ -28,7 +28,6 @@ using WELNEVEL.RALRIROIntegrationPlugin.NamedPipes;
 using WPFAppCommonClasses;
 using ApplicationType = WELNEVEL.GisCore.ApplicationType;
 using Console = System.Console;
-using MenuItem = IzsAdmin.MenuItem.MenuItem;
 
 namespace IzsAdmin;
 
@@ -193,6 +192,8 @@ public partial class App
             _windowBoundsAndLayoutSaver.SaveBounds(_mainWindow);
         };
         _mainWindow.Show();
+        // Disposing the container disposes the main form, whose control manager disposes the plugins.
+        Exit += (_, _) => serviceProvider.Dispose();
     }
 
     private void MainWindow_ContentRendered(object sender, EventArgs e)

@@ -43,8 +43,7 @@ namespace IzsAdmin
             // User properties are loaded on Loaded rather than in the constructor because the
             // dependencies are only fetched later, in OnImportsSatisfied.
             _commonPropertiesManager.LoadUserProperties(Settings.Default.UserSettings);
-            // A null-conditional is used here but not in OnClosing, so closing with no
-            // configuration loader would throw.
+            // The configuration loader is optional, here as in OnClosing.
             _configurationLoader?.SetConfiguration(Settings.Default.LastConfigurations);
         }
 
@@ -52,7 +51,7 @@ namespace IzsAdmin
         {
             // Closing fires before Closed, so the configuration is saved before the user
             // properties are saved in OnClosed.
-            Settings.Default.LastConfigurations = _configurationLoader.GetSerializedConfiguration();
+            Settings.Default.LastConfigurations = _configurationLoader?.GetSerializedConfiguration();
             Settings.Default.Save();
         }
 

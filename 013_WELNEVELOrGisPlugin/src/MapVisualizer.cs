@@ -149,9 +149,9 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
 
     private readonly string IkisObjektLayerDipslayName = "Události-objekty-opatření";
 
-    public readonly string IkisObjektLayerID = IntegrationMapLayers.IkisObjekt.ToString();
+    public readonly string IkisObjektLayerID = nameof(IntegrationMapLayers.IkisObjektLayer);
 
-    private readonly string FireUnitLayerId = IntegrationMapLayers.FireUnit.ToString();
+    private readonly string FireUnitLayerId = nameof(IntegrationMapLayers.FireUnitLayer);
 
     private readonly string FireUnitLayerDisplayName = "JPO";
 
@@ -161,31 +161,31 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
 
     private readonly IServiceProvider _serviceProvider;
 
-    private readonly string VehicleLayerId = IntegrationMapLayers.Vehicle.ToString();
+    private readonly string VehicleLayerId = nameof(IntegrationMapLayers.VehicleLayer);
 
-    private readonly string OtherVehicleLayerId = IntegrationMapLayers.VehicleOthers.ToString();
+    private readonly string OtherVehicleLayerId = nameof(IntegrationMapLayers.OtherVehicleLayers);
 
     private readonly string VehicleLayerDisplayName = "SaP - vlastní";
 
-    private readonly string FeatureLayerId = IntegrationMapLayers.Feature.ToString();
+    private readonly string FeatureLayerId = nameof(IntegrationMapLayers.FeatureLayer);
 
     private readonly string FeatureLayerDisplayName = "Místopisný helper";
 
-    private readonly string ZpvLayerId = IntegrationMapLayers.Zpv.ToString();
+    private readonly string ZpvLayerId = nameof(IntegrationMapLayers.ZpvLayer);
 
     private readonly string ZpvLayerDisplayName = "ZPV";
 
-    private readonly string PegasLayerId = IntegrationMapLayers.Pegas.ToString();
+    private readonly string PegasLayerId = nameof(IntegrationMapLayers.PegasLayer);
 
     private readonly string PegasLayerDisplayName = "Pegas";
 
-    private readonly string CampLayerId = IntegrationMapLayers.Camp.ToString();
+    private readonly string CampLayerId = nameof(IntegrationMapLayers.CampLayer);
 
-    private readonly string CampLayerDisplayName = IntegrationMapLayers.Camp.ToString();
+    private readonly string CampLayerDisplayName = nameof(IntegrationMapLayers.Camp);
 
     private readonly string VoxSirenLayerDisplayName = "Sirény VOX";
 
-    public readonly string VoxSirenLayerId = IntegrationMapLayers.VoxSirens.ToString();
+    public readonly string VoxSirenLayerId = nameof(IntegrationMapLayers.VoxSireneLayer);
 
     private IMapPlugin? _mapPlugin;
 

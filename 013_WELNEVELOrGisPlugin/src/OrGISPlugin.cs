@@ -67,6 +67,7 @@ using WELNEVEL.OrGISPlugin.Ppl;
 using WELNEVEL.OrGISPlugin.Utils;
 using WELNEVEL.OrGISPlugin.ViewModels;
 using WELNEVEL.OrGISPlugin.Windows;
+using WPFAppCommonClasses.Converters;
 using WELNEVEL.OrGisPlugin.Graphics;
 using Feature = GisPublicContracts.IntegrationDTOs.GeneralDTO.Feature;
 using Geometry = GisPublicContracts.IntegrationDTOs.GeometryDTO.Geometry;
@@ -311,6 +312,8 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
         _mapWindow.DroppedGraphic += _mapWindow_DroppedGraphic;
         _mapWindow.DraggedGraphic += _mapWindow_DraggedGraphic;
         _mapWindow.MapMouseUp += mapWindow_MapMouseUp;
+        _mapWindow.MapMouseDoubleClick += (point, position, e) =>
+            _ikisViewModel.EndVoxSirenPolygonSelection(OrModel.ActiveMapTool == OrModel.MapToolEnum.SelectSirenPoly);
         _mapWindow.MapExtentChanging += mapWindow_MapExtentChanging;
         _mapWindow.MapExtentChanged += mapWindow_MapExtentChanged;
 
@@ -1332,22 +1335,22 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
         HashSet<string> mapLayers = new HashSet<string>();
         if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.Vehicles))
         {
-            mapLayers.Add(IntegrationExportMapLayers.Vehicles.ToString());
+            mapLayers.Add(nameof(IntegrationExportMapLayers.VehicleLayer));
         }
 
         if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.Incidents))
         {
-            mapLayers.Add(IntegrationExportMapLayers.Incidents.ToString());
+            mapLayers.Add(nameof(IntegrationExportMapLayers.IncidentLayer));
         }
 
         if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.FireUnits))
         {
-            mapLayers.Add(IntegrationExportMapLayers.FireUnits.ToString());
+            mapLayers.Add(nameof(IntegrationExportMapLayers.FireUnitLayer));
         }
 
         if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.SapLayers))
         {
-            mapLayers.Add(IntegrationExportMapLayers.SapLayers.ToString());
+            mapLayers.Add(nameof(IntegrationExportMapLayers.SapLayers));
         }
 
         if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.SelectedIncidents))
@@ -1975,6 +1978,16 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
             case OrModel.MapToolEnum.NewFeatureFromMap:
                 _orViewModel?.NewFeatureFromMap(mapPoint);
                 break;
+
+            case OrModel.MapToolEnum.SelectSirenPnt:
+            case OrModel.MapToolEnum.DeselectSirenPnt:
+                await _ikisViewModel.SelectVoxSirenAtAsync(mapPoint, OrModel.ActiveMapTool == OrModel.MapToolEnum.SelectSirenPnt);
+                break;
+
+            case OrModel.MapToolEnum.SelectSirenPoly:
+            case OrModel.MapToolEnum.DeselectSirenPoly:
+                _ikisViewModel.AddVoxSirenPolygonVertex(mapPoint);
+                break;
         }
     }
 
@@ -2023,6 +2036,13 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
         _lastClickPosition = mapPoint;
         switch (OrModel.ActiveMapTool)
         {
+            case OrModel.MapToolEnum.SelectSirenRect:
+            case OrModel.MapToolEnum.DeselectSirenRect:
+                // The rectangle runs from here to where the button is released; the map does not pan.
+                _ikisViewModel.StartVoxSirenRectSelection(mapPoint);
+                e.Handled = true;
+                break;
+
             case OrModel.MapToolEnum.None:
                 // Pressing on a hovered vehicle starts drag-and-drop, and the event is marked as
                 // handled so the map does not pan.
@@ -2091,6 +2111,7 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
     private void mapWindow_MapMouseUp(MapPoint position, MouseButtonEventArgs e)
     {
         _ikisViewModel.OnMapMouseUp();
+        _ikisViewModel.EndVoxSirenRectSelection(position, OrModel.ActiveMapTool == OrModel.MapToolEnum.SelectSirenRect);
 
         _mapVisualizer.SetClustererIsActive(OrModel.IncClusteringIsActive);
     }

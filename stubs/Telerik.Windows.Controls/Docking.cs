@@ -16,7 +16,7 @@ namespace Telerik.Windows.Controls.Docking
 namespace Telerik.Windows.Controls
 {
     // The split containers of Items dock to the sides at their InitialPosition; the DocumentHost fills the rest.
-    public class RadDocking : DockPanel
+    public partial class RadDocking : DockPanel
     {
         public static readonly DependencyProperty SerializationTagProperty =
             DependencyProperty.RegisterAttached("SerializationTag", typeof(string), typeof(RadDocking));

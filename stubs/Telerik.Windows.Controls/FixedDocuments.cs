@@ -75,7 +75,8 @@ namespace Telerik.Windows.Documents.Fixed.FormatProviders.Pdf
                 for (var i = 0; i < page.Images.Count; i++)
                 {
                     var encoder = new JpegBitmapEncoder { QualityLevel = 90 };
-                    encoder.Frames.Add(BitmapFrame.Create(page.Images[i].Bitmap));
+                    // Three colour components, as /DeviceRGB says.
+                    encoder.Frames.Add(BitmapFrame.Create(new FormatConvertedBitmap(page.Images[i].Bitmap, System.Windows.Media.PixelFormats.Rgb24, null, 0)));
                     using var jpeg = new MemoryStream();
                     encoder.Save(jpeg);
                     var bitmap = page.Images[i].Bitmap;

@@ -23,6 +23,7 @@ public class Windows8Palette
     public Color MainColor { get; set; }
     public Color MarkerColor { get; set; }
     public double DisabledOpacity { get; set; }
+    public double FontSize { get; set; } = System.Windows.SystemFonts.MessageFontSize;
 }
 
 public class VisualStudio2019Palette

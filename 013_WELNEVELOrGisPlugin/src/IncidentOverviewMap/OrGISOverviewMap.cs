@@ -26,7 +26,7 @@ namespace WELNEVEL.OrGISPlugin.IncidentOverviewMap
     /// overlays only exist after OnImportsSatisfied, so every other member needs it to have run
     /// first.
     /// </summary>
-    public class OrGisOverviewMap : INotifyPropertyChanged, IPartImportsSatisfiedNotification
+    public partial class OrGisOverviewMap : INotifyPropertyChanged, IPartImportsSatisfiedNotification, IIncidentOverview
     {
 
         private readonly IServiceProvider _serviceProvider;

@@ -57,7 +57,7 @@ using ConnectionTypeEnum = WELNEVEL.OrGISPlugin.OrGISPluginProperties.Connection
 
 namespace WELNEVEL.OrGISPlugin.ViewModels
 {
-    public class IkisViewModel: INotifyPropertyChanged, IPartImportsSatisfiedNotification
+    public partial class IkisViewModel: INotifyPropertyChanged, IPartImportsSatisfiedNotification
     {
         private readonly IServiceProvider _serviceProvider;
         public event PropertyChangedEventHandler PropertyChanged;
@@ -2230,6 +2230,8 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
 
         public void VoxSirenDrawPolygonSelection(bool selectMode)
         {
+            // Starts a new polygon; map clicks add its vertices and a double-click closes it.
+            _voxSirenPolygon = new List<Esri.ArcGISRuntime.Geometry.MapPoint>();
         }
 
         public void VoxSirenDrawSelection(DrawMode drawMode, bool selectMode)

@@ -15,6 +15,7 @@ using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.ScrutorInterfaces;
 
 using Bitmap = System.Drawing.Bitmap;
+using WELNEVEL.EsriUtils.WKTUtils;
 
 using Telerik.Windows.Controls;
 
@@ -24,11 +25,14 @@ namespace WELNEVEL.OrGISPlugin.ViewModels;
 public class MSSQLO2CallerSectorDAO
 {
     /// <summary>
-    /// The parameters are not read and the result is always null, so callers must handle a null
-    /// geometry.
+    /// The O2 sector with the given id, read as well-known text from the geometry column of the MS SQL
+    /// table. Null when there is no such row or the query fails, so callers must handle a null geometry.
     /// </summary>
     public async Task<Esri.ArcGISRuntime.Geometry.Geometry> GetDataAsync(string connectionString, string tableName, string geometryAttribute, string idAttributeName, long id)
     {
-        return null;
+        var rows = await new SimpleMSSQLDbHelper(connectionString).ExecuteReader(
+            $"SELECT {geometryAttribute}.STAsText() FROM {tableName} WHERE {idAttributeName} = @id",
+            new Dictionary<string, object> { { "@id", id } });
+        return rows?.FirstOrDefault()?.FirstOrDefault() is string wkt ? GeometryFromWKT.Parse(wkt) : null;
     }
 }

@@ -347,8 +347,8 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
             // must match the feed keys, and Newtonsoft ignores their case. Both Rfsi and RFSI are
             // declared, so the two keys collide.
             var anonymousTempType = new { Features = new[] { new { type = "", geometry = new { type = "", Coordinates = new double[2] }, Properties = new {
-                                RFSI = "", IdSap = "", VolaciZnak = "", KodSlozka = "", SpecifikaceSap = "", TypSap = "", Rychlost = "", 
-                                CasAktualizace = default(DateTime), Panika = false, Smer = 0, Majak = 0, Rfsi = false, Aktivni = false, IdOr = "", Udalost = "" } } } };
+                                RFSI = "", IdSap = "", VolaciZnak = "", KodSlozka = "", SpecifikaceSap = "", TypSap = "", Rychlost = 0, 
+                                CasAktualizace = default(DateTime), Panika = false, Smer = 0, Majak = false, Rfsi = "", Aktivni = false, IdOr = "", Udalost = "" } } } };
 
             try
             {

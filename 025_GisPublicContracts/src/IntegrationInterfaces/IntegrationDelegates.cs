@@ -56,11 +56,10 @@ namespace GisPublicContracts.IntegrationInterfaces
         IkisZasahLayer,
 
         // Other names the callers use for the layers above.
-        IkisObjekt = IkisObjektLayer, IkisObjects = IkisObjektLayer,
-        IkisFireUnitLayer = FireUnitLayer, FireUnit = FireUnitLayer, FireUnits = FireUnitLayer, FireUnitsLayer = FireUnitLayer,
-        IncidentsLayer = IncidentLayer,
+        IkisObjekt = IkisObjektLayer, IkisObjects = IkisObjektLayer, IncidentsLayer = IkisObjektLayer,
+        IkisFireUnitLayer = FireUnitLayer, FireUnit = FireUnitLayer, FireUnits = FireUnitLayer,
         Feature = FeatureLayer,
-        IkisTermActionLayer = TermActionLayer,
+        IkisTermActionLayer = TermActionLayer, FireUnitsLayer = TermActionLayer,
         IkisVehicleLayer = VehicleLayer, Vehicle = VehicleLayer, Vehicles = VehicleLayer,
         Trace = VehicleTraceLayer,
         History = HistoryTrackLayer,

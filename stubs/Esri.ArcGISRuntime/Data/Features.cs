@@ -7,6 +7,7 @@ public interface GeoElement
 
 public class Feature : GeoElement
 {
+    public Geometry.Geometry Geometry { get; set; }
 }
 
 public abstract class FeatureTable

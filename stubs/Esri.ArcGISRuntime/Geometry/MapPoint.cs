@@ -13,7 +13,11 @@ public sealed class MapPoint : Geometry
         Y = y;
     }
 
+    public MapPoint(double x, double y, double z) : this(x, y, null) => Z = z;
+
     public double X { get; }
+
+    public double Z { get; }
 
     public double Y { get; }
 

@@ -19,4 +19,5 @@ public class LabelDefinition(LabelExpression expression, TextSymbol textSymbol)
     public LabelExpression Expression { get; } = expression;
     public TextSymbol TextSymbol { get; } = textSymbol;
     public LabelingPlacement Placement { get; set; }
+    public double OffsetDistance { get; set; }
 }

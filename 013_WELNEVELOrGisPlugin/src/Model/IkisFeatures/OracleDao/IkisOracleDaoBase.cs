@@ -177,16 +177,18 @@ public abstract class IkisOracleDaoBase : IkisDaoBase
         {
             try
             {
-                using OracleCommand cmd = OracleDbHelper.GetTextCommand(Cmd);
                 if (this.GetType() == typeof(CampOracleDao))
                 {
-                    Cmd += " AND KC_TMI_TYP = 6";
+                    Cmd += " WHERE KC_TMI_TYP = 6";
                 }
 
                 if (this.GetType() == typeof(TermActionOracleDao))
                 {
-                    Cmd += " AND KC_TMI_TYP != 6";
+                    Cmd += " WHERE KC_TMI_TYP != 6";
                 }
+
+                // The type condition is part of the text before the command is made from it.
+                using OracleCommand cmd = OracleDbHelper.GetTextCommand(Cmd);
 
                 var Cnt = 0;
                 var ret = new List<MapFeature>();
@@ -233,7 +235,6 @@ public abstract class IkisOracleDaoBase : IkisDaoBase
         {
             try
             {
-                using OracleCommand cmd = OracleDbHelper.GetTextCommand(Cmd);
                 if (this.GetType() == typeof(CampOracleDao))
                 {
                     Cmd += " AND KC_TMI_TYP = 6";
@@ -243,6 +244,9 @@ public abstract class IkisOracleDaoBase : IkisDaoBase
                 {
                     Cmd += " AND KC_TMI_TYP != 6";
                 }
+
+                // The type condition is part of the text before the command is made from it.
+                using OracleCommand cmd = OracleDbHelper.GetTextCommand(Cmd);
 
                 var Cnt = 0;
                 var ret = new List<MapFeature>();
