@@ -15,7 +15,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Telerik.Charting;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Theming;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore.Expander;
@@ -25,6 +24,7 @@ using WELNEVEL.GisCore.ScrutorInterfaces;
 using WELNEVEL.GPPlugin.Graphics;
 using WELNEVEL.GPPlugin.Models;
 using TelerikUtils.PredefinedDialogs;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
 
 namespace WELNEVEL.GPPlugin
 {
@@ -202,6 +202,16 @@ namespace WELNEVEL.GPPlugin
             // of CurrentGPTask does not rebind the indicator.
             data.BusyIndicator.SetBinding(RadBusyIndicator.IsBusyProperty, new Binding(nameof(IsBusy)) { Source = CurrentGPTask });
             _expanderManager.ControlStateChanged += ExpanderControlerOnControlStateChanged;
+
+            // The map context menu item "Analýzy" opens the same panel and shows only while the tool is enabled.
+            if (_serviceProvider.GetService<MenuItems.GPMenuItem>()?.Control is MenuItem gpMenuItem)
+            {
+                gpMenuItem.SetBinding(UIElement.VisibilityProperty, new Binding(nameof(Properties.IsEnabledGPTask))
+                {
+                    Source = _properties!, Converter = new System.Windows.Controls.BooleanToVisibilityConverter()
+                });
+                gpMenuItem.Command = new RelayCommand(_ => data.ToggleButton.IsChecked = true);
+            }
         }
         private void Chart_MouseLeave(object sender, MouseEventArgs e)
         {

@@ -11,5 +11,12 @@ public enum ServiceEnum
     WMTS,
     GeocodeServer,
     MapServer,
-    GeoRSS
+    GeoRSS,
+
+    // Names the callers use for the kinds above (the tile service dialog is the one with the vector option).
+    ArcGisServer = ArcGISServer,
+    LocalTileCache = TileCacheService, Map = TileCacheService,
+    MapService = MapServer,
+    Wms = WMS, WMSOld = WMS,
+    Wmts = WMTS
 }

@@ -120,8 +120,9 @@ namespace WELNEVEL.StreetViewPlugin
 
         public void OnImportsSatisfied()
         {
-            // _properties and _throttleTimer are not assigned by any code here; both must be set
-            // before this runs or these subscriptions and Invoke calls throw.
+            // _properties and _throttleTimer are set first, before the subscriptions and Invoke calls use them.
+            _properties = _serviceProvider.GetService<StreetViewPluginProperties>();
+            _throttleTimer = new ThrottleTimer(500, RefreshImage);
             _properties.PropertyChanged += _properties_PropertyChanged;
 
             // The view model listens to its own PropertyChanged events, so every change to Fov,
@@ -139,6 +140,7 @@ namespace WELNEVEL.StreetViewPlugin
             _mapPlugin.MapMouseMove += MapPluginOnMapMouseMove;
 
             _expanderManager = _serviceProvider.GetService<IExpanderManager>();
+            _control = _serviceProvider.GetService<GoogleStreetViewControl>();
         }
 
         #endregion

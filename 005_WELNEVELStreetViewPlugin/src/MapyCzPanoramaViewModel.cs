@@ -15,7 +15,6 @@ using WELNEVEL.Commons.EsriUtils.CoordinateUtils;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.Commons.Utils.ThrottleTimer;
 using WELNEVEL.Commons.Utils.WPF;
-using WELNEVEL.GisCore.CommonBase;
 using WELNEVEL.GisCore.Expander;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.ScrutorInterfaces;

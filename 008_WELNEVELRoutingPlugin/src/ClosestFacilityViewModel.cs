@@ -76,7 +76,7 @@ public class ClosestFacilityViewModel : IPartImportsSatisfiedNotification, INoti
             _logger.LogWarning("V extentu mapy se pravděpodobně nenachází žádné hledané objekty");
             if (_notificationManager == null)
             {
-                "V extentu mapy se pravděpodobně nenachází žádné hledané objekty".ShowErrorMB("Nalezeni nejbližšího objektu");
+                RadWindowHelper.ShowErrorMB("V extentu mapy se pravděpodobně nenachází žádné hledané objekty", "Nalezeni nejbližšího objektu");
             }
             else
             {
@@ -90,7 +90,7 @@ public class ClosestFacilityViewModel : IPartImportsSatisfiedNotification, INoti
             _logger.LogWarning("Nemáte nastavenou URL pro server na hledání nejbližších bodů");
             if (_notificationManager == null)
             {
-                "Nemáte nastavenou URL pro server na hledání nejbližších bodů".ShowErrorMB("Nalezeni nejbližšího objektu");
+                RadWindowHelper.ShowErrorMB("Nemáte nastavenou URL pro server na hledání nejbližších bodů", "Nalezeni nejbližšího objektu");
             }
             else
             {
@@ -152,7 +152,7 @@ public class ClosestFacilityViewModel : IPartImportsSatisfiedNotification, INoti
             _logger.LogError(e, "Nepodařilo se najít nejbližší objekt");
             if (_notificationManager == null)
             {
-                "Nepodařilo se najít nejbližší objekt".ShowErrorMB("Nalezeni nejbližšího objektu");
+                RadWindowHelper.ShowErrorMB("Nepodařilo se najít nejbližší objekt", "Nalezeni nejbližšího objektu");
             }
             else
             {
@@ -172,7 +172,7 @@ public class ClosestFacilityViewModel : IPartImportsSatisfiedNotification, INoti
             {
                 // The minutes component of the TimeSpan, shown with no decimals. NaN from the
                 // service is shown as "-".
-                var times = double.IsNaN(r.TotalTime.Minutes) ? "-" : r.TotalTime.Minutes.ToString("#0") + " minut";
+                var times = double.IsNaN(r.TotalTime.TotalMinutes) ? "-" : r.TotalTime.TotalMinutes.ToString("#0") + " minut";
                 // TotalLength is divided by 1000 to show kilometres. Example: 12345 becomes "12.3
                 // km". NaN is shown as "-".
                 var lengths = double.IsNaN(r.TotalLength) ? "-" : (r.TotalLength / 1000).ToString("#0.0") + " km";

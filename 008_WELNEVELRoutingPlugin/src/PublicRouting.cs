@@ -7,6 +7,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using WELNEVEL.Commons.EsriUtils;
+using WELNEVEL.Commons.Utils;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.GisCore.CommonProperties;
 using WELNEVEL.GisCore.PluginInterfaces;
@@ -46,7 +47,7 @@ namespace WELNEVEL.RoutingPlugin
       MessageBox.Show("not implemented");
     }
 
-    public string ClosestFacilitiesLengthAttribtue { get; }
+    public string ClosestFacilitiesLengthAttribtue => _properties.NearestLengthAttribute;
 
     /// <summary>
     /// Reads the properties loaded in OnImportsSatisfied and fails if called before that.
@@ -56,14 +57,14 @@ namespace WELNEVEL.RoutingPlugin
       get { return _properties.NearestMaxCount; }
     }
 
-    public string ClosestFacilitiesTimeAttribute { get; }
+    public string ClosestFacilitiesTimeAttribute => _properties.NearestTimeAttribute;
 
     public string ClosestFacilitiesUrl
     {
       get { return _properties.NearestUrl; }
     }
 
-    public double ClosestFacilitiesWidth { get; }
+    public double ClosestFacilitiesWidth => _properties.ClosestFacilitiesWidth;
 
     public void DrawRouteStartEnd(Point startPoint, Point endPoint, List<Point> stopPointsCollection, double routeLength,
       int routeTimeSec)
@@ -135,9 +136,9 @@ namespace WELNEVEL.RoutingPlugin
       _routingViewModel.RemoveRoute();
     }
 
-    public WinForms.Color RouteColor { get; }
+    public WinForms.Color RouteColor => _properties.RouteColor.ToColor();
 
-    public double RouteWidth { get; }
+    public double RouteWidth => _properties.RouteWidth;
 
     public async Task SetRoutingEndPointAsync(MapPoint point, bool isChangedStop = false)
     {
@@ -228,6 +229,8 @@ namespace WELNEVEL.RoutingPlugin
       _closestFacilityViewModel = _serviceProvider.GetService<ClosestFacilityViewModel>();
       _streetView = _serviceProvider.GetService<IStreetView>();
       _properties = _serviceProvider.GetService<RoutingPluginProperties>();
+      _closestFacilityViewModel.FindNearestCompleted += id => FindNearestCompleted?.Invoke(id);
+      _routingViewModel.RemovedRoute += () => RemovedRoute?.Invoke();
     }
   }
 }

@@ -128,6 +128,7 @@ public class RoutingViewModel : IPartImportsSatisfiedNotification, INotifyProper
     }
 
     public event PropertyChangedEventHandler PropertyChanged;
+    public event RemovedRouteHandler RemovedRoute;
 
     /// <summary>
     /// Every dependency is resolved here rather than in the constructor. GetService returns null
@@ -512,8 +513,8 @@ public class RoutingViewModel : IPartImportsSatisfiedNotification, INotifyProper
             _mapVisualizer?.AddStop(new MapStop { StopType = StopType.EndStop, X = point2.X, Y = point2.Y });
 
             //na konec vlozime cas a delku trasy
-            RouteTime = routeLength.ToString("#0") + " minut";
-            RouteLength = (routeTimeSec / 1000).ToString("#0.0") + " km";
+            RouteTime = (routeTimeSec / 60.0).ToString("#0") + " minut";
+            RouteLength = (routeLength / 1000).ToString("#0.0") + " km";
 
             _mapVisualizer?.AddRoute(new Polyline(stopPoints), RouteTime, RouteLength);
         }
@@ -522,6 +523,7 @@ public class RoutingViewModel : IPartImportsSatisfiedNotification, INotifyProper
         {
             _mapVisualizer?.ClearAllStops();
             _mapVisualizer?.ClearRoute();
+            RemovedRoute?.Invoke();
         }
 
         /// <summary>

@@ -251,7 +251,7 @@ namespace WELNEVEL.NoteMapPlugin
         {
             // The label image comes from rendering the "LabelSymbol" template, which must be
             // present in the merged resource dictionary.
-            var imageData = XamlToBitmapConverter.GetImageData((ControlTemplate)_visualizerResourceDictionary["LabelSymbol"], true, width: null);
+            var imageData = XamlToBitmapConverter.GetImageData((ControlTemplate)_visualizerResourceDictionary["LabelSymbol"], true);
 
             PictureMarkerSymbol pictureMarkerSymbol = new(new RuntimeImage(imageData))
             {

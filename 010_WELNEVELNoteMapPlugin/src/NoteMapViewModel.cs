@@ -69,6 +69,7 @@ namespace WELNEVEL.NoteMapPlugin
         private ModeRibbonGroup _editModeRibbonGroup;
         private AddEditDescriptionWindow _addEditDescriptionWindow;
         private ExportImportViewModel _exportImportViewModel;
+        private GraphicOperationViewModel _graphicOperationViewModel;
 
         #region Panely
 
@@ -367,6 +368,7 @@ namespace WELNEVEL.NoteMapPlugin
             _mapVisualizer = _serviceProvider.GetService<MapVisualizer>();
             _exportImportViewModel = new ExportImportViewModel(_mapVisualizer, _mapPlugin, this, _properties,
                 _notificationManager);
+            _graphicOperationViewModel = new GraphicOperationViewModel(_mapVisualizer, this);
 
             if (_commonPropertiesManager != null)
             {
@@ -420,6 +422,7 @@ namespace WELNEVEL.NoteMapPlugin
         private void InitializeControls()
         {
             _exportImportViewModel.InicializeControls(_controlManager);
+            _graphicOperationViewModel.InicializeControls(_controlManager);
 
             _pointOptionsPanel = _controlManager?.GetMenuControl(typeof(PointOptionsPanel)) as PointOptionsPanel;
             _lineOptionsPanel = _controlManager?.GetMenuControl(typeof(LineOptionsPanel)) as LineOptionsPanel;

@@ -13,6 +13,7 @@ using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.ScrutorInterfaces;
 using WELNEVEL.OSOSPlugin.Model;
 using WELNEVEL.OSOSPlugin.Utils;
+using WELNEVEL.EsriUtils.WKTUtils;
 
 namespace WELNEVEL.OSOSPlugin
 {
@@ -169,11 +170,10 @@ namespace WELNEVEL.OSOSPlugin
             // SelectedGraphics.
             SosGraphicsOverlay.SelectedGraphics.ToList().ForEach(graphic =>
             {
-                // The state is set before the graphic is removed from the overlay. MakeGrafikaList
-                // only looks inside the overlay, so these removals yield no delete record.
+                // As in RemoveAllGraphic, the graphic is only marked "removed" and hidden, so that
+                // MakeGrafikaList sends a delete record for it.
                 graphic.Attributes["state"] = "removed";
                 graphic.Symbol = null;
-                _sosGraphicsOverlay.Graphics.Remove(graphic);
                 if (TryGetGraphicId(graphic, out var graphicId))
                 {
                     RemoveAllLabels(graphicId);
@@ -248,7 +248,7 @@ namespace WELNEVEL.OSOSPlugin
                     {
                         grafDoc.poznamka = graphic.Attributes["description"].ToString();
                     }
-                    var drawingObject = graphic.Attributes["DrawingObject"] as DrawingObject;
+                    var drawingObject = graphic.Attributes["drawingObject"] as DrawingObject;
                     grafDoc.typ = drawingObject?.Type;
                     // The "JIP-line" type is sent as "JIP".
                     if (grafDoc.typ == "JIP-line")
@@ -276,7 +276,7 @@ namespace WELNEVEL.OSOSPlugin
                 // value rather than leaving it out.
                 grafDoc.smazat = true;
                 grafDoc.smazatSpecified = true;
-                var drawingObject = graphic.Attributes["DrawingObject"] as DrawingObject;
+                var drawingObject = graphic.Attributes["drawingObject"] as DrawingObject;
                 grafDoc.typ = drawingObject?.Type;
                 result.Add(grafDoc);
                 // A removed graphic stays in the overlay, with no symbol, only until its delete
@@ -286,7 +286,7 @@ namespace WELNEVEL.OSOSPlugin
             return result;
         }
 
-        public void LabelGraphic(MapPoint mapPoint, string text, double angle, Guid parentId, int offset, string? type = null, int? size = null)
+        public void LabelGraphic(MapPoint mapPoint, string text, double angle, Guid parentId, int offset = 0, string? type = null, int? size = null)
         {
             var textSymbol = new TextSymbol(text, System.Drawing.Color.Black, size ?? 10, Esri.ArcGISRuntime.Symbology.HorizontalAlignment.Center, Esri.ArcGISRuntime.Symbology.VerticalAlignment.Baseline);
             // Any non-zero offset moves the label sideways by one unit per character of text, and
@@ -350,7 +350,7 @@ namespace WELNEVEL.OSOSPlugin
         /// Unlike UpdateLabelHelpGraphic, this always adds a new label, even when one already
         /// exists for the same parent and type.
         /// </summary>
-        public void CreateLabelHelpGraphic(MapPoint mapPoint, string text, double angle, Guid measuredGraphicId, int offset, string? type = null, int? size = null)
+        public void CreateLabelHelpGraphic(MapPoint mapPoint, string text, double angle = 0, Guid measuredGraphicId = default, int offset = 0, string? type = null, int? size = null)
         {
             var textSymbol = new TextSymbol(text, System.Drawing.Color.Black, size ?? 10, Esri.ArcGISRuntime.Symbology.HorizontalAlignment.Center, Esri.ArcGISRuntime.Symbology.VerticalAlignment.Baseline);
             textSymbol.OffsetX = offset != 0 ? text.Length : 0;

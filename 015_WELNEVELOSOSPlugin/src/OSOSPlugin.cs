@@ -36,6 +36,9 @@ public class OSOSPlugin : SinglePlugin, IOsosPlugin
         _properties = _serviceProvider?.GetService<OSOSPluginProperties>();
         _mapPlugin = _serviceProvider?.GetService<IMapPlugin>();
         _viewModel = _serviceProvider?.GetService<OSOSViewModel>();
+        // The view model's save notice is this plugin's, for the integration to relay.
+        if (_viewModel != null)
+            _viewModel.OSOSSaved += grafikaLists => OSOSSaved?.Invoke(grafikaLists);
     }
 
     public override void Initialized()

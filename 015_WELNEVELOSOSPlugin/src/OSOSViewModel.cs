@@ -65,6 +65,8 @@ using WebException = System.Net.WebException;
 using RadRibbonGroup = Telerik.Windows.Controls.RadRibbonGroup;
 using TelerikUtils.PredefinedDialogs;
 using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;
+using ResourceDictionary = System.Windows.ResourceDictionary;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
 
 namespace WELNEVEL.OSOSPlugin
 {
@@ -1129,6 +1131,12 @@ namespace WELNEVEL.OSOSPlugin
                                             var graphic = _mapVisualizer?.CreateOrUpdateGraphic(guid, geom,
                                                 drawingObject?.Symbol,
                                                 "nis", description ?? string.Empty);
+                                            // Kept as on a drawn graphic: its drawing object, and "other" when it takes a label.
+                                            if (graphic != null)
+                                            {
+                                                graphic.Attributes["drawingObject"] = drawingObject;
+                                                graphic.Attributes["type"] = drawingObject?.IsLabelable == true ? "other" : string.Empty;
+                                            }
                                             existUuids.Add(idGraphic);
                                             // AddLabel reads its text from this property and
                                             // clears it afterwards. Setting it here, with a
@@ -1563,16 +1571,15 @@ namespace WELNEVEL.OSOSPlugin
         /// Works out the offset that would snap a point to one decimal place. For example, X =
         /// 123.4567 rounds to 123.5, giving dx = 0.0433.
         /// </summary>
-        private void RoundPoint(MapPoint point)
+        private MapPoint RoundPoint(MapPoint point)
         {
             double x = Math.Round(point.X, 1);
             double y = Math.Round(point.Y, 1);
 
             double dx = x - point.X;
             double dy = y - point.Y;
-            // GeometryEngine.Move returns a new geometry and the result is discarded here. The
-            // point passed in is not changed by this call.
-            GeometryEngine.Move(point, dx, dy);
+            // GeometryEngine.Move returns a new geometry; the point passed in is not changed.
+            return (MapPoint)GeometryEngine.Move(point, dx, dy);
         }
 
         /// <summary>
@@ -1635,22 +1642,23 @@ namespace WELNEVEL.OSOSPlugin
 
                 // Rounds every vertex to 0.1 map units after simplification, so the stored
                 // coordinates have at most one decimal place.
+                var roundedParts = new List<List<MapPoint>>();
                 foreach (var part in polygon.Parts)
                 {
+                    roundedParts.Add(new List<MapPoint>());
                     foreach (var point in part.Points)
                     {
-                        RoundPoint(point);
+                        roundedParts[^1].Add(RoundPoint(point));
                     }
                 }
 
-                return polygon;
+                return new Polygon(roundedParts, polygon.SpatialReference);
             }
 
             var mapPoint = geometry as MapPoint;
             if (mapPoint != null)
             {
-                RoundPoint(mapPoint);
-                return mapPoint;
+                return RoundPoint(mapPoint);
             }
 
             var polyline = geometry as Polyline;
@@ -1695,15 +1703,17 @@ namespace WELNEVEL.OSOSPlugin
                     }
                 }
 
+                var roundedParts = new List<List<MapPoint>>();
                 foreach (var part in polyline.Parts)
                 {
+                    roundedParts.Add(new List<MapPoint>());
                     foreach (var point in part.Points)
                     {
-                        RoundPoint(point);
+                        roundedParts[^1].Add(RoundPoint(point));
                     }
                 }
 
-                return polyline;
+                return new Polyline(roundedParts, polyline.SpatialReference);
             }
 
             return null;

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
 using WELNEVEL.GisCore;
-using WELNEVEL.GisCore.InteractiveGraphics;
 using WELNEVEL.GisCore.PluginComponents;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.InfoLayerPlugin.Models;

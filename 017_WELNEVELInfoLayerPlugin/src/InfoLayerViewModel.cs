@@ -24,6 +24,7 @@ using Microsoft.Extensions.Logging.Abstractions;
 using Newtonsoft.Json;
 using TelerikUtils.PredefinedDialogs;
 using WELNEVEL.Commons.Extensions;
+using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.Commons.Utils.ThrottleTimer;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore;
@@ -37,7 +38,6 @@ using WELNEVEL.InfoLayerPlugin.Graphics;
 using WELNEVEL.InfoLayerPlugin.Models;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Esri.ArcGISRuntime.Mapping.Renderers;
 
 #endregion
 
@@ -170,13 +170,12 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
     public Task<Dictionary<string, List<Dictionary<string, string>>>> GetInfoResultsAsync(MapPoint position,
         List<string> infoLayerIds, CancellationToken token)
     {
-        // These tasks are created but never started, so awaiting them does not complete.
-        return new Task<Dictionary<string, List<Dictionary<string, string>>>>(() => []);
+        return Task.Run<Dictionary<string, List<Dictionary<string, string>>>>(() => []);
     }
 
     public Task<Dictionary<string, string>> GetNearestInfoAsync(double x, double y)
     {
-        return new Task<Dictionary<string, string>>(() => []);
+        return Task.Run<Dictionary<string, string>>(() => []);
     }
 
     public event EventHandler? InfoLayersChanged;

@@ -7,7 +7,6 @@ using WELNEVEL.AutoNoticePlugin.Model;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.GisCore.CommonProperties;
 using WELNEVEL.GisCore.InfoSqlUtils.Model;
-using WELNEVEL.GisCore.Localization;
 
 namespace WELNEVEL.AutoNoticePlugin;
 

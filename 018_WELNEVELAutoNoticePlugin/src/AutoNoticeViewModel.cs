@@ -17,7 +17,6 @@ using WELNEVEL.Commons.Utils.ThrottleTimer;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore.InfoSqlUtils;
 using WELNEVEL.GisCore.InfoSqlUtils.Model;
-using WELNEVEL.GisCore.Localization;
 using WELNEVEL.GisCore.PluginInterfaces;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.PluginInterfaces.Models;
@@ -68,6 +67,10 @@ public class AutoNoticeViewModel : IPartImportsSatisfiedNotification, INotifyPro
         {
             await EvaluateNotice();
         });
+        // The ribbon toggle turns the notices on and off.
+        (_serviceProvider.GetService<MenuItems.AutoNoticeToggleButton>()?.Control as Telerik.Windows.Controls.RadRibbonToggleButton)?.SetBinding(
+            System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty,
+            new System.Windows.Data.Binding(nameof(AutoNoticePluginProperties.EnabledAutoNotice)) { Source = _properties, Mode = System.Windows.Data.BindingMode.TwoWay });
     }
 
     private void PropertiesUpdated()
@@ -123,7 +126,7 @@ public class AutoNoticeViewModel : IPartImportsSatisfiedNotification, INotifyPro
         // Only the first incident is evaluated; with none present, the callout is hidden.
         var positionObject = _positionObjects?.FirstOrDefault(o => o?.Type == PositionObjectType.Incident);
 
-        if (positionObject is null)
+        if (positionObject is null || !_properties.EnabledAutoNotice)
         {
             _mapPlugin.HideCallout();            
             return;

@@ -14,7 +14,6 @@ using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.InfoSqlUtils;
 using WELNEVEL.GisCore.InfoSqlUtils.Model;
-using WELNEVEL.GisCore.PluginInterfaces.View;
 using WELNEVEL.GisCore.ScrutorInterfaces;
 using Telerik.Windows;
 using Telerik.Windows.Controls.TreeView;

@@ -10,7 +10,6 @@ using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.ScrutorInterfaces;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore.CommonProperties;
-using WELNEVEL.GisCore.CommonProperties.Tools;
 using Esri.ArcGISRuntime.UI.Controls;
 using WELNEVEL.MeasureToolsPlugin.Model;
 using WELNEVEL.MeasureToolsPlugin.Buttons;

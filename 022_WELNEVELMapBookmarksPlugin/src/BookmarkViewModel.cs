@@ -9,7 +9,7 @@ using System.Windows.Media;
 using Microsoft.Extensions.DependencyInjection;
 using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
-using WELNEVEL.Commons.Utils.MessageBoxHelper;
+using MessageBoxHelper = TelerikUtils.PredefinedDialogs.RadWindowHelper;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.PluginInterfaces;

@@ -17,7 +17,7 @@ using Telerik.Windows.Controls;
 using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.Commons.Utils;
-using WELNEVEL.Commons.Utils.MessageBoxHelper;
+using MessageBoxHelper = TelerikUtils.PredefinedDialogs.RadWindowHelper;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.PluginInterfaces;

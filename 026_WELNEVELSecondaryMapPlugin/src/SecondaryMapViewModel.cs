@@ -171,6 +171,9 @@ namespace WELNEVEL.SecondaryMapPlugin
             // A fresh options object replaces the XAML one that had rotation switched off.
             MapView.InteractionOptions = new MapViewInteractionOptions();
 
+            MapView.MouseMove += (sender, e) => MapMouseMove?.Invoke(MapView.ScreenToLocation(e.GetPosition(MapView)), e);
+            MapView.MouseLeave += (sender, e) => MapMouseLeave?.Invoke(sender, e);
+
             //Toto je neco jako zoom to full extent
             MapView.SetViewpoint(new Viewpoint(new MapPoint(-682470, -1089495, SpatialReference.Create(5514)), 2000000));
         }
@@ -180,7 +183,7 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// </summary>
         public double GetActualHeight()
         {
-            return 0;
+            return MapView.ActualHeight;
         }
 
         /// <summary>
@@ -188,7 +191,7 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// </summary>
         public double GetActualWidth()
         {
-            return 0;
+            return MapView.ActualWidth;
         }
    
         /// <summary>
@@ -198,12 +201,12 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// <returns>Souradnice bodu v ScreenCoordinates</returns>
         public Point GetScreenPoint(MapPoint point)
         {
-            return new Point();
+            return MapView.LocationToScreen(point);
         }
 
         public System.Windows.Controls.Canvas GetTopDrawingCanvas()
         {
-            return null;
+            return _mapControl.TopCanvas;
         }
 
         /// <summary>
@@ -216,13 +219,13 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// </summary>
         public bool IsShowMaptip()
         {
-            return false;
+            return IsActive && MapView.IsMouseOver;
         }
 
         /// <summary>
         /// Kolekce mapovych vrstev, ktere jsou primo vykreslene v mape
         /// </summary>
-        public LayerCollection Layers { get; }
+        public LayerCollection Layers => MapView.Map?.OperationalLayers;
 
         public event MouseEventHandler MapMouseLeave;
 
@@ -286,10 +289,15 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// <param name="groupLayer">Group layer, ktera se vlozi jako operational layer</param>
         public void RegisterMapLayers(GroupLayer groupLayer)
         {
+            MapView.Map.OperationalLayers.Add(groupLayer);
         }
 
         public void RegisterTimeSliderLayer(Esri.ArcGISRuntime.Mapping.Layer timeSliderGroupLayer, FrameworkElement timeSliderControl)
         {
+            // The slider sits under the layer panels, one at a time.
+            MapView.Map.OperationalLayers.Add(timeSliderGroupLayer);
+            _mapControl.TimeSliderGrid.Children.Clear();
+            _mapControl.TimeSliderGrid.Children.Add(timeSliderControl);
         }
 
         /// <summary>
@@ -298,10 +306,26 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// <param name="layerID">Identifikator vrstvy</param>
         public void RemoveDynamicLayer(string layerID)
         {
+            var overlay = MapView.GraphicsOverlays.FirstOrDefault(o => o.Id == layerID);
+            if (overlay != null)
+            {
+                MapView.GraphicsOverlays.Remove(overlay);
+            }
+
+            GraphicsOverlayIndex.Remove(layerID);
+            GraphicsOverlayDisplayNames.Remove(layerID);
+            UpdateLayers();
         }
 
         public void RemoveTimeSliderLayer(string id)
         {
+            var layer = MapView.Map.OperationalLayers.FirstOrDefault(l => l.Id == id);
+            if (layer != null)
+            {
+                MapView.Map.OperationalLayers.Remove(layer);
+            }
+
+            _mapControl.TimeSliderGrid.Children.Clear();
         }
 
         /// <summary>
@@ -310,10 +334,16 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// <param name="timeExtent">Casova definice vstupniho parametru</param>
         public void SetTimeExtent(Esri.ArcGISRuntime.TimeExtent timeExtent)
         {
+            MapView.TimeExtent = timeExtent;
         }
 
+        /// <summary>
+        /// Shows the overlays and layers the map holds now in the panels, topmost first.
+        /// </summary>
         public void UpdateLayers()
         {
+            _mapControl.GraphicsOverlaysListBox.ItemsSource = MapView.GraphicsOverlays.Reverse();
+            _mapControl.RebindMapView();
         }
 
         /// <summary>

@@ -19,11 +19,11 @@ using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.PluginComponents;
 using WELNEVEL.GisCore.PluginInterfaces;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
-using WELNEVEL.GisCore.Properties;
 using WELNEVEL.MeteoAlarmPlugin.Convertors;
 using WELNEVEL.MeteoAlarmPlugin.MenuItems;
 using WELNEVEL.MeteoAlarmPlugin.MenuItems.MeteoAlarmButtons;
 using WELNEVEL.MeteoAlarmPlugin.Model;
+using BooleanToVisibilityConverter = System.Windows.Controls.BooleanToVisibilityConverter;
 
 namespace WELNEVEL.MeteoAlarmPlugin;
 

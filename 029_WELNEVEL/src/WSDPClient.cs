@@ -3,7 +3,7 @@
 #pragma warning disable CA1062
 
 using System;
-
+namespace WELNEVEL.WSDPPlugin;
 
 /// <remarks/>
 [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "4.6.1055.0")]

@@ -113,7 +113,7 @@ namespace WELNEVEL.AgrEditPlugin
             set
             {
                 _selectedFeatureLayer = value;
-                PropertyChanged.Raise(() => IsShow);
+                PropertyChanged.Raise(() => SelectedFeatureLayer);
             }
         }
 

@@ -10,7 +10,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.DependencyInjection;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.Commons.Utils.WPF;
-using WELNEVEL.ConfigurationLoaderPlugin.Converters;
+using WPFAppCommonClasses.Converters;
 using WELNEVEL.ConfigurationLoaderPlugin.MenuItems;
 using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.CommonProperties;

@@ -61,7 +61,7 @@ namespace WELNEVEL.JalnoRio
 
             // Ctrl+Tab runs the same switch as the ribbon button, so both paths share one
             // implementation.
-            _shortcutManager.RegisterShortcut(Key.Tab, ModifierKeys.Control, SwitchBasemapImp, "Přepnutí podkladu", ControlType.TileLayer);
+            _shortcutManager.RegisterShortcut(Key.Tab, ModifierKeys.Control, SwitchBasemapImp, "Přepnutí podkladu");
         }
 
 

@@ -109,6 +109,8 @@ public partial class MapControl : IPluginWindow, IPartImportsSatisfiedNotificati
         // depend on this running first.
         Model = _serviceProvider.GetService<MapViewModel>()!;
         OverViewMapViewModel = _serviceProvider.GetService<OverviewMapViewModel>()!;
+        // The scale box binds to Model, which is set only now.
+        PropertyChanged.Raise(() => Model);
 
         _shortcutManager.RegisterShortcut(Key.M, ModifierKeys.Control,
             () =>

@@ -1,12 +1,22 @@
 using Microsoft.Extensions.DependencyInjection;
 using System;
+using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Media.Imaging;
+using Esri.ArcGISRuntime.Geometry;
+using Microsoft.Win32;
 using Telerik.Windows.Controls;
+using Telerik.Windows.Documents.Fixed.FormatProviders.Pdf;
+using Telerik.Windows.Documents.Fixed.Model;
+using Telerik.Windows.Documents.Fixed.Model.Editing;
+using Telerik.Windows.Documents.Fixed.Model.Extensions;
 using TelerikUtils.PredefinedDialogs;
 using WELNEVEL.JalnoRio.MenuItems;
+using WELNEVEL.JalnoRio.MenuItems.ExportMap;
 using WELNEVEL.JalnoRio.Properties;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore;
@@ -32,6 +42,7 @@ namespace WELNEVEL.JalnoRio
         private IOverviewMapPlugin _overviewMapPlugin;
         private FastSwitchMapViewModel _fastSwitchMapViewModel;
         private MapRendering.MapRenderingViewModel _mapRenderingViewModel;
+        private RadRibbonToggleButton _zoomInButton;
 
         public MapPlugin( MapControl mapWindow, IServiceProvider serviceProvider )
         {
@@ -206,16 +217,89 @@ namespace WELNEVEL.JalnoRio
                 } );
             }
 
+            if ( ControlManager.GetMenuControl( typeof( ExportMapDropDownRibbonButton ) ) is ExportMapDropDownRibbonButton exportMapButton )
+            {
+                exportMapButton.ExportToImage.Click += ( s, e ) => ExportMap( "png" );
+                exportMapButton.ExportToPdf.Click += ( s, e ) => ExportMap( "pdf" );
+                exportMapButton.ExportToClipboard.Click += ( s, e ) => ExportMap( null );
+            }
+
             // Runs after all ribbon controls are wired.
             _fastSwitchMapViewModel.Initialized();
         }
 
+        /// <summary>
+        /// While the button is checked, each click on the map zooms in twice around the clicked point; another
+        /// map tool taking over unchecks it.
+        /// </summary>
         private void ZoomInByCursor( RadRibbonToggleButton zoomInButton )
         {
+            _zoomInButton = zoomInButton;
+            _mapPlugin.MapMouseClick -= ZoomInOnMapMouseClick;
+            _mapPlugin.MapToolActivate -= ZoomInOnMapToolActivate;
+            if ( zoomInButton.IsChecked != true )
+            {
+                return;
+            }
+            _mapPlugin.SetToolActive( nameof( ZoomInByCursor ), false );
+            _mapPlugin.MapMouseClick += ZoomInOnMapMouseClick;
+            _mapPlugin.MapToolActivate += ZoomInOnMapToolActivate;
         }
 
+        private void ZoomInOnMapMouseClick( MapPoint mapPoint, Point position, MouseButtonEventArgs e )
+        {
+            if ( mapPoint != null )
+            {
+                _mapPlugin.MapView.SetViewpointCenterAsync( mapPoint, _mapPlugin.GetScale() / 2 );
+            }
+        }
+
+        private void ZoomInOnMapToolActivate( string sender, bool changeCursor )
+        {
+            _zoomInButton.IsChecked = false;
+            ZoomInByCursor( _zoomInButton );
+        }
+
+        /// <summary>
+        /// Clustering is the feature reduction of the overlays that have one; without it every graphic is shown.
+        /// </summary>
         private void SetMapClustering( bool isChecked )
         {
+            foreach ( var overlay in _mapPlugin.MapView.GraphicsOverlays.Where( o => o.FeatureReduction != null ) )
+            {
+                overlay.FeatureReduction.IsEnabled = isChecked;
+            }
+        }
+
+        /// <summary>
+        /// The visible map as an image: to the clipboard (no format), or saved as PNG or PDF.
+        /// </summary>
+        private async void ExportMap( string format )
+        {
+            var image = await _mapPlugin.ExportMapScreenshot( ( int ) _mapPlugin.MapView.ActualWidth, ( int ) _mapPlugin.MapView.ActualHeight, 96 );
+            if ( format == null )
+            {
+                Clipboard.SetImage( image );
+                return;
+            }
+            var dialog = new SaveFileDialog { FileName = "mapa", DefaultExt = format, Filter = $"{format} (*.{format})|*.{format}" };
+            if ( dialog.ShowDialog() != true )
+            {
+                return;
+            }
+            using var stream = File.Create( dialog.FileName );
+            if ( format == "png" )
+            {
+                var encoder = new PngBitmapEncoder();
+                encoder.Frames.Add( BitmapFrame.Create( image ) );
+                encoder.Save( stream );
+                return;
+            }
+            var document = new RadFixedDocument();
+            var page = document.Pages.AddPage();
+            page.Size = new Size( image.Width, image.Height );
+            new FixedContentEditor( page ).DrawImage( image.ToImageSource() );
+            new PdfFormatProvider().Export( document, stream );
         }
 
         private void RefreshExtent()

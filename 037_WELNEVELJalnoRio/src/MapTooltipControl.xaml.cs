@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Resources;
 using System.Windows.Controls;
-using WELNEVEL.GisCore.Properties;
 
 namespace WELNEVEL.JalnoRio
 {

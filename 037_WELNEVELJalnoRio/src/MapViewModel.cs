@@ -15,7 +15,6 @@ using Esri.ArcGISRuntime.UI.Controls;
 using Microsoft.Extensions.Logging;
 using WELNEVEL.JalnoRio.Public;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
-using WELNEVEL.Commons.Helpers;
 using WELNEVEL.GisCore.PluginInterfaces;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.ScrutorInterfaces;

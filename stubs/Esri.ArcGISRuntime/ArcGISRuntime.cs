@@ -13,3 +13,5 @@ public class TimeExtent
 }
 
 public enum LoadStatus { Loaded, FailedToLoad }
+
+public enum UnitSystem { Metric }

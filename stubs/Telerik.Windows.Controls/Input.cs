@@ -12,9 +12,11 @@ public class RadComboBoxItem : ComboBoxItem { }
 
 public class RadToggleButton : ToggleButton { }
 
+public class RadRadioButton : RadioButton { }
+
 public class RadExpander : Expander { }
 
-public class RadMenuItem : MenuItem { }
+public partial class RadMenuItem : MenuItem { }
 
 public class RadOrderedWrapPanel : WrapPanel { }
 

@@ -4,12 +4,12 @@ using System.Windows.Controls;
 
 namespace Telerik.Windows.Controls;
 
-public class RadTreeView : TreeView
+public partial class RadTreeView : System.Windows.Controls.TreeView
 {
     protected override DependencyObject GetContainerForItemOverride() => new RadTreeViewItem();
 }
 
-public class RadTreeViewItem : TreeViewItem
+public partial class RadTreeViewItem : TreeViewItem
 {
     protected override DependencyObject GetContainerForItemOverride() => new RadTreeViewItem();
 }

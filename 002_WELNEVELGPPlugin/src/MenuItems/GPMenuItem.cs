@@ -15,7 +15,7 @@ namespace WELNEVEL.GPPlugin.MenuItems
             return new MenuControlRegistration
             {
                 Path = "HomeRibbonTab/RouteActionsRibbonGroup/",
-                MenuType = MenuControlType.Button,
+                MenuType = MenuControlType.MapContextMenu,
                 Index = 90,
             };
         }

@@ -6,5 +6,8 @@ namespace WELNEVEL.CatalogModel.Model.ArcGISServerModel;
 public enum GPDirection
 {
     EsriGPParameterDirectionInput,
-    EsriGPParameterDirectionOutput
+    EsriGPParameterDirectionOutput,
+
+    // Name the callers use.
+    Input = EsriGPParameterDirectionInput
 }

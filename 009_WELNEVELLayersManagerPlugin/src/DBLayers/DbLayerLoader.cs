@@ -5,10 +5,6 @@ using Envelope = Esri.ArcGISRuntime.Geometry.Envelope;
 using SQLDBType = WELNEVEL.GisCore.PluginInterfaces.SQLLayer.SQLDBType;
 using System.Collections.Generic;
 using WELNEVEL.CatalogModel.Model.SQLLayerModel;
-using WELNEVEL.GisCore.Catalog.Environment.DB_Connectors;
-using WELNEVEL.GisCore.Catalog.Services;
-using WELNEVEL.GisCore.DB_Connectors;
-using WELNEVEL.GisCore.DbHelpers.Dao;
 
 namespace WELNEVEL.LayersManagerPlugin.DBLayers;
 /// <summary>

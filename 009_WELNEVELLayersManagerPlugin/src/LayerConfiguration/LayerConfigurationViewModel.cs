@@ -21,8 +21,9 @@ using WELNEVEL.CatalogModel.Model.XML;
 using WELNEVEL.Commons.EsriUtils;
 using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.Commons.Extensions.StringExtensions;
-using WELNEVEL.Commons.Utils.MessageBoxHelper;
+using MessageBoxHelper = TelerikUtils.PredefinedDialogs.RadWindowHelper;
 using WELNEVEL.Commons.Utils.WPF;
+using WELNEVEL.LayersManagerPlugin.DBLayers;
 using WELNEVEL.LayersManagerPlugin.LayerProperties;
 using WELNEVEL.LayersManagerPlugin.Security;
 using Esri.ArcGISRuntime.Http;
@@ -473,6 +474,26 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
                 LogLayer(arcGisServerVectorLayer.Url, layer.Id, layer.GetType().Name);
             }
 
+            // Point sources: their points are read into a layer that reloads them as the map moves.
+            if (layerObject is SQLLayer sqlLayer)
+            {
+                layer = await DbPointLayer.CreateAsync(sqlLayer, _mapPlugin);
+            }
+
+            if (layerObject is JSONLayer jsonLayer)
+            {
+                layer = await DbPointLayer.CreateAsync(jsonLayer, _mapPlugin);
+            }
+
+            if (layerObject is XMLLayer xmlLayer)
+            {
+                layer = await DbPointLayer.CreateAsync(xmlLayer, _mapPlugin);
+            }
+
+            if (layerObject is GeoRSSService geoRssService)
+            {
+                layer = await DbPointLayer.CreateAsync(geoRssService, _mapPlugin);
+            }
 
             return layer;
         }

@@ -19,7 +19,7 @@ using WELNEVEL.GisCore.PluginInterfaces.Map;
 
 namespace WELNEVEL.LayersManagerPlugin.MapJson;
 
-public partial class MapConfigJsonWindow : UserControl, IPluginWindow
+public partial class MapConfigJsonWindow : UserControl, IPluginWindow, IPartImportsSatisfiedNotification
 {
     private readonly IServiceProvider _serviceProvider;
     private MapJsonViewModel _mapJsonViewModel;

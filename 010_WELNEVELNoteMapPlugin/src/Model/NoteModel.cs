@@ -1,6 +1,5 @@
 using Esri.ArcGISRuntime.Geometry;
 using System;
-using WELNEVEL.Commons.EsriUtils.GeoJSONExtensions;
 
 namespace WELNEVEL.NoteMapPlugin.Model
 {

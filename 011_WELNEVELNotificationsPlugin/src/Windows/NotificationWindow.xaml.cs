@@ -12,7 +12,7 @@ namespace WELNEVEL.NotificationsPlugin.Windows
     /// <summary>
     /// Interaction logic for NotificationWindow.xaml
     /// </summary>
-    public partial class NotificationWindow : UserControl, IPluginWindow, IPartImportsSatisfiedNotification
+    public partial class NotificationWindow : UserControl, IPartImportsSatisfiedNotification
     {
         /// <summary>
         /// The view model is taken from the provider in OnImportsSatisfied and not in the

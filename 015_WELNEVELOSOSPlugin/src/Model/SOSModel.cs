@@ -275,6 +275,8 @@ public class SOSModel :INotifyPropertyChanged
         if (geometry != null && geometry.IsEmpty == false)
         {
             var graphic = new Graphic(geometry, _selectedStyle);
+            // The drawing object goes with the graphic (an edited one keeps its own), so its type is sent to NIS.
+            graphic.Attributes["drawingObject"] = _editedGraphics != null && _editedGraphics.Attributes.TryGetValue("drawingObject", out var drawingObject) ? drawingObject : SelectedDrawingObject;
             //Nemusí existovat skupina v této se souřadnicí jde popiska a k nim i vzdálenosti mezi póly
            
             

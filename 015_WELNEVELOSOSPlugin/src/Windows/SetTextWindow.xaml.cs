@@ -1,5 +1,4 @@
 using System.Windows;
-using WELNEVEL.OSOSPlugin.Datagrams;
 
 namespace WELNEVEL.OSOSPlugin.Windows
 {

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
 using Esri.ArcGISRuntime.Mapping;
-using WELNEVEL.InfoLayerPlugin.Proxy;
 
 namespace WELNEVEL.InfoLayerPlugin.Converters;
 
@@ -16,7 +15,7 @@ public class WmsInfoToVisibilityConverter : IValueConverter
             // A WMS layer is visible only when a configured WmsInfo has a Url that matches the
             // layer source string exactly.
             case WmsLayer layer:
-                var wmsInfo = Properties.WmsInfos.FirstOrDefault(x => x.Url == layer.Source.ToString());
+                var wmsInfo = InfoLayerPlugin.Proxy?.Properties?.WmsInfos?.FirstOrDefault(x => x.Url == layer.Source.ToString());
 
                 return wmsInfo != null ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
             default:

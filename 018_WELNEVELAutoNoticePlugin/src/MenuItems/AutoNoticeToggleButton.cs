@@ -3,7 +3,6 @@ using Telerik.Windows.Controls;
 using System;
 using System.Windows.Media.Imaging;
 using System.Windows;
-using WELNEVEL.GisCore.Repositories.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using WELNEVEL.AutoNoticePlugin.Model;

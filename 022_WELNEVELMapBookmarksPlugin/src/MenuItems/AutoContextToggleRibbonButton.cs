@@ -4,6 +4,7 @@ using System.Windows.Media.Imaging;
 
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RibbonView;
+using KeyTipService = Telerik.Windows.Controls.RibbonView.KeyTipService;
 
 using WELNEVEL.GisCore.WindowComponents;
 using Esri.ArcGISRuntime.Geometry;

@@ -23,5 +23,8 @@ namespace WELNEVEL.Commons.Extensions.PropertyChangedExtensions
                 handler(sender, e);
             }
         }
+
+        // The form `this.Raise(PropertyChanged, () => X)`: the same notification, from the owner's side.
+        public static void Raise<T>(this INotifyPropertyChanged owner, PropertyChangedEventHandler handler, Expression<Func<T>> propertyExpression) => handler.Raise(propertyExpression);
     }
 }

@@ -41,6 +41,8 @@ namespace WELNEVEL.SecondaryMapPlugin.Graphics
             DataContext = this;
 
             Properties = properties;
+            // The layer panels bind to Properties, which is set only now.
+            PropertyChanged.Raise(() => Properties);
         }
 
         /// <summary>

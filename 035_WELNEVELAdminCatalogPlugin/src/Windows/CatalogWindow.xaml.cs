@@ -10,18 +10,14 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Animation;
 using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.DragDrop;
-using Telerik.Windows.DragDrop.Behaviors;
-using WELNEVEL.AdminCatalogPlugin.ViewModel;
 using WELNEVEL.CatalogModel.Model;
 using WELNEVEL.CatalogModel.Model.ArcGISServerModel;
 using WELNEVEL.CatalogModel.Model.CatalogSerializeObjects;
-using WELNEVEL.CatalogModel.Model.JSONLayerModel;
 using WELNEVEL.CatalogModel.Model.LocalTileCacheLayerModel;
 using WELNEVEL.CatalogModel.Model.SQLLayerModel;
 using WELNEVEL.CatalogModel.Model.TiledMapServiceLayerModel;
 using WELNEVEL.CatalogModel.Model.WMSModel;
 using WELNEVEL.CatalogModel.Model.WMTSModel;
-using WELNEVEL.CatalogModel.Model.XMLLayerModel;
 using WELNEVEL.GisCore.ScrutorInterfaces;
 using WELNEVEL.GisCore.WindowComponents;
 

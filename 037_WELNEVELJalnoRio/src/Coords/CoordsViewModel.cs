@@ -13,7 +13,6 @@ using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore;
 using WELNEVEL.Commons.EsriUtils.CoordinateUtils;
-using WELNEVEL.GisCore.Injections;
 using WELNEVEL.GisCore.WindowComponents;
 
 namespace WELNEVEL.JalnoRio.Coords;

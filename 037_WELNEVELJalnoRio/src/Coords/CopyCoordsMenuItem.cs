@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using WELNEVEL.Commons.Utils.WPF;
-using WELNEVEL.GisCore.Injections;
 using WELNEVEL.GisCore.WindowComponents;
 
 namespace WELNEVEL.JalnoRio.Coords

@@ -1,7 +1,5 @@
 using Esri.ArcGISRuntime.Data;
-using Esri.ArcGISRuntime.Layouts;
 using Esri.ArcGISRuntime.Mapping;
-using Esri.ArcGISRuntime.Mapping.Events;
 using Esri.ArcGISRuntime.UI.Controls;
 using System.Windows;
 

@@ -155,6 +155,22 @@ public class PublicMapViewModel : IMapPlugin, IPartImportsSatisfiedNotification
 
     public Grid PopupPanel { get; set; }
 
+    /// <summary>
+    /// The internal group gets the id the layer lists filter out; the throttled handlers run on the UI thread.
+    /// </summary>
+    public PublicMapViewModel(IServiceProvider serviceProvider, ILogger<PublicMapViewModel> logger)
+    {
+        _serviceProvider = serviceProvider;
+        _logger = logger;
+        _invokeMapConfigChangedThrottleTimer = new ThrottleTimer(500, InvokeMapConfigChanged_Trottled);
+        _mouseLeftDownThrottleTimer = new ThrottleTimer(100, MapView_MouseLeftDown_Trottled);
+        _mouseMoveThrottleTimer = new ThrottleTimer(200, MapView_MouseMove_Trottled);
+        _viewpointChangedThrottleTimer = new ThrottleTimer(500, MapView_ViewpointChanged_Trottled);
+        InternalGroupLayer = new GroupLayer { Id = InternalLayerExtensions.InternalGroupLayerId };
+        SystemEvents.PowerModeChanged += SystemEvents_PowerModeChanged;
+        SystemEvents.SessionSwitch += SystemEvents_SessionSwitch;
+    }
+
     public async Task ApplyExtent(Envelope extent)
     {
         await MapView.SetViewpointGeometryAsync(extent);
@@ -289,7 +305,7 @@ public class PublicMapViewModel : IMapPlugin, IPartImportsSatisfiedNotification
         catch (Exception ex)
         {
             _logger.LogError(ex, "GetMapJson");
-            _notificationManager?.AddNotification(header: "Chyba exportu mapy", ex.Message, NotificationTypeEnum.Error, NotificationTargetEnum.User);
+            _notificationManager?.AddNotification(caption: "Chyba exportu mapy", ex.Message, NotificationTypeEnum.Error, NotificationTargetEnum.User);
             return "";
         }
         finally
@@ -791,6 +807,7 @@ public class PublicMapViewModel : IMapPlugin, IPartImportsSatisfiedNotification
 
     public void OnImportsSatisfied()
     {
+        _notificationManager = _serviceProvider.GetService<INotificationManager>();
         MapView.MouseDown                               += MapView_MouseDown;
         MapView.MouseLeftButtonDown                     += MapView_MouseLeftButtonDown;
         MapView.MouseDoubleClick                        += MapView_MouseDoubleClick;

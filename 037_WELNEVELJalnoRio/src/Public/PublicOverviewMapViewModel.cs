@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.Commons.Utils.ThrottleTimer;
-using WELNEVEL.Esri.Utils;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.ScrutorInterfaces;
 

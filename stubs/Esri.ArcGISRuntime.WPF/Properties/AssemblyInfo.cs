@@ -4,5 +4,7 @@ using System.Windows.Markup;
 
 [assembly: XmlnsDefinition("http://schemas.esri.com/arcgis/runtime/2013", "Esri.ArcGISRuntime.UI.Controls")]
 [assembly: XmlnsDefinition("http://schemas.esri.com/arcgis/runtime/2013", "Esri.ArcGISRuntime.UI", AssemblyName = "Esri.ArcGISRuntime")]
+[assembly: XmlnsDefinition("http://schemas.esri.com/arcgis/runtime/2013", "Esri.ArcGISRuntime.Mapping", AssemblyName = "Esri.ArcGISRuntime")]
 // The XAML compiler looks core types up in this assembly: forward the ones XAML names.
 [assembly: TypeForwardedTo(typeof(Esri.ArcGISRuntime.UI.GraphicsOverlay))]
+[assembly: TypeForwardedTo(typeof(Esri.ArcGISRuntime.Mapping.ArcGISSublayer))]

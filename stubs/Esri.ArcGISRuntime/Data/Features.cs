@@ -1,16 +1,16 @@
 // Stand-in for the Esri ArcGIS Maps SDK: features and feature tables; service tables ask no server.
 namespace Esri.ArcGISRuntime.Data;
 
-public interface GeoElement
+public partial interface GeoElement
 {
 }
 
-public class Feature : GeoElement
+public partial class Feature : GeoElement
 {
     public Geometry.Geometry Geometry { get; set; }
 }
 
-public abstract class FeatureTable
+public abstract partial class FeatureTable
 {
 }
 

@@ -12,7 +12,7 @@ public enum GeometryType
 }
 
 /// <summary>Immutable geometry; keeps the coordinates and spatial reference it is given.</summary>
-public abstract class Geometry
+public abstract partial class Geometry
 {
     protected Geometry(SpatialReference spatialReference)
     {

@@ -29,7 +29,7 @@ public sealed class Polyline : Multipart
     {
     }
 
-    public Polyline(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference)
+    public Polyline(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference = null)
         : base(parts, spatialReference)
     {
     }
@@ -45,7 +45,7 @@ public sealed class Polygon : Multipart
     {
     }
 
-    public Polygon(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference)
+    public Polygon(IEnumerable<IEnumerable<MapPoint>> parts, SpatialReference spatialReference = null)
         : base(parts, spatialReference)
     {
     }

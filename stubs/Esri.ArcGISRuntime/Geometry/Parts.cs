@@ -47,6 +47,8 @@ public sealed class ReadOnlyPart : IReadOnlyList<Segment>
 
     public int PointCount => Points.Count;
 
+    public MapPoint StartPoint => Points.FirstOrDefault();
+
     public int Count => Math.Max(0, Points.Count - 1);
 
     public Segment this[int index] => new LineSegment(Points[index], Points[index + 1]);

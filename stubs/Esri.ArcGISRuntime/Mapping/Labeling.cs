@@ -3,7 +3,7 @@ using Esri.ArcGISRuntime.Symbology;
 
 namespace Esri.ArcGISRuntime.Mapping.Labeling;
 
-public enum LabelingPlacement { PointBelowCenter }
+public enum LabelingPlacement { PointBelowCenter, PointCenterCenter }
 
 public abstract class LabelExpression
 {

@@ -11,11 +11,11 @@ public class LoadStatusEventArgs : EventArgs
     public LoadStatus Status { get; init; }
 }
 
-public abstract class Layer
+public abstract partial class Layer
 {
     public string Id { get; set; }
     public string Name { get; set; }
-    public bool IsVisible { get; set; } = true;
+    public bool IsVisible { get => _isVisible; set { _isVisible = value; OnPropertyChanged(nameof(IsVisible)); } }
     public double Opacity { get; set; } = 1;
     public bool ShowInLegend { get; set; } = true;
 
@@ -30,11 +30,11 @@ public class LayerCollection : ObservableCollection<Layer>
 {
 }
 
-public class GroupLayer : Layer
+public partial class GroupLayer : Layer
 {
 }
 
-public class FeatureLayer : Layer
+public partial class FeatureLayer : Layer
 {
     public FeatureLayer(Uri featureServiceUri) => FeatureTable = new ServiceFeatureTable(featureServiceUri);
 
@@ -48,41 +48,41 @@ public class RasterLayer : Layer
     public Raster Raster { get; }
 }
 
-public class ArcGISTiledLayer(Uri source) : Layer
+public partial class ArcGISTiledLayer(Uri source) : Layer
 {
-    public Uri Source { get; } = source;
+    public Uri Source { get; set; } = source;
 }
 
-public class ArcGISVectorTiledLayer(Uri source) : Layer
+public partial class ArcGISVectorTiledLayer(Uri source) : Layer
 {
-    public Uri Source { get; } = source;
+    public Uri Source { get; set; } = source;
 }
 
-public class ArcGISMapImageLayer(Uri source) : Layer
+public partial class ArcGISMapImageLayer(Uri source) : Layer
 {
-    public Uri Source { get; } = source;
+    public Uri Source { get; set; } = source;
 
     // The service is not asked, so no sublayer is known.
     public IReadOnlyList<ArcGISSublayer> Sublayers { get; } = [];
 }
 
-public abstract class ArcGISSublayer
+public abstract partial class ArcGISSublayer
 {
     public long Id { get; set; }
     public bool IsVisible { get; set; } = true;
 }
 
-public class ArcGISMapImageSublayer : ArcGISSublayer
+public partial class ArcGISMapImageSublayer : ArcGISSublayer
 {
     public Renderer Renderer { get; set; }
 }
 
-public class WmsLayer(Uri source, IEnumerable<string> layerNames) : Layer
+public partial class WmsLayer(Uri source, IEnumerable<string> layerNames) : Layer
 {
     public Uri Source { get; } = source;
 }
 
-public class WmtsLayer(Uri source, string layerId, string tileMatrixSetId) : Layer
+public partial class WmtsLayer(Uri source, string layerId, string tileMatrixSetId) : Layer
 {
     public Uri Source { get; } = source;
 }

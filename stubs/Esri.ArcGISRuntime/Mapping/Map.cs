@@ -1,6 +1,6 @@
 // Stand-in for the Esri ArcGIS Maps SDK: the map; nothing is drawn.
 namespace Esri.ArcGISRuntime.Mapping;
 
-public class Map
+public partial class Map
 {
 }

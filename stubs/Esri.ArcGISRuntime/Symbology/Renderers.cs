@@ -3,6 +3,7 @@ namespace Esri.ArcGISRuntime.Symbology;
 
 public abstract class Renderer
 {
+    public Renderer Clone() => (Renderer)MemberwiseClone();
 }
 
 public class SimpleRenderer(Symbol symbol) : Renderer

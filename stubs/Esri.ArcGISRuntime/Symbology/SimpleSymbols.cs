@@ -3,17 +3,17 @@ using System.Drawing;
 
 namespace Esri.ArcGISRuntime.Symbology;
 
-public enum SimpleMarkerSymbolStyle { Circle, Diamond, X }
+public enum SimpleMarkerSymbolStyle { Circle, Diamond, X, Cross, Square, Triangle }
 
 public enum SimpleLineSymbolStyle { Solid, Dash, DashDot, DashDotDot, Dot, ShortDash, ShortDot }
 
-public enum SimpleFillSymbolStyle { Solid, Null }
+public enum SimpleFillSymbolStyle { Solid, Null, ForwardDiagonal, DiagonalCross, BackwardDiagonal }
 
-public enum HorizontalAlignment { Left }
+public enum HorizontalAlignment { Left, Center, Right }
 
-public enum VerticalAlignment { Middle, Top, Center = Middle }
+public enum VerticalAlignment { Middle, Top, Baseline, Center = Middle }
 
-public enum FontWeight { Normal }
+public enum FontWeight { Normal, Bold }
 
 public class SimpleMarkerSymbol : MarkerSymbol
 {
@@ -46,8 +46,12 @@ public class SimpleLineSymbol(SimpleLineSymbolStyle style, Color color, double w
     public SimpleLineSymbolStyle Style { get; set; } = style;
 }
 
-public class SimpleFillSymbol(SimpleFillSymbolStyle style, Color color, SimpleLineSymbol outline) : Symbol
+public class SimpleFillSymbol(SimpleFillSymbolStyle style, Color color, SimpleLineSymbol outline) : FillSymbol
 {
+    public SimpleFillSymbol() : this(SimpleFillSymbolStyle.Solid, Color.Empty, null)
+    {
+    }
+
     public SimpleFillSymbolStyle Style { get; set; } = style;
     public Color Color { get; set; } = color;
     public SimpleLineSymbol Outline { get; set; } = outline;

@@ -4,12 +4,16 @@ using Esri.ArcGISRuntime.UI;
 
 namespace Esri.ArcGISRuntime.Symbology;
 
-public abstract class Symbol
+public abstract partial class Symbol
 {
     public Symbol Clone() => (Symbol)MemberwiseClone();
 }
 
 public abstract class MarkerSymbol : Symbol
+{
+}
+
+public abstract class FillSymbol : Symbol
 {
 }
 

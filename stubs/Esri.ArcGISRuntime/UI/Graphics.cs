@@ -7,7 +7,7 @@ using Esri.ArcGISRuntime.Symbology;
 
 namespace Esri.ArcGISRuntime.UI;
 
-public class Graphic : GeoElement
+public partial class Graphic : GeoElement
 {
     public Graphic()
     {
@@ -24,11 +24,11 @@ public class Graphic : GeoElement
     public int ZIndex { get; set; }
 }
 
-public class GraphicCollection : ObservableCollection<Graphic>
+public partial class GraphicCollection : ObservableCollection<Graphic>
 {
 }
 
-public class GraphicsOverlay
+public partial class GraphicsOverlay
 {
     public GraphicCollection Graphics { get; } = new();
     public string Id { get; set; }

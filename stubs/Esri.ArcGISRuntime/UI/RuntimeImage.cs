@@ -1,7 +1,7 @@
 // Stand-in for the Esri ArcGIS Maps SDK: images for symbols; the bytes are kept, nothing is decoded.
 namespace Esri.ArcGISRuntime.UI;
 
-public class RuntimeImage(byte[] imageData)
+public partial class RuntimeImage(byte[] imageData)
 {
     private readonly byte[] _imageData = imageData;
 }

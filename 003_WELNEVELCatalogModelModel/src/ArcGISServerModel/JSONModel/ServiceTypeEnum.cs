@@ -16,5 +16,9 @@ public enum ServiceTypeEnum
     GeoDataServer,
     NAServer,
     GlobeServer,
-    VectorTileServer
+    VectorTileServer,
+
+    // Names the callers use: a feature service whose layers are listed in its Items; the network analysis service.
+    Server = FeatureServer,
+    NetworkServer = NAServer
 }

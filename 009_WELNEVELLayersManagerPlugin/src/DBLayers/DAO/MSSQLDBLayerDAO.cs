@@ -7,8 +7,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using WELNEVEL.GisCore.DbHelpers;
+using WELNEVEL.GisCore.LogHelpers;
 using WELNEVEL.GisCore.PluginInterfaces;
-using WELNEVEL.Commons.Utils.MessageBoxHelper;
+using MessageBoxHelper = TelerikUtils.PredefinedDialogs.RadWindowHelper;
 using System.ComponentModel.Design.Serialization;
 using WELNEVEL.LayersManagerPlugin.DBLayers.Model;
 
@@ -18,7 +19,7 @@ namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO
   {
     #region Logger
 
-    private static readonly ILogger<MSSQLDBLayerDAO> Logger = GisCoreApplication.GetLoggerFor<MSSQLDBLayerDAO>();
+    private static readonly ILogger<MSSQLDBLayerDAO> Logger = ApplicationLogging.CreateLogger<MSSQLDBLayerDAO>();
 
     #endregion
 

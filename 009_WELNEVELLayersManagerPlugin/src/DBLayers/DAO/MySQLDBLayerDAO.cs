@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using WELNEVEL.GisCore.DbHelpers;
 using WELNEVEL.GisCore.PluginInterfaces;
-using WELNEVEL.Commons.Utils.MessageBoxHelper;
+using MessageBoxHelper = TelerikUtils.PredefinedDialogs.RadWindowHelper;
 using WELNEVEL.LayersManagerPlugin.DBLayers.Model;
 
 namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using Telerik.Windows.Controls;
-using WELNEVEL.Commons.EsriUtils.FormatProviders;
-using WELNEVEL.Commons.Utils.MessageBoxHelper;
-using WELNEVEL.CoreModel;
+using MessageBoxHelper = TelerikUtils.PredefinedDialogs.RadWindowHelper;
 using WELNEVEL.GisCore.DbHelpers;
 using WELNEVEL.GisCore.PluginInterfaces;
 using WELNEVEL.LayersManagerPlugin.DBLayers.Model;

@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using WELNEVEL.Commons.Utils.MessageBoxHelper;
+using MessageBoxHelper = TelerikUtils.PredefinedDialogs.RadWindowHelper;
 using System.Globalization;
 
 namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO

@@ -4,7 +4,7 @@ using System.Windows;
 using WELNEVEL.GisCore.WindowComponents;
 using Telerik.Windows.Controls.RibbonView;
 using Telerik.Windows.Controls;
-using KeyTipService = Telerik.Windows.Controls.KeyTipService;
+using KeyTipService = Telerik.Windows.Controls.RibbonView.KeyTipService;
 
 namespace WELNEVEL.OrGISPlugin.MenuItems.IncidentActionsGroup;
 

@@ -5,6 +5,7 @@ using System.Windows.Media;
 using Newtonsoft.Json;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.GisCore.PluginInterfaces.SQLLayer;
+using WELNEVEL.GisCore.InfoSqlUtils.Model;
 
 namespace WELNEVEL.InfoLayerPlugin.Models.SqlInfos;
 

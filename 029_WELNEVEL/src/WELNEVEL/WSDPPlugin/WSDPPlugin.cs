@@ -353,7 +353,7 @@ namespace WELNEVEL.WSDPPlugin
                 // (0,0) is a sentinel here. If either coordinate is still 0 after the call, no
                 // point is drawn.
                 MapPoint vycisleniPoint = new MapPoint(0,0);
-                id = await _client.GetParcelOrBuildingIdAsync(position,false,vycisleniPoint);
+                id = await _client.GetParcelOrBuildingIdAsync(position,false,p => vycisleniPoint = p);
                 if (vycisleniPoint.X != 0 && vycisleniPoint.Y != 0)
                 {
                     _mapVisualizer?.AddGraphics(new Esri.ArcGISRuntime.UI.Graphic()
@@ -428,7 +428,7 @@ namespace WELNEVEL.WSDPPlugin
                     "Parcela nebyla nalezena v digitální katastrální mapě, hledání bude pokračovat vyhledáním nejbližšího definičního bodu.\nMůže dojít k nepřesnosti !",
                     NotificationTypeEnum.Info, NotificationTargetEnum.EastPane);
                 MapPoint vycisleniPoint = new MapPoint(0,0);
-                id = await _client.GetParcelOrBuildingIdAsync(position,true,vycisleniPoint);
+                id = await _client.GetParcelOrBuildingIdAsync(position,true,p => vycisleniPoint = p);
                 
                 if (vycisleniPoint.X != 0 && vycisleniPoint.Y != 0)
                 {

@@ -3,18 +3,18 @@ using System.Windows.Controls;
 
 namespace Esri.ArcGISRuntime.Toolkit.UI.Controls;
 
-public class Compass : Control
+public partial class Compass : Control
 {
 }
 
-public class Legend : Control
+public partial class Legend : Control
 {
 }
 
-public class PopupViewer : Control
+public partial class PopupViewer : Control
 {
 }
 
-public class ScaleLine : Control
+public partial class ScaleLine : Control
 {
 }

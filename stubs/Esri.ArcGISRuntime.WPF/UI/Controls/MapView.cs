@@ -3,6 +3,6 @@ using System.Windows.Controls;
 
 namespace Esri.ArcGISRuntime.UI.Controls;
 
-public class MapView : Control
+public partial class MapView : GeoView
 {
 }

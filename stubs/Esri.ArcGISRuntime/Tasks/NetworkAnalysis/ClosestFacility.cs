@@ -40,7 +40,7 @@ public class ClosestFacilityRoute
 {
     public Polyline RouteGeometry { get; init; }
     public double TotalLength { get; init; }
-    public double TotalTime { get; init; }
+    public TimeSpan TotalTime { get; init; }
 }
 
 // The facilities solved for; no facility is ranked and no route is found.

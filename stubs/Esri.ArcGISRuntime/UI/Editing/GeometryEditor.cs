@@ -1,6 +1,6 @@
 // Stand-in for the Esri ArcGIS Maps SDK: interactive geometry editing; nothing is edited.
 namespace Esri.ArcGISRuntime.UI.Editing;
 
-public class GeometryEditor
+public partial class GeometryEditor
 {
 }

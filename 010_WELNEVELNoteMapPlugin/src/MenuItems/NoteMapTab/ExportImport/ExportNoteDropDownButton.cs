@@ -6,6 +6,7 @@ using System.Windows.Media.Imaging;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RibbonView;
 using WELNEVEL.GisCore.WindowComponents;
+using KeyTipService = Telerik.Windows.Controls.RibbonView.KeyTipService;
 
 /// <summary>
 /// Export drop-down with one menu item per target format. The items are exposed as properties so

@@ -8,16 +8,12 @@ namespace WELNEVEL.TestPlugin.MapTip;
 #region using
 
 using System;
-using Commons.Extensions.ReflectionExtensions;
 using Esri.ArcGISRuntime.Data;
 using Esri.ArcGISRuntime.Geometry;
 using Esri.ArcGISRuntime.Symbology;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
-using WELNEVEL.GisCore.Ribbon;
-using WELNEVEL.GisCore.WindowComponents.PopupControls;
-using WPF.Modules.Extensions;
 
 #endregion
 

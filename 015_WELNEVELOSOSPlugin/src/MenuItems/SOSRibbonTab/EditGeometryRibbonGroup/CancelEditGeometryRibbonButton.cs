@@ -30,7 +30,7 @@ internal class CancelEditGeometryRibbonButton : MenuControl
             Text = "Zrušit",
             ToolTip = "Ukončí editaci bez uložení změn",
             LargeImage = new BitmapImage(new Uri("/WELNEVEL.OSOSPlugin;component/Images/cancel32.png", UriKind.Relative)),
-            SmallImage = new BitmapImage(new Uri("/WELNEVEL.SOSPlugin;component/Images/cancel16.png", UriKind.Relative)),
+            SmallImage = new BitmapImage(new Uri("/WELNEVEL.OSOSPlugin;component/Images/cancel16.png", UriKind.Relative)),
             Size = Size.Large
         };
         return control;

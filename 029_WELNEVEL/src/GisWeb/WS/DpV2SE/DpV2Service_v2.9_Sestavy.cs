@@ -1,4 +1,4 @@
-namespace GisWeb.WS.DpV2SE
+namespace WELNEVEL.WSDPPlugin
 {
     using System.Xml.Serialization;
 
@@ -32,6 +32,10 @@ namespace GisWeb.WS.DpV2SE
         
         /// <remarks/>
         s,
+        
+        // The names WSDPClient's generation gave the same two points.
+        parcela = p,
+        st_x003F_ba = s,
     }
 
     /// <remarks/>

@@ -458,7 +458,7 @@ namespace WELNEVEL.WSDPPlugin.Client
             return filePath;
         }
 
-        public async Task<long> GetParcelOrBuildingIdAsync(MapPoint position, bool isParcel, MapPoint referencePosition)
+        public async Task<long> GetParcelOrBuildingIdAsync(MapPoint position, bool isParcel, Action<MapPoint> referencePosition)
         {
             long? id = await GenerateInfoAboutPointReportAsync(position, isParcel);
             if (id == null)
@@ -502,7 +502,7 @@ namespace WELNEVEL.WSDPPlugin.Client
             // Both coordinates must parse before the reference position is set.
             if (double.TryParse(reportXml.GetElementsByTagName("SOURADNICE_X")[0]?.InnerText, out double x) &&
                 double.TryParse(reportXml.GetElementsByTagName("SOURADNICE_Y")[0]?.InnerText, out double y))
-                referencePosition = CoordinateNormalizer.ConvertToSjtskAsMapPoint(x, y);
+                referencePosition?.Invoke(CoordinateNormalizer.ConvertToSjtskAsMapPoint(x, y));
 
             // For a parcel, PAR_ID is tried first, then STA_ID. For a building, only STA_ID is
             // read. -1 means no id was found or a step failed.

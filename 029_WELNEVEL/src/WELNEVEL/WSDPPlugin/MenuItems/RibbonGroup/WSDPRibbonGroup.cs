@@ -18,9 +18,8 @@ namespace WELNEVEL.WSDPPlugin.MenuItems.RibbonGroup
         public override FrameworkElement GetRegistrationControl()
         {
             // Name comes from the type name, so it matches the last segment of the path
-            // WSDPRibbonGrid registers under; renaming this class breaks that link. The icon URI
-            // names the WELNEVEL.RENWSDPPlugin assembly rather than the one the grid's images use.
-            RadRibbonGroup group = new RadRibbonGroup { Name = GetType().Name, Header = "Informace z KN", Icon = new BitmapImage(new Uri("/WELNEVEL.RENWSDPPlugin;component/Images/parc16.png", UriKind.Relative)) };
+            // WSDPRibbonGrid registers under; renaming this class breaks that link.
+            RadRibbonGroup group = new RadRibbonGroup { Name = GetType().Name, Header = "Informace z KN", Icon = new BitmapImage(new Uri("/WELNEVEL.WSDPPlugin;component/Images/parc16.png", UriKind.Relative)) };
 
             return group;
         }
