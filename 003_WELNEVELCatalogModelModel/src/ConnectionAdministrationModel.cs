@@ -505,6 +505,9 @@ namespace WELNEVEL.CatalogModel.Model
             WMTSFolder = new TreeFolderObject { Name = "WMTS", ObjectsList = WmtsLayerCollection };
             GeocodeServerFolder = new TreeFolderObject { Name = "GeocodeServer", ObjectsList = GeocodeServerCollection };
             SQLLayerFolder = new TreeFolderObject { Name = "SQL", ObjectsList = SqlLayerCollection };
+            JSONLayerFolder = new TreeFolderObject { Name = "JSON", ObjectsList = JSONLayerCollection };
+            XMLLayerFolder = new TreeFolderObject { Name = "XML", ObjectsList = XMLLayerCollection };
+            GeoRSSLayerFolder = new TreeFolderObject { Name = "GeoRSS", ObjectsList = GeoRSSCollection };
 
 
             //Connections management
@@ -516,7 +519,10 @@ namespace WELNEVEL.CatalogModel.Model
                 GeocodeServerFolder,
                 WMSFolder,
                 WMTSFolder,
-                SQLLayerFolder
+                SQLLayerFolder,
+                JSONLayerFolder,
+                XMLLayerFolder,
+                GeoRSSLayerFolder
             };
 
             // Explicitly no layer under edit in any of the three editable forms.

@@ -82,7 +82,7 @@ namespace WELNEVEL.AdminCatalogPlugin
 
             _currentDispatcher.Invoke(() =>
             {
-                if (_adminCatalogProperties.ArcGisServers.FirstOrDefault(p => p.Equals(server.BaseURL)) == null)
+                if (_adminCatalogProperties.ArcGisServers.FirstOrDefault(p => p.Url?.TrimEnd('/') == server.BaseURL.TrimEnd('/')) == null)
                 {
                     if (!server.BaseURL.Last().Equals('/'))
                     {
@@ -889,7 +889,7 @@ namespace WELNEVEL.AdminCatalogPlugin
             _connectionAdministrationModel = _serviceProvider.GetService<ConnectionAdministrationModel>();
             _adminCatalogProperties = _serviceProvider.GetService<AdminCatalogPluginProperties>();
             _notificationManager = _serviceProvider.GetService<INotificationManager>();
-            _arcGisServerAdministrationWindow = _adminCatalogPlugin.ArcGisServerAdmincistationWindow;
+            _arcGisServerAdministrationWindow = _serviceProvider.GetService<CatalogWindow>();
         }
     }
 }

@@ -177,10 +177,16 @@ namespace WELNEVEL.AdminCatalogPlugin
 
             _adminCatalogProperties.VectorTiledMapServiceList.ForEach(p =>
             {
-                // Vector tiled entries are shown as their serialize objects, not as
-                // VectorTiledServiceLayer instances.
-                var serv = new VectorTiledMapServiceSerializeObject() { Url = p.Url, Alias = p.Alias, GetTokenUrl = p.GetTokenUrl, NetworkCredential = p.NetworkCredential };
+                // Vector tiled entries are shown as VectorTiledServiceLayer, the type the layer manager
+                // builds a layer from and the delete command removes.
+                var serv = new VectorTiledServiceLayer { URL = p.Url, Alias = p.Alias, GetTokenUrl = p.GetTokenUrl, NetworkCredential = p.NetworkCredential };
                 ConnectionAdministrationModel.TileCacheLayersCollection.Add(serv);
+            });
+
+            _adminCatalogProperties.WMSLayerList?.ForEach(p =>
+            {
+                ConnectionAdministrationModel.WmsLayersCollection.Add(p);
+                _wmsLoader.SetWMSRoot(p.SubLayers, p);
             });
 
             if (_adminCatalogProperties.WMTSServicesList == null)
@@ -657,7 +663,7 @@ namespace WELNEVEL.AdminCatalogPlugin
 
         private void DeleteVectorTiledServiceImp(VectorTiledServiceLayer tiledServiceLayer)
         {
-            ConnectionAdministrationModel.VectorTileCacheLayersCollection.Remove(tiledServiceLayer);
+            ConnectionAdministrationModel.TileCacheLayersCollection.Remove(tiledServiceLayer);
             AdminCatalogProperties.VectorTiledMapServiceList.RemoveAll(p => p.Url == tiledServiceLayer.URL);
         }
 
@@ -795,6 +801,18 @@ namespace WELNEVEL.AdminCatalogPlugin
 
             newLayerWindow.ArrayButton.IsChecked = !string.IsNullOrWhiteSpace(ConnectionAdministrationModel.JSONPosition);
             newLayerWindow.ShowDialog();
+        }
+
+        private void ShowNewXmlLayerWindow()
+        {
+            ConnectionAdministrationModel.XMLName = string.Empty;
+            ConnectionAdministrationModel.XMLUrl = string.Empty;
+            ConnectionAdministrationModel.XMLItemPath = string.Empty;
+            ConnectionAdministrationModel.XMLXCoordinate = string.Empty;
+            ConnectionAdministrationModel.XMLYCoordinate = string.Empty;
+            ConnectionAdministrationModel.XMLEditedLayer = null;
+
+            new NewXMLLayerWindow { Owner = Window.GetWindow(ArcGisServerAdmincistationWindow), DataContext = this }.ShowDialog();
         }
 
         private void AddNewXmlLayerImp()
@@ -956,7 +974,7 @@ namespace WELNEVEL.AdminCatalogPlugin
                     _adminCatalogProperties.VectorTiledMapServiceList.Add(p);
 
                     var vtpk = new VectorTiledServiceLayer { URL = p.Url, Alias = p.Url, GetTokenUrl = p.GetTokenUrl, NetworkCredential = p.NetworkCredential };
-                    ConnectionAdministrationModel.VectorTileCacheLayersCollection.Add(vtpk);
+                    ConnectionAdministrationModel.TileCacheLayersCollection.Add(vtpk);
                 });
 
                 catalogObject.WMSLayerCollection.ForEach(p =>
@@ -1091,7 +1109,7 @@ namespace WELNEVEL.AdminCatalogPlugin
                  || _adminCatalogProperties.GeocodeServerList.Any()
                  || _adminCatalogProperties.WMSLayerList.Any()
                  || _adminCatalogProperties.MapServerList.Any()
-                 || _adminCatalogProperties.WMSLayerList.Any()
+                 || _adminCatalogProperties.WMTSServicesList.Any()
                  || _adminCatalogProperties.SQLLayers.Any()
                  || _adminCatalogProperties.JSONLayers.Any()
                  || _adminCatalogProperties.XMLLayers.Any()
@@ -1106,7 +1124,7 @@ namespace WELNEVEL.AdminCatalogPlugin
                 _adminCatalogProperties.GeocodeServerList.Clear();
                 _adminCatalogProperties.MapServerList.Clear();
                 _adminCatalogProperties.WMSLayerList.Clear();
-                _adminCatalogProperties.WMSLayerList.Clear();
+                _adminCatalogProperties.WMTSServicesList.Clear();
                 _adminCatalogProperties.SQLLayers.Clear();
                 _adminCatalogProperties.JSONLayers.Clear();
                 _adminCatalogProperties.XMLLayers.Clear();
@@ -1904,6 +1922,14 @@ namespace WELNEVEL.AdminCatalogPlugin
         }
 
         private ICommand _showNewXmlLayerWindowCmd;
+
+        public ICommand ShowNewXmlLayerWindowCmd
+        {
+            get
+            {
+                return _showNewXmlLayerWindowCmd ?? (_showNewXmlLayerWindowCmd = new RelayCommand(p => ShowNewXmlLayerWindow(), null));
+            }
+        }
 
         private ICommand _addNewXMLLayerCmd;
 

@@ -160,9 +160,9 @@ namespace WELNEVEL.AdminCatalogPlugin
         public void OnImportsSatisfied()
         {
             _adminCatalogPlugin = _serviceProvider.GetService<AdminCatalogPlugin>();
-            _connectionAdministrationModel = _adminCatalogPlugin?.ConnectionAdministrationModel;
-            _arcGisServerAdministrationWindow = _adminCatalogPlugin?.ArcGisServerAdmincistationWindow;
-            _adminCatalogProperties = _adminCatalogPlugin?.AdminCatalogProperties;
+            _connectionAdministrationModel = _serviceProvider.GetService<ConnectionAdministrationModel>();
+            _arcGisServerAdministrationWindow = _serviceProvider.GetService<CatalogWindow>();
+            _adminCatalogProperties = _serviceProvider.GetService<AdminCatalogPluginProperties>();
         }
     }
 }

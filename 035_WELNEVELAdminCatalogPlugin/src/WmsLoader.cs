@@ -461,7 +461,7 @@ namespace WELNEVEL.AdminCatalogPlugin
             _adminCatalogPlugin = _serviceProvider.GetService<AdminCatalogPlugin>();
             // Unlike SqlLoader, there is no null-conditional here, so if the plugin cannot be
             // resolved this throws.
-            _connectionAdministrationModel = _adminCatalogPlugin.ConnectionAdministrationModel;
+            _connectionAdministrationModel = _serviceProvider.GetService<ConnectionAdministrationModel>();
             _arcGisServerAdministrationWindow = _serviceProvider.GetService<CatalogWindow>();
             _adminCatalogProperties = _serviceProvider.GetService<AdminCatalogPluginProperties>();
         }

@@ -5,10 +5,8 @@ using System.Text;
 
 namespace ArcGisTokenService;
 
-/// <summary>
-/// Listens on a free loopback port. For each request the test's answer function gets the form fields of the
-/// posted body and returns the status code and the JSON text of the reply.
-/// </summary>
+// Listens on a free loopback port. For each request the test's answer function gets the form fields of the
+// posted body and returns the status code and the JSON text of the reply.
 public sealed class TokenLoopbackService : IDisposable
 {
     private readonly HttpListener _listener = new();
@@ -29,7 +27,7 @@ public sealed class TokenLoopbackService : IDisposable
 
     public string Url { get; }
 
-    /// <summary>Method, path, content type and form fields of every request received, in order.</summary>
+    // Method, path, content type and form fields of every request received, in order.
     public List<(string Method, string Path, string ContentType, IReadOnlyDictionary<string, string> Form)> Requests { get; } = new();
 
     private async Task ServeAsync()

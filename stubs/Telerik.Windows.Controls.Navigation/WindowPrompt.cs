@@ -5,6 +5,6 @@ public partial class RadWindow
 {
     public bool CanClose { get; set; } = true;
 
-    public static void Prompt(object content, EventHandler<WindowClosedEventArgs> closed) =>
-        Prompt(new DialogParameters { Content = content, Closed = closed });
+    public static void Prompt(object content, EventHandler<WindowClosedEventArgs> closed, string defaultPromptResult = null) =>
+        Prompt(new DialogParameters { Content = content, Closed = closed, DefaultPromptResultValue = defaultPromptResult });
 }

@@ -191,6 +191,13 @@ namespace WELNEVEL.AdminCatalogPlugin.Windows {
             }
         }
 
+        private void DeleteVectorTiledService_OnClick(object sender, RadRoutedEventArgs e) {
+            var o = (sender as RadMenuItem)?.CommandParameter;
+            if (_connectionsAdministrationViewModel.DeleteVectorTiledServiceCmd.CanExecute(o)) {
+                _connectionsAdministrationViewModel.DeleteVectorTiledServiceCmd.Execute(o);
+            }
+        }
+
         private void DeleteTiledService_OnClick(object sender, RadRoutedEventArgs e) {
             var item = sender as RadMenuItem;
             var o = item?.CommandParameter;
