@@ -1262,9 +1262,9 @@ namespace WELNEVEL.NoteMapPlugin
                 }
                 else
                 {
-                    // New graphics take the counter's value and then increment it. The counter
-                    // starts at -1, so the first new graphic gets id -1, the next 0, and so on.
-                    graphicsId = _graphicsId++;
+                    // New graphics increment the counter and take its new value, as imported ones do,
+                    // so a drawing after an import never reuses an imported graphic's id.
+                    graphicsId = ++_graphicsId;
                 }
                 // Attributes are added to a freshly created Graphic, so Add cannot meet a key that
                 // is already present here.

@@ -203,8 +203,9 @@ public class DbPointLayer
         names?.Any() == true ? string.Join("{#NL}", names.Select(n => $"{n}: {{{n}}}")) : null;
 
     /// <summary>
-    /// Items are the children of ItemsAttribute (a JSON path; the root when empty); X and Y are read from the
-    /// item or from its PositionAttribute, and the item's plain values make the map tip.
+    /// Items are the children of ItemsAttribute (a JSON path; the root when empty); X and Y are the item's
+    /// XAttribute and YAttribute, or the first two values of its PositionAttribute array, and the item's plain
+    /// values make the map tip.
     /// </summary>
     public static IEnumerable<DbObject> ReadJson(string json, JSONLayer jsonLayer)
     {
@@ -212,8 +213,9 @@ public class DbPointLayer
         var items = string.IsNullOrWhiteSpace(jsonLayer.ItemsAttribute) ? root : root.SelectToken(jsonLayer.ItemsAttribute);
         return (items?.Children() ?? Enumerable.Empty<JToken>()).OfType<JObject>().Select(item =>
         {
-            var position = string.IsNullOrWhiteSpace(jsonLayer.PositionAttribute) ? item : item.SelectToken(jsonLayer.PositionAttribute);
-            return Create(position?.SelectToken(jsonLayer.XAttribute)?.ToString(), position?.SelectToken(jsonLayer.YAttribute)?.ToString(),
+            var position = string.IsNullOrWhiteSpace(jsonLayer.PositionAttribute) ? null : item.SelectToken(jsonLayer.PositionAttribute) as JArray;
+            return Create((position?.ElementAtOrDefault(0) ?? item.SelectToken(jsonLayer.XAttribute ?? string.Empty))?.ToString(),
+                (position?.ElementAtOrDefault(1) ?? item.SelectToken(jsonLayer.YAttribute ?? string.Empty))?.ToString(),
                 item.Properties().Where(p => p.Value is JValue).Select(p => (p.Name, p.Value.ToString())));
         }).ToList();
     }
