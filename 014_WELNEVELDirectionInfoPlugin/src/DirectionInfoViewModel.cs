@@ -167,6 +167,37 @@ public class DirectionInfoViewModel : ISingletonService, IPartImportsSatisfiedNo
 
     #endregion
 
+    /// <summary>
+    /// Called by DirectionInfoPlugin.Initialized: draws on the map's canvas, builds the expander's
+    /// list, prepares the SaP direction and subscribes to the map and to the settings.
+    /// </summary>
+    public void Initialized()
+    {
+        _parentGrid = _mapPlugin?.GetDrawingCanvas();
+        InitializeControls();
+        SetSAPDirections();
+
+        if (_mapPlugin != null)
+        {
+            _mapPlugin.MapToolActivate += _mapPlugin_MapToolActivate;
+            _mapPlugin.MapPreviewMouseMove += _mapPlugin_MapPreviewMouseMove;
+            _mapPlugin.MapMouseClick += _mapPlugin_MapMouseClick;
+            _mapPlugin.MapMouseLeftButtonDown += _mapPlugin_MapMouseLeftButtonDown;
+            _mapPlugin.MapMouseUp += _mapPlugin_MapMouseUp;
+            _mapPlugin.MapExtentChanging += _mapPlugin_MapExtentChanging;
+            _mapPlugin.MapRefresh += _mapPlugin_MapRefresh;
+            _mapPlugin.OverlayMouseLeave += MapPluginOnMapMouseLeave;
+        }
+
+        if (_properties != null)
+        {
+            _properties.CommonPropertiesUpdated += _properties_CommonPropertiesUpdated;
+            _properties.PropertyChanged += _properties_PropertyChanged;
+            _properties_CommonPropertiesUpdated();
+            RegisterDirections();
+        }
+    }
+
     #region Methods
 
     private void InitializeControls()

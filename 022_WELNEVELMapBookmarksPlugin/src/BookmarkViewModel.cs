@@ -300,6 +300,8 @@ namespace WELNEVEL.MapBookmarksPlugin
       // Choosing a gallery item moves the map only while the drop-down is open; a Selected change
       // that happens with the drop-down closed is ignored. RibbonDropDownButton must be set by
       // Initialized before this runs.
+      // The filter reads SearchText, so the view is filtered again whenever the text changes.
+      if (e.PropertyName == "SearchText") BookmarkView?.View?.Refresh();
       if (e.PropertyName == "Selected" && Selected != null)
       {
         if (!RibbonDropDownButton.IsOpen)

@@ -550,6 +550,8 @@ public class ContextViewModel : ISingletonService, IPartImportsSatisfiedNotifica
     /// </summary>
     private void BookmarkViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
+        // The filter reads SearchText, so the view is filtered again whenever the text changes.
+        if (e.PropertyName == "SearchText") ContextView?.View?.Refresh();
         if (e.PropertyName == "Selected" && Selected != null)
         {
             if (!RibbonDropDownButton.IsOpen)
@@ -574,7 +576,7 @@ public class ContextViewModel : ISingletonService, IPartImportsSatisfiedNotifica
             e.Accepted = true;
             return;
         }
-        var item = e.Item as Bookmark;
+        var item = e.Item as Context;
         e.Accepted = item != null && item.Name.ToUpper().Contains(SearchText.ToUpper());
     }
 

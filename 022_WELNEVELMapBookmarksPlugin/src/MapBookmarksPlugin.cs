@@ -65,21 +65,34 @@ namespace WELNEVEL.MapBookmarksPlugin
 
         public override string Title => "Záložky a kontexty";
 
+        /// <summary>
+        /// The visibility the default context stores for the layer or overlay with this id; null
+        /// when there is no default context or it does not mention the layer.
+        /// </summary>
         public bool? GetVisibilityLayerFromDefault(string id)
         {
-            return null;
+            return _contextViewModel?.Contexts.FirstOrDefault(c => c.IsDefault)?.LayerProperties?
+                .FirstOrDefault(lp => lp.Id == id)?.Visibility;
         }
 
+        // The Rewrite* methods set the uuid's switch in every context, so each context applies the
+        // same setting for it.
         public void RewriteDirectionToAllContexts(string uuid, bool? isUsed)
         {
+            foreach (var context in _contextViewModel.Contexts)
+                (context.UsedDirections ??= new())[uuid] = isUsed;
         }
 
         public void RewriteInfoToAllContexts(string uuid, bool isUsed)
         {
+            foreach (var context in _contextViewModel.Contexts)
+                (context.UsedInfos ??= new())[uuid] = isUsed;
         }
 
         public void RewriteSpatialInfoToAllContexts(string uuid, bool isUsed)
         {
+            foreach (var context in _contextViewModel.Contexts)
+                (context.UsedSpatialInfos ??= new())[uuid] = isUsed;
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ public class MapVisualizer : IPartImportsSatisfiedNotification, INotifyPropertyC
     private GraphicsOverlay _selectedMeteoAlarmOverlay;
     private ArcGISMapImageLayer _meteoAlarmsLayer;
 
-    private const string SelectedMeteoAlarmOverlayId = "SelectedMeteoAlarmOverlay";
+    private const string SelectedMeteoAlarmOverlayId = "SelectedMeteoAlarmLayer";
     private const string MeteoAlarmsLayerId = "MeteoAlarmsLayer";
     private const string Title = "Výstrahy ČHMÚ";
     private const string ErrInitLayer = "Chyba při inicializaci vrstvy Výstrahy ČHMÚ";
@@ -266,12 +266,32 @@ public class MapVisualizer : IPartImportsSatisfiedNotification, INotifyPropertyC
     }
 
 
+    /// <summary>
+    /// Takes the layer and the border overlay off the main map and puts them on the secondary map.
+    /// </summary>
     public void MoveToSecondaryMap()
     {
+        var secondaryMap = _meteoAlarmViewModel?.SecondaryMap;
+        if (secondaryMap == null || _meteoAlarmsLayer == null)
+            return;
+
+        _meteoAlarmViewModel.MapPlugin?.RemoveMapLayer(MeteoAlarmsLayerId);
+        _meteoAlarmViewModel.MapPlugin?.RemoveMapLayer(SelectedMeteoAlarmOverlayId);
+        if (!secondaryMap.Layers.Contains(_meteoAlarmsLayer))
+            secondaryMap.Layers.Add(_meteoAlarmsLayer);
+        secondaryMap.RegisterDynamicLayer(_selectedMeteoAlarmOverlay, Title, 0);
     }
 
     public void MoveToMainMap()
     {
+        // Coming back from the secondary map, the layer and overlay are taken off it first.
+        var secondaryMap = _meteoAlarmViewModel?.SecondaryMap;
+        if (_meteoAlarmsLayer != null && secondaryMap?.Layers.Contains(_meteoAlarmsLayer) == true)
+        {
+            secondaryMap.Layers.Remove(_meteoAlarmsLayer);
+            secondaryMap.RemoveDynamicLayer(SelectedMeteoAlarmOverlayId);
+        }
+
         _meteoAlarmViewModel?.MapPlugin?.RegisterInternalLayer(_meteoAlarmsLayer);
         // The border overlay is registered after the image layer so that layer sorting can place
         // it.

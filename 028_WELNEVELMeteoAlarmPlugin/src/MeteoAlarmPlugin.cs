@@ -39,9 +39,11 @@ public class MeteoAlarmPlugin : SinglePlugin
         _viewModel = _serviceProvider.GetService<MeteoAlarmViewModel>();
     }
 
+    /// <summary>
+    /// The view model is itself a registered plugin, and the program calls its Initialized.
+    /// </summary>
     public override void Initialized()
     {
-        _viewModel?.Initialized();
     }
 
     public override void ContentRendered()

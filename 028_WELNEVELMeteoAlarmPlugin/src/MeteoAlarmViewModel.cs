@@ -86,6 +86,8 @@ public class MeteoAlarmViewModel : SinglePlugin, INotifyPropertyChanged, IMeteoA
         MapVisualizer = _serviceProvider.GetService<MapVisualizer>()!;
         _controlManager = _serviceProvider.GetService<IControlManager>();
         Model = _serviceProvider.GetService<MeteoAlarmModel>()!;
+        _secondaryMap = _serviceProvider.GetService<ISecondaryMap>();
+        _mapBookmark = _serviceProvider.GetService<IMapBookmark>();
 
         // RefreshTime is read as minutes, so a value of 15 gives a 15 minute interval. The timer
         // is always created so that a later settings update can start it, but it only runs now if
@@ -482,6 +484,14 @@ public class MeteoAlarmViewModel : SinglePlugin, INotifyPropertyChanged, IMeteoA
         // a disabled plugin keeps its layer where it is.
         if (!IsOk || !IsEnabled)
             return;
+
+        // With the secondary-map setting on (and a secondary map present) the warnings go there.
+        if (Model?.IsSecondaryMap == true && _secondaryMap != null)
+        {
+            Model.MoveToSecondaryMap();
+            MapVisualizer?.MoveToSecondaryMap();
+            return;
+        }
         
         Model?.MoveToMainMap();
         MapVisualizer?.MoveToMainMap();

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using Newtonsoft.Json;
 using WELNEVEL.AdminDirectionInfoPlugin.Windows;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
-using WELNEVEL.Commons.Utils.MessageBoxHelper;
+using MessageBoxHelper = TelerikUtils.PredefinedDialogs.RadWindowHelper;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.DirectionInfoPlugin;

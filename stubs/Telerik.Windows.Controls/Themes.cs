@@ -24,6 +24,8 @@ public class Windows8Palette
     public Color MarkerColor { get; set; }
     public double DisabledOpacity { get; set; }
     public double FontSize { get; set; } = System.Windows.SystemFonts.MessageFontSize;
+    public double FontSizeL { get; set; } = 14;
+    public double FontSizeXL { get; set; } = 16;
 }
 
 public class VisualStudio2019Palette

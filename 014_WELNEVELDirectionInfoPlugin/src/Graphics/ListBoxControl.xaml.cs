@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using WELNEVEL.DirectionInfoPlugin.Models;
 using Telerik.Windows.Controls.Data.PropertyGrid;
-using Telerik.Windows.Controls.Windows8Palette;
+using static Telerik.Windows.Controls.Windows8Palette;
 
 namespace WELNEVEL.DirectionInfoPlugin.Graphics
 {

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using WELNEVEL.Commons.EsriUtils.CoordinateUtils;
 using WELNEVEL.Commons.Extensions.StringExtensions;
-using WELNEVEL.Commons.Utils.Logger;
 using WELNEVEL.Commons.Utils.TemplateResolver;
 using WELNEVEL.GisCore.DbHelpers;
 using WELNEVEL.GisCore.PluginInterfaces;

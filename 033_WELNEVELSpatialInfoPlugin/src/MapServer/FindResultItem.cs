@@ -6,7 +6,7 @@ namespace WELNEVEL.SpatialInfoPlugin.MapServer;
 /// <summary>
 /// One find hit. Geometry stays untyped because its JSON shape depends on GeometryType.
 /// </summary>
-public class FindResultItem : SpatialInfoPlugin.Interfaces.IMapServerFeature
+public class FindResultItem : Interfaces.IMapServerFeature
 {
     [JsonPropertyName("layerId")]
     public int LayerId { get; set; }

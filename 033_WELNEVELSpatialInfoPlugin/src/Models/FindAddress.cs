@@ -42,6 +42,8 @@ public class FindAddress : INotifyPropertyChanged
     /// without null checks. Other list properties such as AddressFields and Columns stay null until
     /// they are set.
     /// </summary>
+    public FindAddress() : this(null, null, null) { }
+
     public FindAddress(string url, string getTokenUrl, NetworkCredential networkCredential)
     {
         Url = url;

@@ -16,8 +16,6 @@ using System.Windows.Threading;
 using Microsoft.Extensions.Logging;
 using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
-using WELNEVEL.Commons.Logging;
-using WELNEVEL.Commons.EsriUtils.QueryResult;
 using WELNEVEL.Commons.EsriUtils;
 
 namespace WELNEVEL.SpatialInfoPlugin.Models
@@ -28,7 +26,7 @@ namespace WELNEVEL.SpatialInfoPlugin.Models
     /// </summary>
     public class ReverseGeocode : INotifyPropertyChanged
     {
-        private static readonly ILogger<ReverseGeocode> Logger = LoggingService.GetLogger<ReverseGeocode>();
+        private static readonly ILogger<ReverseGeocode> Logger = WELNEVEL.GisCore.LogHelpers.ApplicationLogging.CreateLogger<ReverseGeocode>();
         
         #region Consts
 

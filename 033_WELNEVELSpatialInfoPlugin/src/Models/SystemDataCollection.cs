@@ -80,7 +80,7 @@ public class SystemDataCollection
                     a.address,
                     point = new Esri.ArcGISRuntime.Geometry.MapPoint(a.x, a.y)
                 })
-                .Select(a => new AddressCandidate(a.address, a.point, 100))
+                .Select(a => new AddressCandidate(a.address, a.point, 100, new Dictionary<string, object>()))
                 .ToList();
         });
     }

@@ -1,6 +1,5 @@
 using Esri.ArcGISRuntime.Geometry;
 using System.Windows.Media;
-using WELNEVEL.GisCore.Core.Utils;
 using WELNEVEL.SpatialInfoPlugin.Models;
 
 namespace WELNEVEL.SpatialInfoPlugin.Utils

@@ -1,10 +1,10 @@
 using Esri.ArcGISRuntime.Geometry;
 using Newtonsoft.Json.Linq;
+using System.IO;
 using System.Net;
 using WELNEVEL.Commons.EsriUtils.CoordinateUtils;
 using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.Commons.Utils.TemplateResolver;
-using WELNEVEL.GisCore.Core.Cache.Serialization;
 using WELNEVEL.GisCore.PluginInterfaces;
 using WELNEVEL.SpatialInfoPlugin.Models;
 

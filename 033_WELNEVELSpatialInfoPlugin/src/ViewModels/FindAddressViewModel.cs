@@ -32,7 +32,7 @@ using WELNEVEL.Commons.EsriUtils.CoordinateUtils;
 using WELNEVEL.Commons.EsriUtils.Extensions;
 using WELNEVEL.Commons.Extensions.LinqExtensions;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
-using WELNEVEL.Commons.Utils.MessageBoxHelper;
+using MessageBoxHelper = TelerikUtils.PredefinedDialogs.RadWindowHelper;
 using WELNEVEL.Commons.Utils.TemplateResolver;
 using WELNEVEL.Commons.Utils.ThrottleTimer;
 using WELNEVEL.Commons.Utils.WPF;

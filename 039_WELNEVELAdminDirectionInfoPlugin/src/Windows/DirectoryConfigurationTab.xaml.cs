@@ -115,6 +115,7 @@ public partial class DirectoryConfigurationTab : UserControl, IPartImportsSatisf
             // Drop can handle it.
             case ArcGISServerMapServerLayer:
             case ArcGISServerFeatureLayer:
+            case SQLLayer:
                 break;
             default:
                 e.Effects = System.Windows.DragDropEffects.None;

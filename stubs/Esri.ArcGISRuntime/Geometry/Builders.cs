@@ -14,6 +14,13 @@ public abstract class MultipartBuilder
 
     public void AddPart(IEnumerable<MapPoint> points) => Parts.Add(new Part(points, SpatialReference));
 
+    public void AddPoint(MapPoint point)
+    {
+        if (Parts.Count == 0)
+            AddPart([]);
+        Parts[^1].Points.Add(point);
+    }
+
     protected IEnumerable<IEnumerable<MapPoint>> PartPoints => Parts.Select(p => p.Points.ToList()).ToList();
 }
 

@@ -13,6 +13,10 @@ public sealed class Envelope : Geometry
         YMax = yMax;
     }
 
+    public Envelope(MapPoint min, MapPoint max) : this(min.X, min.Y, max.X, max.Y, min.SpatialReference)
+    {
+    }
+
     public double XMin { get; }
 
     public double YMin { get; }

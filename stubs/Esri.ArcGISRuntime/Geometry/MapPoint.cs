@@ -15,6 +15,8 @@ public sealed class MapPoint : Geometry
 
     public MapPoint(double x, double y, double z) : this(x, y, null) => Z = z;
 
+    public MapPoint(double x, double y, double z, SpatialReference spatialReference) : this(x, y, spatialReference) => Z = z;
+
     public double X { get; }
 
     public double Z { get; }

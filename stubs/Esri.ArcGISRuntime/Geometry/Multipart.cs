@@ -20,6 +20,10 @@ public abstract class Multipart : Geometry
 public sealed class Polyline : Multipart
 {
     /// <summary>One path, in the reference of the point collection (else of its first point).</summary>
+    public Polyline(IEnumerable<MapPoint> points, SpatialReference spatialReference) : base([points], spatialReference)
+    {
+    }
+
     public Polyline(IEnumerable<MapPoint> points) : base([points], PointCollection.SpatialReferenceOf(points))
     {
     }
@@ -41,6 +45,10 @@ public sealed class Polyline : Multipart
 public sealed class Polygon : Multipart
 {
     /// <summary>One ring, in the reference of the point collection (else of its first point).</summary>
+    public Polygon(IEnumerable<MapPoint> points, SpatialReference spatialReference) : base([points], spatialReference)
+    {
+    }
+
     public Polygon(IEnumerable<MapPoint> points) : base([points], PointCollection.SpatialReferenceOf(points))
     {
     }

@@ -4,9 +4,11 @@ using Esri.ArcGISRuntime.UI;
 
 namespace Esri.ArcGISRuntime.Symbology;
 
-public abstract partial class Symbol
+public abstract partial class Symbol : System.ComponentModel.INotifyPropertyChanged
 {
     public Symbol Clone() => (Symbol)MemberwiseClone();
+
+    public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 }
 
 public abstract class MarkerSymbol : Symbol

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Telerik.Windows.Controls.Windows8Palette;
+using static Telerik.Windows.Controls.Windows8Palette;
 using WELNEVEL.SpatialInfoPlugin.DAO;
 using WELNEVEL.SpatialInfoPlugin.Models;
 using WELNEVEL.SpatialInfoPlugin.ViewModels;

@@ -1,9 +1,5 @@
 using System.Windows.Controls;
-using Telerik.Windows.Controls.Windows8Palette;
-using WELNEVEL.GisCore.Events;
-using WELNEVEL.GisCore.Events.CustomEvents;
-using WELNEVEL.GisCore.LayerLogic;
-using WELNEVEL.GisCore.Utils;
+using static Telerik.Windows.Controls.Windows8Palette;
 using WELNEVEL.SpatialInfoPlugin.Interfaces;
 using WELNEVEL.SpatialInfoPlugin.ViewModels;
 

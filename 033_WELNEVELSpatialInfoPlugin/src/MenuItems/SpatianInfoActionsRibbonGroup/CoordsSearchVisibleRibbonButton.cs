@@ -4,7 +4,6 @@ using System.Windows.Media.Imaging;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RibbonView;
 using WELNEVEL.GisCore.WindowComponents;
-using WELNEVEL.SpatialInfoPlugin.Plugin;
 
 namespace WELNEVEL.SpatialInfoPlugin.MenuItems.SpatianInfoActionsRibbonGroup;
 

@@ -41,6 +41,7 @@ public class ClosestFacilityRoute
     public Polyline RouteGeometry { get; init; }
     public double TotalLength { get; init; }
     public TimeSpan TotalTime { get; init; }
+    public TimeSpan TravelTime { get; init; }
 }
 
 // The facilities solved for; no facility is ranked and no route is found.
