@@ -86,6 +86,7 @@ public class JsdiViewModel : ISingletonService, IPartImportsSatisfiedNotificatio
         _properties = _serviceProvider.GetService<JsdiPluginProperties>();
         _jsdiModel = _serviceProvider.GetService<JsdiModel>();
         _webRequestHelper = _serviceProvider.GetService<WebRequestHelper>();
+        _notificationManager = _serviceProvider.GetService<INotificationManager>();
 
         // Created and started here, before Initialized decides whether JSDI is used, so it runs
         // even while IsUseJsdi is still false.

@@ -127,6 +127,7 @@ public class MapVisualizer : INotifyPropertyChanged, IPartImportsSatisfiedNotifi
         jsdiGraphic.Attributes["properties.msg_mtime_tsto"] = jsdiItem.properties.msg_mtime_tsto;
         jsdiGraphic.Attributes["properties.Type"] = jsdiItem.properties.Type;
         jsdiGraphic.Attributes["properties.msg_mtxt"] = jsdiItem.properties.msg_mtxt;
+        jsdiGraphic.Attributes["properties.fcode_id"] = jsdiItem.properties.fcode_id;
     }
 
     /// <summary>

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.TreeView;
-using Telerik.Windows.Controls.TreeView.Framework;
 using Telerik.Windows.DragDrop;
 using WELNEVEL.AdminSpatialInfoPlugin.Models;
 using WELNEVEL.CatalogModel.Model.ArcGISServerModel;

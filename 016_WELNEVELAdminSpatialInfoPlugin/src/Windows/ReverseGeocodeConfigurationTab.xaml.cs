@@ -27,6 +27,7 @@ public partial class ReverseGeocodeConfigurationTab : UserControl
     {
         _adminSpatialInfoPlugin = adminSpatialInfoPlugin;
         _properties = properties;
+        DataContext = adminSpatialInfoPlugin;
         InitializeComponent();
 
         // Registered with handledEventsToo set to true so these handlers still run after the tree

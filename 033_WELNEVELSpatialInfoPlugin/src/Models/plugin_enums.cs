@@ -77,5 +77,9 @@ namespace WELNEVEL.SpatialInfoPlugin.Models
 
         [LocalizeDescription("geocode.arcgis.com")]
         GeocodeArcGis,
+
+        // Names the administration (016) uses for the same sources.
+        DbTable = Database,
+        MapService = MapServer,
     }
 }

@@ -14,5 +14,7 @@ public partial class JsdiControl : UserControl
     public JsdiControl()
     {
         InitializeComponent();
+        // The map hands the hovered graphic itself; the list shows it as its one item.
+        DataContextChanged += (s, e) => { if (e.NewValue is not null and not System.Collections.IEnumerable) DataContext = new[] { e.NewValue }; };
     }
 }

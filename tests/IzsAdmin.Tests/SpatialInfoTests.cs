@@ -1,0 +1,78 @@
+using MapServiceLoopback;
+using WELNEVEL.SpatialInfoPlugin.FulltextLayer;
+using WELNEVEL.SpatialInfoPlugin.MapServer;
+using WELNEVEL.SpatialInfoPlugin.Models;
+using Xunit;
+
+namespace IzsAdmin.Tests;
+
+/// <summary>
+/// 033 address search against loopback map-service and NIS IZS endpoints. The database DAOs, FindAddress and the view
+/// models hold WPF colours and brushes, so they cannot load here.
+/// </summary>
+public class SpatialInfoTests
+{
+    [Fact]
+    public async Task NisIzs_geocode_sends_used_categories_and_region_and_maps_candidates()
+    {
+        using var nis = new MapServiceLoopbackService((_, _) => (200,
+            """{"spatialReference":{"wkid":102067},"candidates":[{"address":"Praha 1, Národní 1","location":{"x":-743000.5,"y":-1043000.25,"spatialReference":{"wkid":102067}},"score":97,"attributes":{"obecKod":"554782"}}]}"""));
+        var categories = new List<NisCategory> { new() { Id = 3, IsUse = true }, new() { Id = 5, IsUse = false }, new() { Id = 7, IsUse = true } };
+
+        var results = await new NisIzsLocatorTask(nis.Url).GeocodeAsync("Národní", null, CancellationToken.None, categories, 19);
+
+        var query = Assert.Single(nis.Requests).Query;
+        Assert.Equal("/rest/findAddressCandidates", nis.Requests[0].Path);
+        Assert.Equal("3,7", query["searchCat"]);
+        Assert.Equal("19", query["krajKod"]);
+        Assert.Equal("Národní", query["text"]);
+        var candidate = Assert.Single(results);
+        Assert.Equal("Praha 1, Národní 1", candidate.Label);
+        Assert.Equal(97, candidate.Score);
+        Assert.Equal((-743000.5, -1043000.25, 102067), (candidate.DisplayLocation.X, candidate.DisplayLocation.Y, candidate.DisplayLocation.SpatialReference.Wkid));
+        Assert.Equal("554782", candidate.Attributes["obecKod"].ToString());
+    }
+
+    [Fact]
+    public async Task NisIzs_error_status_throws_and_no_region_sends_no_krajKod()
+    {
+        using var nis = new MapServiceLoopbackService((_, _) => (500, "{}"));
+
+        await Assert.ThrowsAsync<HttpRequestException>(() =>
+            new NisIzsLocatorTask(nis.Url).GeocodeAsync("x", null, CancellationToken.None, [], null));
+        Assert.False(nis.Requests[0].Query.ContainsKey("krajKod"));
+        Assert.Equal("", nis.Requests[0].Query["searchCat"]);
+    }
+
+    [Fact]
+    public async Task MapService_find_asks_in_5514_and_parses_hits()
+    {
+        using var server = new MapServiceLoopbackService((_, _) => (200,
+            """{"results":[{"layerId":2,"layerName":"Obce","displayFieldName":"NAZEV","foundFieldName":"NAZEV","value":"Kolín","attributes":{"NAZEV":"Kolín","KOD":null},"geometryType":"esriGeometryPoint","geometry":{"x":-680000,"y":-1060000}}]}"""));
+
+        var result = await new FindTask(server.Url).ExecuteAndParse("Kol", "2", "", true, CancellationToken.None);
+
+        var (path, query) = Assert.Single(server.Requests);
+        Assert.Equal("/rest/find", path);
+        Assert.Equal(("Kol", "2", "5514", "True", "true"), (query["searchText"], query["layers"], query["sr"], query["contains"], query["returnGeometry"]));
+        Assert.False(query.ContainsKey("searchFields"));
+        var hit = Assert.Single(result.Results);
+        Assert.Equal(("Obce", "Kolín", "esriGeometryPoint"), (hit.LayerName, hit.Value, hit.GeometryType));
+        Assert.Null(hit.Attributes["KOD"]);
+    }
+
+    [Fact]
+    public async Task FulltextLayer_query_sends_where_and_count_and_parses_features()
+    {
+        using var server = new MapServiceLoopbackService((_, _) => (200,
+            """{"displayFieldName":"adresa","geometryType":"esriGeometryPoint","spatialReference":{"wkid":5514},"fields":[{"name":"adresa","alias":"Adresa","type":"esriFieldTypeString"}],"features":[{"attributes":{"adresa":"Kolín 12"},"geometry":{"x":-680000,"y":-1060000}}]}"""));
+
+        var result = await new FulltextLayerQueryTask(server.Url).ExecuteAndParse("fts @@ to_tsquery('kolin')", 25, CancellationToken.None);
+
+        var (path, query) = Assert.Single(server.Requests);
+        Assert.Equal("/rest/query", path);
+        Assert.Equal(("fts @@ to_tsquery('kolin')", "25", "5514", "*"), (query["where"], query["resultRecordCount"], query["outSR"], query["outFields"]));
+        Assert.Equal(5514, result!.SpatialReference!.Wkid);
+        Assert.Equal("Kolín 12", Assert.Single(result.Features!).Attributes!["adresa"].ToString());
+    }
+}
