@@ -112,8 +112,7 @@ public class LayersManagerTests : IAsyncLifetime
     {
         var services = new ServiceCollection().ScanCustomized(null);
 
-        // 001's main window fetches IConfigurationLoader; the layer manager and the catalog share the catalog model and
-        // the credentials, and 010/011 (later) fetch the layer manager's plugin.
+        // 001's main window fetches IConfigurationLoader; the layer manager fetches the credentials, the catalog its model.
         foreach (var type in new[] { typeof(IConfigurationLoader), typeof(ConfigurationLoaderPlugin), typeof(LayersManagerPlugin),
                      typeof(CredentialManager), typeof(ConnectionAdministrationModel), typeof(AdminCatalogPlugin) })
             Assert.Contains(services, s => s.ServiceType == type && s.Lifetime == ServiceLifetime.Singleton);

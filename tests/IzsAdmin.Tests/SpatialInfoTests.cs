@@ -1,4 +1,6 @@
 using MapServiceLoopback;
+using Npgsql;
+using WELNEVEL.SpatialInfoPlugin.DAO;
 using WELNEVEL.SpatialInfoPlugin.FulltextLayer;
 using WELNEVEL.SpatialInfoPlugin.MapServer;
 using WELNEVEL.SpatialInfoPlugin.Models;
@@ -12,6 +14,40 @@ namespace IzsAdmin.Tests;
 /// </summary>
 public class SpatialInfoTests
 {
+    static readonly string Pg = Environment.GetEnvironmentVariable("IZS_PG")
+        ?? "Host=127.0.0.1;Username=izs;Password=izs;Database=izs";
+
+    // The clause the PostgreSQL address DAO hands to to_tsquery: words become prefixes, numbers match whole, and
+    // without diacritics the text is folded to ASCII first.
+    [Fact]
+    public async Task Postgres_fulltext_clause_matches_word_prefixes_and_whole_numbers_on_a_real_table()
+    {
+        await using var connection = new NpgsqlConnection(Pg);
+        await connection.OpenAsync();
+        await using (var create = new NpgsqlCommand(
+            "CREATE TEMP TABLE addr (name text, fts tsvector); " +
+            "INSERT INTO addr VALUES ('Narodni trida 12 Praha', to_tsvector('Narodni trida 12 Praha')), " +
+            "('Narodni 5 Brno', to_tsvector('Narodni 5 Brno')), ('Vodickova 12 Praha', to_tsvector('Vodickova 12 Praha')), " +
+            "('Narodni trida 120 Praha', to_tsvector('Narodni trida 120 Praha'))", connection))
+            await create.ExecuteNonQueryAsync();
+
+        async Task<List<string>> Find(string text)
+        {
+            var clause = PostgresFindAddressDAO.ConvertToFulltextClause(PostgresFindAddressDAO.AdaptQueryText(text));
+            await using var query = new NpgsqlCommand("SELECT name FROM addr WHERE fts @@ to_tsquery(@q) ORDER BY name", connection);
+            query.Parameters.AddWithValue("q", clause);
+            var names = new List<string>();
+            await using var reader = await query.ExecuteReaderAsync();
+            while (await reader.ReadAsync())
+                names.Add(reader.GetString(0));
+            return names;
+        }
+
+        Assert.Equal(["Narodni trida 12 Praha"], await Find("Národní  tř. 12"));
+        Assert.Equal(["Narodni 5 Brno", "Narodni trida 12 Praha", "Narodni trida 120 Praha"], await Find("nár"));
+        Assert.Equal("12.5 & 7 & ulice:*", PostgresFindAddressDAO.ConvertToFulltextClause("12.5 7.0 ulice"));
+    }
+
     [Fact]
     public async Task NisIzs_geocode_sends_used_categories_and_region_and_maps_candidates()
     {

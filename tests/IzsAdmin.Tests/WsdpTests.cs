@@ -36,7 +36,8 @@ public class WsdpTests
         var client = Client(service);
         var parcelId = Random.Shared.NextInt64(1_000_000_000, 9_000_000_000);
         (long Id, byte[] Data, string Path)? completed = null;
-        client.GenerationCompleted += (id, _, data, path) => completed = (id, data, path);
+        var raised = 0;
+        client.GenerationCompleted += (id, _, data, path) => { completed = (id, data, path); raised++; };
 
         try
         {
@@ -48,6 +49,7 @@ public class WsdpTests
             Assert.Equal((parcelId, path), (completed!.Value.Id, completed.Value.Path));
             Assert.Equal(pdf, completed.Value.Data);
             Assert.Equal(path, again);
+            Assert.Equal(2, raised);
             Assert.Equal(new[] { "generujInfoOParcelach", "seznamSestav", "seznamSestav", "seznamSestav", "vratSestavu", "smazSestavu" },
                 service.Requests.Select(r => r.Operation));
             Assert.Empty(service.Stored);

@@ -34,7 +34,7 @@ namespace WELNEVEL.SpatialInfoPlugin.DAO
             {
                 condition = "WHERE " + findAddress.Condition + " ";
             }
-            string query = "SELECT {0}, {1} {7} FROM " +
+            string query = "SELECT {0}, {1} {7}, KEY_TBL.[RANK] FROM " +
                 "{3} " +
                 "JOIN CONTAINSTABLE({3}, {4}, '{5}', {6}) AS KEY_TBL " +
                 " ON {3}.{8} = KEY_TBL.[KEY] " +

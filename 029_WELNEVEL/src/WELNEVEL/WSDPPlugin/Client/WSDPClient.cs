@@ -340,10 +340,13 @@ namespace WELNEVEL.WSDPPlugin.Client
             // Reset so the message reflects only this request.
             _errorMessage = string.Empty;
 
-            // A cached file is returned directly and GenerationCompleted is not raised.
+            // A cached file is returned directly, and GenerationCompleted carries it as a new one would.
             var path = FindValidWsdpReportPdf(WsdpType.Parcel, parcelaId);
             if (path != null)
+            {
+                GenerationCompleted?.Invoke(parcelaId, _errorMessage, System.IO.File.ReadAllBytes(path), path);
                 return path;
+            }
 
             long? id = await GenerateParcelReportAsync(parcelaId);
             
@@ -408,7 +411,10 @@ namespace WELNEVEL.WSDPPlugin.Client
 
             var path = FindValidWsdpReportPdf(WsdpType.Building, buildingId);
             if (path != null)
+            {
+                GenerationCompleted?.Invoke(buildingId, _errorMessage, System.IO.File.ReadAllBytes(path), path);
                 return path;
+            }
 
             long? id = await GenerateBuildingReportAsync(buildingId);
             
