@@ -44,7 +44,7 @@ namespace WELNEVEL.RoutingPlugin
 
     public void CancelRoute()
     {
-      MessageBox.Show("not implemented");
+      _routingViewModel.CancelRouteCmd.Execute(null);
     }
 
     public string ClosestFacilitiesLengthAttribtue => _properties.NearestLengthAttribute;
