@@ -1,6 +1,7 @@
 // Stand-in for Telerik UI for WPF: the small image of ribbon buttons; a large button shows LargeImage, a smaller one SmallImage, each falling back to the other.
 using System.Globalization;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 using Telerik.Windows.Controls.RibbonView;
@@ -26,6 +27,16 @@ public partial class RadRibbonToggleButton
 internal class RibbonImage : IMultiValueConverter
 {
     private static readonly RibbonImage Instance = new();
+
+    // The button's content: its image above its text.
+    public static StackPanel Content(object button)
+    {
+        var image = new Image { MaxWidth = 32, MaxHeight = 32 };
+        image.SetBinding(Image.SourceProperty, Binding(button));
+        var text = new TextBlock { HorizontalAlignment = HorizontalAlignment.Center };
+        text.SetBinding(TextBlock.TextProperty, new Binding("Text") { Source = button });
+        return new StackPanel { Children = { image, text } };
+    }
 
     public static MultiBinding Binding(object button)
     {

@@ -344,7 +344,7 @@ namespace WELNEVEL.WSDPPlugin.Client
             var path = FindValidWsdpReportPdf(WsdpType.Parcel, parcelaId);
             if (path != null)
             {
-                GenerationCompleted?.Invoke(parcelaId, _errorMessage, System.IO.File.ReadAllBytes(path), path);
+                GenerationCompleted?.Invoke(parcelaId, _errorMessage ?? "successful", System.IO.File.ReadAllBytes(path), path);
                 return path;
             }
 
@@ -379,6 +379,7 @@ namespace WELNEVEL.WSDPPlugin.Client
                 {
                     ShowErrorMessage();
                     _logger?.LogError("Error when generate report");
+                    GenerationCompleted?.Invoke(parcelaId, _errorMessage ?? "successful", null, null);
                     return default;
                 }
 
@@ -394,6 +395,7 @@ namespace WELNEVEL.WSDPPlugin.Client
             {
                 ShowErrorMessage();
                 _logger?.LogError("Error when generate report");
+                GenerationCompleted?.Invoke(parcelaId, _errorMessage ?? "successful", null, null);
                 return default;
             }
 
@@ -412,7 +414,7 @@ namespace WELNEVEL.WSDPPlugin.Client
             var path = FindValidWsdpReportPdf(WsdpType.Building, buildingId);
             if (path != null)
             {
-                GenerationCompleted?.Invoke(buildingId, _errorMessage, System.IO.File.ReadAllBytes(path), path);
+                GenerationCompleted?.Invoke(buildingId, _errorMessage ?? "successful", System.IO.File.ReadAllBytes(path), path);
                 return path;
             }
 
@@ -441,6 +443,7 @@ namespace WELNEVEL.WSDPPlugin.Client
                 {
                     ShowErrorMessage();
                     _logger?.LogError("Error when generate report");
+                    GenerationCompleted?.Invoke(buildingId, _errorMessage ?? "successful", null, null);
                     return default;
                 }
 
@@ -454,6 +457,7 @@ namespace WELNEVEL.WSDPPlugin.Client
             {
                 ShowErrorMessage();
                 _logger?.LogError("Error when generate report");
+                GenerationCompleted?.Invoke(buildingId, _errorMessage ?? "successful", null, null);
                 return default;
             }
 
