@@ -179,8 +179,14 @@ namespace WELNEVEL.AdminSpatialInfoPlugin
         public override string Title => "Administrace lokátorů";
         public event PropertyChangedEventHandler? PropertyChanged;
 
+        /// <summary>
+        /// Lists the SQL info layers of the info layer settings for the info-layer assignment.
+        /// </summary>
         private void _infoLayers_InfoLayersChanged(object? sender, EventArgs e)
         {
+            InfoLayersCollection!.Clear();
+            foreach (var sqlInfo in _serviceProvider.GetService<WELNEVEL.InfoLayerPlugin.InfoLayerPluginProperties>()?.SqlInfos ?? [])
+                InfoLayersCollection.Add(new InfoLayer { ID = sqlInfo.ID, Name = sqlInfo.DisplayName });
         }
 
         /// <summary>
@@ -190,6 +196,7 @@ namespace WELNEVEL.AdminSpatialInfoPlugin
         /// </summary>
         private void _properties_CommonPropertiesUpdated()
         {
+            _infoLayers_InfoLayersChanged(this, EventArgs.Empty);
             _findAddressConfigurationTab.FindAddressTreeView.ItemsSource = _properties.FindAddresses;
             _findAddressConfigurationTab.FindAddressTreeView.UpdateLayout();
             _reverseGeocodeConfigurationTab.ReverseGeocodeTreeView.ItemsSource = _properties.ReverseGeocodes;

@@ -243,6 +243,7 @@ public class ConfigurationViewModel : ISingletonService, IPartImportsSatisfiedNo
 
     private void AddTextContent()
     {
+        AddElement();
     }
 
     private bool CanSetPopupTemplate(object layer)

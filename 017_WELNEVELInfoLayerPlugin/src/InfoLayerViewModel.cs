@@ -29,6 +29,7 @@ using WELNEVEL.Commons.Utils.ThrottleTimer;
 using WELNEVEL.Commons.Utils.WPF;
 using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.Expander;
+using WELNEVEL.GisCore.InfoSqlUtils;
 using WELNEVEL.GisCore.PluginInterfaces;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
 using WELNEVEL.GisCore.PluginInterfaces.Models;
@@ -68,6 +69,7 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
     private WmsInfoViewModel _wmsInfoViewModel;
     private InfoLayerOption _infoOption = InfoLayerOption.Visible;
     private IAutoNotice _autoNotice;
+    private readonly SqlInfoDbLoader _sqlInfoDbLoader = new();
 
     public InfoUserControl InfoUserControl => _infoUserControl;
 
@@ -167,15 +169,52 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
         return [];
     }
 
-    public Task<Dictionary<string, List<Dictionary<string, string>>>> GetInfoResultsAsync(MapPoint position,
+    /// <summary>
+    /// Identifies each map layer whose id is asked for at the position; a cancelled token stops
+    /// before the next layer.
+    /// </summary>
+    public async Task<Dictionary<string, List<Dictionary<string, string>>>> GetInfoResultsAsync(MapPoint position,
         List<string> infoLayerIds, CancellationToken token)
     {
-        return Task.Run<Dictionary<string, List<Dictionary<string, string>>>>(() => []);
+        var results = new Dictionary<string, List<Dictionary<string, string>>>();
+        if (_mapPlugin.GetPointFromMapPoint(position) is not { } point)
+        {
+            return results;
+        }
+
+        foreach (var layer in _mapPlugin.MapView.Map.AllLayers.Where(l => infoLayerIds.Contains(l.Id)))
+        {
+            if (token.IsCancellationRequested)
+            {
+                break;
+            }
+
+            var result = await _mapPlugin.MapView.IdentifyLayerAsync(layer, point, _properties.IdentifyTolerance, false);
+            results[layer.Id] = result.GeoElements.Concat(result.SublayerResults.SelectMany(r => r.GeoElements))
+                .Select(g => g.Attributes.ToDictionary(a => a.Key, a => a.Value?.ToString())).ToList();
+        }
+
+        return results;
     }
 
-    public Task<Dictionary<string, string>> GetNearestInfoAsync(double x, double y)
+    /// <summary>
+    /// The nearest row of each SQL source that uses nearest info, as its key and value templates.
+    /// </summary>
+    public async Task<Dictionary<string, string>> GetNearestInfoAsync(double x, double y)
     {
-        return Task.Run<Dictionary<string, string>>(() => []);
+        var nearestInfos = new Dictionary<string, string>();
+        foreach (var sqlInfo in _properties.SqlInfos.Where(s => s.NearestInfo.IsUse))
+        {
+            // 031 reads its own SqlInfo, which has the same members as this plugin's.
+            var results = await _sqlInfoDbLoader.GetSqlInfoAsync(JsonConvert.DeserializeObject<GisCore.InfoSqlUtils.Model.SqlInfo>(
+                JsonConvert.SerializeObject(sqlInfo)), new MapPoint(x, y));
+            if (results?.FirstOrDefault()?.NearestInfoResult is { } nearest)
+            {
+                nearestInfos[nearest.Key] = nearest.Value;
+            }
+        }
+
+        return nearestInfos;
     }
 
     public event EventHandler? InfoLayersChanged;
@@ -202,6 +241,8 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
         _serviceProvider = serviceProvider;
         _logger = logger;
         MakeCallCommand = new RelayCommand(MakePhoneCall, o => _phoneCall != null);
+        ZoomToResultExtentCmd = new RelayCommand(o => ZoomToResultExtent(),
+            o => Model?.SelectedInfoResult?.GeoElements?.Count > 0);
         PropertyChanged += OnPropertyChanged;
     }
 
@@ -296,7 +337,8 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
     private void PositionObjects_CollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
     {
         _autoNotice.Invoke(PositionObjects.ToList());
-        if (SelectedPositionObject == null)
+        // A selection whose object was removed counts as none, so later objects still get identified.
+        if (SelectedPositionObject == null || !PositionObjects.Contains(SelectedPositionObject))
         {
             SelectedPositionObject = PositionObjects.LastOrDefault();
         }
@@ -487,6 +529,16 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
                 (Model.LastLayer as FeatureLayer)?.SelectFeature(feature);
             }
 
+            // The selected result's geometry is drawn too, also for layers that cannot select.
+            if (Model.SelectedInfoResult?.GeoElements?.FirstOrDefault()?.Geometry is { } geometry)
+            {
+                _mapVisualizer.ShowResult(geometry);
+            }
+            else
+            {
+                _mapVisualizer.RemoveResults();
+            }
+
             // Only WMS results carry HtmlSource; the browser is shown for them and collapsed
             // otherwise.
             if (Model.SelectedInfoResult?.HtmlSource != null) // populating html source from wms
@@ -628,6 +680,12 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
         }
 
         return completeString;
+    }
+
+    private async void ZoomToResultExtent()
+    {
+        await _mapPlugin.ZoomToAsync(GeometryEngine.CombineExtents(
+            Model.SelectedInfoResult.GeoElements.Select(g => g.Geometry).ToArray()));
     }
 
     public void Initialized()

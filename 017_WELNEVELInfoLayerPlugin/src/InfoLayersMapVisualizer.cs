@@ -133,8 +133,25 @@ public class InfoLayersMapVisualizer : ISingletonService, IPartImportsSatisfiedN
         }
     }
     
+    /// <summary>
+    /// Replaces the result graphics with the geometry, in red, marked by the "result" key.
+    /// </summary>
     public void ShowResult(Geometry geometry)
     {
+        RemoveResults();
+        var line = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, System.Drawing.Color.Red, 3);
+        var graphic = new Graphic
+        {
+            Geometry = geometry,
+            Symbol = geometry switch
+            {
+                MapPoint or Multipoint => new SimpleMarkerSymbol(SimpleMarkerSymbolStyle.Circle, System.Drawing.Color.Red, 12),
+                Polyline => line,
+                _ => new SimpleFillSymbol(SimpleFillSymbolStyle.Null, System.Drawing.Color.Red, line)
+            }
+        };
+        graphic.Attributes.Add("result", true);
+        _infoLayer.Graphics.Add(graphic);
     }
 
     /// <summary>

@@ -560,12 +560,14 @@ namespace WELNEVEL.SpatialInfoPlugin
             _properties.FindAddresses.Where(a => a.LocatorProfile == LocatorProfile.MapServer).ForEach(async address => await address.CreateFindTask());
             _properties.FindAddresses.Where(a => a.LocatorProfile == LocatorProfile.MapServerQuery).ForEach(async address => await address.CreateQueryTask());//nacíst query
             _properties.FindAddresses.Where(a => a.LocatorProfile == LocatorProfile.FulltextLayerPostgres).ForEach(async address => await address.CreateFulltextQueryTask());//nacíst query
+            _properties.FindAddresses.ForEach(address => address.StartTokenReload());
             _settingTab!.FindAddressItemsControl.ItemsSource = _properties.FindAddresses;
             _settingTab.FindAddressItemsControl.UpdateLayout();
             // reverse geocode
             _properties.ReverseGeocodes.ForEach(async geocode =>
             {
                 //nastavení
+                geocode.StartTokenReload();
                 await geocode.CreateLocator();
                 if (geocode.Text != null)
                 {

@@ -91,7 +91,7 @@ public class SpatialInfoTests
         var (path, query) = Assert.Single(server.Requests);
         Assert.Equal("/rest/find", path);
         Assert.Equal(("Kol", "2", "5514", "True", "true"), (query["searchText"], query["layers"], query["sr"], query["contains"], query["returnGeometry"]));
-        Assert.False(query.ContainsKey("searchFields"));
+        Assert.False(query.ContainsKey("searchFields") || query.ContainsKey("token"));
         var hit = Assert.Single(result.Results);
         Assert.Equal(("Obce", "Kolín", "esriGeometryPoint"), (hit.LayerName, hit.Value, hit.GeometryType));
         Assert.Null(hit.Attributes["KOD"]);
@@ -103,11 +103,12 @@ public class SpatialInfoTests
         using var server = new MapServiceLoopbackService((_, _) => (200,
             """{"displayFieldName":"adresa","geometryType":"esriGeometryPoint","spatialReference":{"wkid":5514},"fields":[{"name":"adresa","alias":"Adresa","type":"esriFieldTypeString"}],"features":[{"attributes":{"adresa":"Kolín 12"},"geometry":{"x":-680000,"y":-1060000}}]}"""));
 
-        var result = await new FulltextLayerQueryTask(server.Url).ExecuteAndParse("fts @@ to_tsquery('kolin')", 25, CancellationToken.None);
+        var result = await new FulltextLayerQueryTask(server.Url) { Token = "tk1" }.ExecuteAndParse("fts @@ to_tsquery('kolin')", 25, CancellationToken.None);
 
         var (path, query) = Assert.Single(server.Requests);
         Assert.Equal("/rest/query", path);
         Assert.Equal(("fts @@ to_tsquery('kolin')", "25", "5514", "*"), (query["where"], query["resultRecordCount"], query["outSR"], query["outFields"]));
+        Assert.Equal("tk1", query["token"]);
         Assert.Equal(5514, result!.SpatialReference!.Wkid);
         Assert.Equal("Kolín 12", Assert.Single(result.Features!).Attributes!["adresa"].ToString());
     }

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Net.Http;
+using System.Runtime.CompilerServices;
 using System.Windows.Media;
 using System.Xml.Linq;
 using Esri.ArcGISRuntime.Data;
@@ -46,11 +47,24 @@ public class DbPointLayer
 
     public IReadOnlyList<DbObject> Objects => _objects;
 
+    /// <summary>
+    /// The loader's settings of a SQL layer (null for the other sources).
+    /// </summary>
+    public SqlLayerEx SqlLayer { get; private init; }
+
+    private static readonly ConditionalWeakTable<Layer, DbPointLayer> PointLayers = new();
+
+    /// <summary>
+    /// The point layer behind a map layer, or null when the map layer is not one.
+    /// </summary>
+    public static DbPointLayer Find(Layer layer) => layer != null && PointLayers.TryGetValue(layer, out var pointLayer) ? pointLayer : null;
+
     private DbPointLayer(string name, IMapPlugin mapPlugin, bool byExtent, Func<Envelope, Task<IEnumerable<DbObject>>> load)
     {
         _mapPlugin = mapPlugin;
         _load = load;
         Layer = new FeatureCollectionLayer(_collection) { Id = Guid.NewGuid().ToString(), Name = name };
+        PointLayers.Add(Layer, this);
         mapPlugin.MapExtentChanged += async (extent, scale, resolution) =>
         {
             _resolution = resolution;
@@ -69,7 +83,7 @@ public class DbPointLayer
         var byExtent = !string.IsNullOrWhiteSpace(layer.ShapeAttribute) || layer.DbType == SQLDBType.MySQL;
         return CreateAsync(new DbPointLayer(sqlLayer.Name, mapPlugin, byExtent, async extent => byExtent
             ? await DBLayerLoader.GetValuesAsync(layer, ToDbExtent(extent, layer.DbEpsgCode))
-            : await DBLayerLoader.GetAllValuesAsync(layer)));
+            : await DBLayerLoader.GetAllValuesAsync(layer)) { SqlLayer = layer });
     }
 
     public static Task<Layer> CreateAsync(JSONLayer jsonLayer, IMapPlugin mapPlugin) =>

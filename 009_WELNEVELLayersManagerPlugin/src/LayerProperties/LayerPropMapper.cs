@@ -69,6 +69,9 @@ namespace WELNEVEL.LayersManagerPlugin.LayerProperties
                 cfg.CreateMap<Esri.ArcGISRuntime.Mapping.ArcGISVectorTiledLayer, ArcGisTiledLayerProp>()
                 .ForMember(dest => dest.Url, opt => opt.MapFrom(src => src.GetUrl()));
                 cfg.CreateMap<ArcGisTiledLayerProp, Esri.ArcGISRuntime.Mapping.ArcGISVectorTiledLayer>();
+
+                // A DB point layer is tested with its loader settings, minus the templates.
+                cfg.CreateMap<WELNEVEL.LayersManagerPlugin.DBLayers.Model.SqlLayerEx, WELNEVEL.LayersManagerPlugin.DBLayers.Model.SqlLayerProp>();
             })
             ;
 

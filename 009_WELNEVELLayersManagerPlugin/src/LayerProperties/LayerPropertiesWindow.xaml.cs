@@ -10,6 +10,8 @@ using TelerikUtils.PredefinedDialogs;
 using WELNEVEL.Commons.Extensions.PropertyChangedExtensions;
 using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.PluginInterfaces.Map;
+using WELNEVEL.LayersManagerPlugin.DBLayers;
+using WELNEVEL.LayersManagerPlugin.DBLayers.Model;
 using WELNEVEL.LayersManagerPlugin.LayerProperties.Model;
 using WELNEVEL.LayersManagerPlugin.LayerProperties.Model.Base;
 
@@ -72,6 +74,9 @@ namespace WELNEVEL.LayersManagerPlugin.LayerProperties
             // values when DataContext is set.
             InitializeComponent();
             DataContext = this;
+            // Refresh is for the point layers of the catalog, Test for those read from a database.
+            RefreshButton.Visibility = DbPointLayer.Find(layer) == null ? Visibility.Collapsed : Visibility.Visible;
+            TestButton.Visibility = DbPointLayer.Find(layer)?.SqlLayer == null ? Visibility.Collapsed : Visibility.Visible;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -154,8 +159,14 @@ namespace WELNEVEL.LayersManagerPlugin.LayerProperties
             }
         }
 
+        /// <summary>
+        /// Reloads the points of a DB point layer in the current map extent.
+        /// </summary>
         private async void RefreshButton_OnClick(object sender, RoutedEventArgs e)
         {
+            BusyIndicator.IsBusy = true;
+            await DbPointLayer.Find(Layer).LoadAsync(_mapPlugin.GetExtent());
+            BusyIndicator.IsBusy = false;
         }
 
         private void SaveProperties()
@@ -163,8 +174,18 @@ namespace WELNEVEL.LayersManagerPlugin.LayerProperties
             PropToLayer();
         }
 
+        /// <summary>
+        /// Runs the test select of a DB point layer; a database error is shown by the loader itself, success here.
+        /// </summary>
         private async void TestButton_OnClick(object sender, RoutedEventArgs e)
         {
+            BusyIndicator.IsBusy = true;
+            var result = await DBLayerLoader.TestSQLAsync(_mapper.Map<SqlLayerProp>(DbPointLayer.Find(Layer).SqlLayer));
+            BusyIndicator.IsBusy = false;
+            if (result)
+            {
+                RadWindowHelper.ShowInfoMB("Test vrstvy proběhl úspěšně.", "Test SQL vrstvy");
+            }
         }
 
         /// <summary>

@@ -14,6 +14,11 @@ public class FulltextLayerQueryTask
 
     public string Url { get; }
 
+    /// <summary>
+    /// Server token sent as the token parameter when set.
+    /// </summary>
+    public string Token { get; set; }
+
     public FulltextLayerQueryTask(string url)
     {
         Url = url;
@@ -57,6 +62,10 @@ public class FulltextLayerQueryTask
             { "resultRecordCount", count.ToString() }, 
             { "returnGeometry", true.ToString().ToLower() }, 
         };
+        if (!string.IsNullOrEmpty(Token))
+        {
+            parameters.Add("token", Token);
+        }
         // Url is expected to be the layer endpoint without a trailing slash; "/query" is appended
         // directly.
         var queryUrl = Url + "/query?" + BuildQueryString(parameters);

@@ -16,6 +16,11 @@ namespace WELNEVEL.SpatialInfoPlugin.MapServer
     {
         public string Url { get; }
 
+        /// <summary>
+        /// Server token sent as the token parameter when set.
+        /// </summary>
+        public string Token { get; set; }
+
         public FindTask(string url)
         {
             Url = url;
@@ -47,6 +52,11 @@ namespace WELNEVEL.SpatialInfoPlugin.MapServer
             if (!string.IsNullOrEmpty(searchFields))
             {
                 parameters.Add("searchFields", searchFields);
+            }
+
+            if (!string.IsNullOrEmpty(Token))
+            {
+                parameters.Add("token", Token);
             }
 
             var queryString = BuildQueryString(parameters);

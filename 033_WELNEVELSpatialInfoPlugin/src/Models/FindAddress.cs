@@ -659,6 +659,20 @@ public class FindAddress : INotifyPropertyChanged
         this.Token = await ArcGisServerTokenManager.GetArcgisServerTokenAsync(getTokenUrl);
     }
 
+    /// <summary>
+    /// Fetches the token now and renews it every TokenExpirationTime seconds; a source without
+    /// GetTokenUrl needs none.
+    /// </summary>
+    public void StartTokenReload()
+    {
+        _tokenReloadTimer?.Stop();
+        if (string.IsNullOrWhiteSpace(GetTokenUrl)) return;
+        GetToken(GetTokenUrl);
+        _tokenReloadTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(SpatialInfoPlugin.TokenExpirationTime) };
+        _tokenReloadTimer.Tick += async (sender, args) => await GetToken(GetTokenUrl);
+        _tokenReloadTimer.Start();
+    }
+
 
     /// <summary>
     /// Vytvoří loaktor pro tuto adresu
@@ -799,7 +813,7 @@ public class FindAddress : INotifyPropertyChanged
             {
                 return;
             }
-            var oracleServiceFeatureTable = new ServiceFeatureTable(new Uri(_url + "/" + LayerIds));
+            var oracleServiceFeatureTable = new ServiceFeatureTable(new Uri(_url + "/" + LayerIds + (string.IsNullOrEmpty(Token) ? "" : "?token=" + Token)));
             ServiceFeatureTable = oracleServiceFeatureTable;
         }
         catch (Exception)

@@ -364,6 +364,19 @@ namespace WELNEVEL.SpatialInfoPlugin.Models
         }
 
         /// <summary>
+        /// Fetches the token now and renews it every TokenExpirationTime seconds.
+        /// </summary>
+        public void StartTokenReload()
+        {
+            _tokenReloadTimer?.Stop();
+            if (string.IsNullOrWhiteSpace(GetTokenUrl)) return;
+            GetToken(GetTokenUrl);
+            _tokenReloadTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(SpatialInfoPlugin.TokenExpirationTime) };
+            _tokenReloadTimer.Tick += async (sender, args) => await GetToken(GetTokenUrl);
+            _tokenReloadTimer.Start();
+        }
+
+        /// <summary>
         /// Returns false and leaves Locator unchanged when Url is null. A Url that is not an
         /// absolute URI makes the Uri constructor throw.
         /// </summary>

@@ -1097,6 +1097,7 @@ namespace WELNEVEL.SpatialInfoPlugin.ViewModels
                             // searched.
                             string layersIds = string.IsNullOrWhiteSpace(findAddress.LayerIds) ? string.Join(",", findAddress.AllLayerIds) : findAddress.LayerIds;
                             var searchFields = findAddress.SearchFields;
+                            findAddress.FindTask.Token = findAddress.Token;
                             var result = await findAddress.FindTask.ExecuteAndParse(searchText, layersIds, searchFields, contains, findAddress.CancellationTokenSource.Token);
                             _taskCount--;
                             IsBusy = false;
@@ -1306,6 +1307,7 @@ namespace WELNEVEL.SpatialInfoPlugin.ViewModels
                     try
                     {
 
+                        findAddress.FulltextLayerQueryTask.Token = findAddress.Token;
                         var result = await findAddress.FulltextLayerQueryTask.ExecuteAndParse(whereClause, resultRecordCount, findAddress.CancellationTokenSource.Token);
 
                         _taskCount--;
