@@ -1,6 +1,5 @@
 // Stand-in for the ArcGIS Server token service: answers each token request on 127.0.0.1 with the reply the test gives.
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 
 namespace ArcGisTokenService;
@@ -9,20 +8,14 @@ namespace ArcGisTokenService;
 // posted body and returns the status code and the JSON text of the reply.
 public sealed class TokenLoopbackService : IDisposable
 {
-    private readonly HttpListener _listener = new();
+    private readonly LoopbackHttpListener _listener;
     private readonly Func<IReadOnlyDictionary<string, string>, (int Status, string Json)> _answer;
 
     public TokenLoopbackService(Func<IReadOnlyDictionary<string, string>, (int Status, string Json)> answer)
     {
         _answer = answer;
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Url = $"http://127.0.0.1:{port}/";
-        _listener.Prefixes.Add(Url);
-        _listener.Start();
-        _ = Task.Run(ServeAsync);
+        _listener = new LoopbackHttpListener(HandleAsync);
+        Url = _listener.Root;
     }
 
     public string Url { get; }
@@ -30,37 +23,24 @@ public sealed class TokenLoopbackService : IDisposable
     // Method, path, content type and form fields of every request received, in order.
     public List<(string Method, string Path, string ContentType, IReadOnlyDictionary<string, string> Form)> Requests { get; } = new();
 
-    private async Task ServeAsync()
+    private async Task HandleAsync(HttpListenerContext context)
     {
-        while (_listener.IsListening)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = await _listener.GetContextAsync();
-            }
-            catch (Exception) when (!_listener.IsListening)
-            {
-                return;
-            }
+        string body;
+        using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+            body = await reader.ReadToEndAsync();
+        var form = body.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
+            .ToDictionary(p => WebUtility.UrlDecode(p[0]), p => p.Length > 1 ? WebUtility.UrlDecode(p[1]) : string.Empty);
+        lock (Requests)
+            Requests.Add((context.Request.HttpMethod, context.Request.Url!.AbsolutePath, context.Request.ContentType, form));
 
-            string body;
-            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                body = await reader.ReadToEndAsync();
-            var form = body.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
-                .ToDictionary(p => WebUtility.UrlDecode(p[0]), p => p.Length > 1 ? WebUtility.UrlDecode(p[1]) : string.Empty);
-            lock (Requests)
-                Requests.Add((context.Request.HttpMethod, context.Request.Url!.AbsolutePath, context.Request.ContentType, form));
-
-            var (status, json) = _answer(form);
-            var bytes = Encoding.UTF8.GetBytes(json);
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json; charset=utf-8";
-            context.Response.ContentLength64 = bytes.Length;
-            await context.Response.OutputStream.WriteAsync(bytes);
-            context.Response.Close();
-        }
+        var (status, json) = _answer(form);
+        var bytes = Encoding.UTF8.GetBytes(json);
+        context.Response.StatusCode = status;
+        context.Response.ContentType = "application/json; charset=utf-8";
+        context.Response.ContentLength64 = bytes.Length;
+        await context.Response.OutputStream.WriteAsync(bytes);
+        context.Response.Close();
     }
 
-    public void Dispose() => _listener.Close();
+    public void Dispose() => _listener.Dispose();
 }

@@ -1,14 +1,13 @@
 // Stand-in for the ENOutages API: on 127.0.0.1, GET api/Token/GetToken with the Basic credentials the test gives issues a new
 // token valid for the given time; every other api/{Controller}/{Action} needs the current Bearer token and answers the JSON the test gives for it.
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 
 namespace ENOutagesApiService;
 
 public sealed class ApiLoopbackService : IDisposable
 {
-    private readonly HttpListener _listener = new();
+    private readonly LoopbackHttpListener _listener;
     private readonly string _basic;
     private readonly TimeSpan _tokenLifetime;
     private readonly IReadOnlyDictionary<string, string> _answers;
@@ -20,14 +19,8 @@ public sealed class ApiLoopbackService : IDisposable
         _basic = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes($"{userName}:{password}"));
         _tokenLifetime = tokenLifetime;
         _answers = answers;
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Url = $"http://127.0.0.1:{port}/";
-        _listener.Prefixes.Add(Url);
-        _listener.Start();
-        _ = Task.Run(ServeAsync);
+        _listener = new LoopbackHttpListener(HandleAsync);
+        Url = _listener.Root;
     }
 
     public string Url { get; }
@@ -38,43 +31,36 @@ public sealed class ApiLoopbackService : IDisposable
     /// <summary>Number of tokens issued.</summary>
     public int TokensIssued { get; private set; }
 
-    private async Task ServeAsync()
+    private async Task HandleAsync(HttpListenerContext context)
     {
-        while (_listener.IsListening)
+        var authorization = context.Request.Headers["Authorization"] ?? string.Empty;
+        var operation = context.Request.Url!.AbsolutePath.TrimStart('/');
+        operation = operation.StartsWith("api/") ? operation[4..] : operation;
+        lock (Requests) Requests.Add($"{authorization} | {context.Request.Url.PathAndQuery}");
+
+        var (status, body) = (HttpStatusCode.NotFound, "{}");
+        if (operation == "Token/GetToken")
         {
-            HttpListenerContext context;
-            try { context = await _listener.GetContextAsync(); }
-            catch (Exception) when (!_listener.IsListening) { return; }
-
-            var authorization = context.Request.Headers["Authorization"] ?? string.Empty;
-            var operation = context.Request.Url!.AbsolutePath.TrimStart('/');
-            operation = operation.StartsWith("api/") ? operation[4..] : operation;
-            lock (Requests) Requests.Add($"{authorization} | {context.Request.Url.PathAndQuery}");
-
-            var (status, body) = (HttpStatusCode.NotFound, "{}");
-            if (operation == "Token/GetToken")
+            if (authorization == _basic)
             {
-                if (authorization == _basic)
-                {
-                    _token = $"token-{++TokensIssued}";
-                    var expires = DateTime.Now.Add(_tokenLifetime).ToString("o");
-                    (status, body) = (HttpStatusCode.OK, $"{{\"token\":\"{_token}\",\"expires\":\"{expires}\"}}");
-                }
-                else
-                    status = HttpStatusCode.Unauthorized;
+                _token = $"token-{++TokensIssued}";
+                var expires = DateTime.Now.Add(_tokenLifetime).ToString("o");
+                (status, body) = (HttpStatusCode.OK, $"{{\"token\":\"{_token}\",\"expires\":\"{expires}\"}}");
             }
-            else if (_token == null || authorization != "Bearer " + _token)
+            else
                 status = HttpStatusCode.Unauthorized;
-            else if (_answers.TryGetValue(operation, out var answer))
-                (status, body) = (HttpStatusCode.OK, answer);
-
-            var bytes = Encoding.UTF8.GetBytes(body);
-            context.Response.StatusCode = (int)status;
-            context.Response.ContentType = "application/json";
-            await context.Response.OutputStream.WriteAsync(bytes);
-            context.Response.Close();
         }
+        else if (_token == null || authorization != "Bearer " + _token)
+            status = HttpStatusCode.Unauthorized;
+        else if (_answers.TryGetValue(operation, out var answer))
+            (status, body) = (HttpStatusCode.OK, answer);
+
+        var bytes = Encoding.UTF8.GetBytes(body);
+        context.Response.StatusCode = (int)status;
+        context.Response.ContentType = "application/json";
+        await context.Response.OutputStream.WriteAsync(bytes);
+        context.Response.Close();
     }
 
-    public void Dispose() => _listener.Close();
+    public void Dispose() => _listener.Dispose();
 }

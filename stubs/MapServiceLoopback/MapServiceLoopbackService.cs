@@ -1,6 +1,5 @@
 // Stand-in for ArcGIS map-service and NIS IZS locator REST endpoints: answers each GET on 127.0.0.1 with the reply the test gives.
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 
 namespace MapServiceLoopback;
@@ -9,20 +8,14 @@ namespace MapServiceLoopback;
 // decoded query fields and returns the status code and the JSON text of the reply.
 public sealed class MapServiceLoopbackService : IDisposable
 {
-    private readonly HttpListener _listener = new();
+    private readonly LoopbackHttpListener _listener;
     private readonly Func<string, IReadOnlyDictionary<string, string>, (int Status, string Json)> _answer;
 
     public MapServiceLoopbackService(Func<string, IReadOnlyDictionary<string, string>, (int Status, string Json)> answer)
     {
         _answer = answer;
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Url = $"http://127.0.0.1:{port}/rest";
-        _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-        _listener.Start();
-        _ = Task.Run(ServeAsync);
+        _listener = new LoopbackHttpListener(HandleAsync);
+        Url = _listener.Root + "rest";
     }
 
     public string Url { get; }
@@ -30,35 +23,22 @@ public sealed class MapServiceLoopbackService : IDisposable
     // Path and query fields of every request received, in order.
     public List<(string Path, IReadOnlyDictionary<string, string> Query)> Requests { get; } = new();
 
-    private async Task ServeAsync()
+    private async Task HandleAsync(HttpListenerContext context)
     {
-        while (_listener.IsListening)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = await _listener.GetContextAsync();
-            }
-            catch (Exception) when (!_listener.IsListening)
-            {
-                return;
-            }
+        var query = context.Request.Url!.Query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
+            .GroupBy(p => WebUtility.UrlDecode(p[0])).ToDictionary(g => g.Key, g => g.Last().Length > 1 ? WebUtility.UrlDecode(g.Last()[1]) : string.Empty);
+        var path = context.Request.Url.AbsolutePath;
+        lock (Requests)
+            Requests.Add((path, query));
 
-            var query = context.Request.Url!.Query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
-                .GroupBy(p => WebUtility.UrlDecode(p[0])).ToDictionary(g => g.Key, g => g.Last().Length > 1 ? WebUtility.UrlDecode(g.Last()[1]) : string.Empty);
-            var path = context.Request.Url.AbsolutePath;
-            lock (Requests)
-                Requests.Add((path, query));
-
-            var (status, json) = _answer(path, query);
-            var bytes = Encoding.UTF8.GetBytes(json);
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json; charset=utf-8";
-            context.Response.ContentLength64 = bytes.Length;
-            await context.Response.OutputStream.WriteAsync(bytes);
-            context.Response.Close();
-        }
+        var (status, json) = _answer(path, query);
+        var bytes = Encoding.UTF8.GetBytes(json);
+        context.Response.StatusCode = status;
+        context.Response.ContentType = "application/json; charset=utf-8";
+        context.Response.ContentLength64 = bytes.Length;
+        await context.Response.OutputStream.WriteAsync(bytes);
+        context.Response.Close();
     }
 
-    public void Dispose() => _listener.Close();
+    public void Dispose() => _listener.Dispose();
 }

@@ -1,6 +1,5 @@
 // Stand-in for the NIS IZS "DatovaVeta" SOAP service: keeps every message it receives on 127.0.0.1 and accepts it, or answers with the fault the test names.
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Xml.Linq;
 
@@ -15,20 +14,14 @@ public sealed class NisDatovaVetaLoopback : IDisposable
 {
     public const string DtoNs = "urn:cz:nisizs:common:dto:datovaveta";
     private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
-    private readonly HttpListener _listener = new();
+    private readonly LoopbackHttpListener _listener;
     private readonly Func<string, string> _fault;
 
     public NisDatovaVetaLoopback(Func<string, string> fault = null)
     {
         _fault = fault ?? (_ => null);
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Url = $"http://127.0.0.1:{port}/DatovaVetaService";
-        _listener.Prefixes.Add(Url + "/");
-        _listener.Start();
-        _ = Task.Run(ServeAsync);
+        _listener = new LoopbackHttpListener(HandleAsync, "DatovaVetaService/");
+        Url = _listener.Root + "DatovaVetaService";
     }
 
     public string Url { get; }
@@ -36,38 +29,25 @@ public sealed class NisDatovaVetaLoopback : IDisposable
     /// <summary>SOAPAction and the message (the first element of the Body) of every request, in order.</summary>
     public List<(string Action, XElement Message)> Received { get; } = new();
 
-    private async Task ServeAsync()
+    private async Task HandleAsync(HttpListenerContext context)
     {
-        while (_listener.IsListening)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = await _listener.GetContextAsync();
-            }
-            catch (Exception) when (!_listener.IsListening)
-            {
-                return;
-            }
+        var action = context.Request.Headers["SOAPAction"]?.Trim('"') ?? string.Empty;
+        var envelope = await XDocument.LoadAsync(context.Request.InputStream, LoadOptions.None, CancellationToken.None);
+        lock (Received)
+            Received.Add((action, envelope.Root?.Element(Soap + "Body")?.Elements().FirstOrDefault()));
 
-            var action = context.Request.Headers["SOAPAction"]?.Trim('"') ?? string.Empty;
-            var envelope = await XDocument.LoadAsync(context.Request.InputStream, LoadOptions.None, CancellationToken.None);
-            lock (Received)
-                Received.Add((action, envelope.Root?.Element(Soap + "Body")?.Elements().FirstOrDefault()));
-
-            var fault = _fault(action);
-            var reply = action is "isAlive" or "monitoringOr" ? "aliveResponse" : "okResponse";
-            var content = fault != null
-                ? $"<s:Fault><faultcode>s:Server</faultcode><faultstring>{fault}</faultstring><detail><{fault} xmlns=\"{DtoNs}\" /></detail></s:Fault>"
-                : $"<{reply} xmlns=\"{DtoNs}\" />";
-            var bytes = Encoding.UTF8.GetBytes($"<s:Envelope xmlns:s=\"{Soap}\"><s:Body>{content}</s:Body></s:Envelope>");
-            context.Response.StatusCode = fault != null ? 500 : 200;
-            context.Response.ContentType = "text/xml; charset=utf-8";
-            context.Response.ContentLength64 = bytes.Length;
-            await context.Response.OutputStream.WriteAsync(bytes);
-            context.Response.Close();
-        }
+        var fault = _fault(action);
+        var reply = action is "isAlive" or "monitoringOr" ? "aliveResponse" : "okResponse";
+        var content = fault != null
+            ? $"<s:Fault><faultcode>s:Server</faultcode><faultstring>{fault}</faultstring><detail><{fault} xmlns=\"{DtoNs}\" /></detail></s:Fault>"
+            : $"<{reply} xmlns=\"{DtoNs}\" />";
+        var bytes = Encoding.UTF8.GetBytes($"<s:Envelope xmlns:s=\"{Soap}\"><s:Body>{content}</s:Body></s:Envelope>");
+        context.Response.StatusCode = fault != null ? 500 : 200;
+        context.Response.ContentType = "text/xml; charset=utf-8";
+        context.Response.ContentLength64 = bytes.Length;
+        await context.Response.OutputStream.WriteAsync(bytes);
+        context.Response.Close();
     }
 
-    public void Dispose() => _listener.Close();
+    public void Dispose() => _listener.Dispose();
 }

@@ -1,6 +1,5 @@
 // Stand-in for the RALRIRO GisCfg and GisData SOAP services: answers each SOAP 1.1 request on 127.0.0.1 with the body the test gives.
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 
 namespace RalriroSoapService;
@@ -13,20 +12,14 @@ namespace RalriroSoapService;
 public sealed class SoapLoopbackService : IDisposable
 {
     private const string Envelope = "http://schemas.xmlsoap.org/soap/envelope/";
-    private readonly HttpListener _listener = new();
+    private readonly LoopbackHttpListener _listener;
     private readonly Func<string, string, (string Body, bool Fault)> _answer;
 
     public SoapLoopbackService(Func<string, string, (string Body, bool Fault)> answer)
     {
         _answer = answer;
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Url = $"http://127.0.0.1:{port}/";
-        _listener.Prefixes.Add(Url);
-        _listener.Start();
-        _ = Task.Run(ServeAsync);
+        _listener = new LoopbackHttpListener(HandleAsync);
+        Url = _listener.Root;
     }
 
     public string Url { get; }
@@ -34,39 +27,26 @@ public sealed class SoapLoopbackService : IDisposable
     /// <summary>SOAPAction of every request received, in order.</summary>
     public List<string> Actions { get; } = new();
 
-    private async Task ServeAsync()
+    private async Task HandleAsync(HttpListenerContext context)
     {
-        while (_listener.IsListening)
-        {
-            HttpListenerContext context;
-            try
-            {
-                context = await _listener.GetContextAsync();
-            }
-            catch (Exception) when (!_listener.IsListening)
-            {
-                return;
-            }
+        var action = context.Request.Headers["SOAPAction"]?.Trim('"') ?? string.Empty;
+        string request;
+        using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+            request = await reader.ReadToEndAsync();
+        lock (Actions)
+            Actions.Add(action);
 
-            var action = context.Request.Headers["SOAPAction"]?.Trim('"') ?? string.Empty;
-            string request;
-            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                request = await reader.ReadToEndAsync();
-            lock (Actions)
-                Actions.Add(action);
-
-            var (body, fault) = _answer(action, request);
-            var content = fault
-                ? $"<s:Fault><faultcode>s:Server</faultcode><faultstring>fault</faultstring><detail>{body}</detail></s:Fault>"
-                : body;
-            var bytes = Encoding.UTF8.GetBytes($"<s:Envelope xmlns:s=\"{Envelope}\"><s:Body>{content}</s:Body></s:Envelope>");
-            context.Response.StatusCode = fault ? 500 : 200;
-            context.Response.ContentType = "text/xml; charset=utf-8";
-            context.Response.ContentLength64 = bytes.Length;
-            await context.Response.OutputStream.WriteAsync(bytes);
-            context.Response.Close();
-        }
+        var (body, fault) = _answer(action, request);
+        var content = fault
+            ? $"<s:Fault><faultcode>s:Server</faultcode><faultstring>fault</faultstring><detail>{body}</detail></s:Fault>"
+            : body;
+        var bytes = Encoding.UTF8.GetBytes($"<s:Envelope xmlns:s=\"{Envelope}\"><s:Body>{content}</s:Body></s:Envelope>");
+        context.Response.StatusCode = fault ? 500 : 200;
+        context.Response.ContentType = "text/xml; charset=utf-8";
+        context.Response.ContentLength64 = bytes.Length;
+        await context.Response.OutputStream.WriteAsync(bytes);
+        context.Response.Close();
     }
 
-    public void Dispose() => _listener.Close();
+    public void Dispose() => _listener.Dispose();
 }

@@ -1,5 +1,4 @@
 using Esri.ArcGISRuntime.Symbology;
-using System.Reflection;
 using System.Threading.Tasks;
 
 namespace GisPublicContracts.Graphic.Pegas
@@ -10,25 +9,9 @@ namespace GisPublicContracts.Graphic.Pegas
     public class PegasRenderer
     {
         /// <summary>
-        /// Every station is drawn with the Pegas picture; the field and default symbol are set only
-        /// when the image resource is found.
+        /// Every station is drawn with the Pegas picture.
         /// </summary>
-        public static async Task<Renderer> GetPegasRenderer()
-        {
-            var assembly = Assembly.GetAssembly(typeof(PegasRenderer));
-            var renderer = new UniqueValueRenderer();
-            var stream = assembly.GetManifestResourceStream("GisPublicContracts.Graphic.Pegas.Images.Pegas.png");
-            if (stream != null)
-            {
-                var symbol = await PictureMarkerSymbol.CreateAsync(stream);
-                symbol.Width = 26;
-                symbol.Height = 26;
-                renderer.FieldNames.Add("BsmOs");
-                renderer.DefaultSymbol = symbol;
-                renderer.DefaultLabel = "Pegas";
-            }
-
-            return renderer;
-        }
+        public static Task<Renderer> GetPegasRenderer() =>
+            Object.ObjectRenderer.SinglePictureRenderer("GisPublicContracts.Graphic.Pegas.Images.Pegas.png", "BsmOs", "Pegas");
     }
 }
