@@ -272,8 +272,6 @@ namespace WELNEVEL.StreetViewPlugin
 
         public void Initialized()
         {
-            // _control is never assigned here, so the expander is registered with whatever value
-            // the field holds at this point.
             var expanderRegistration = _expanderManager.RegisterExpander(
                 _control,
                 "Google Street View",

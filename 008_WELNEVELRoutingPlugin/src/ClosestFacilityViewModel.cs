@@ -170,8 +170,8 @@ public class ClosestFacilityViewModel : IPartImportsSatisfiedNotification, INoti
             var r = result.GetRoute(i, 0);
             if (r != null)
             {
-                // The minutes component of the TimeSpan, shown with no decimals. NaN from the
-                // service is shown as "-".
+                // The whole time in minutes, shown with no decimals. NaN from the service is
+                // shown as "-".
                 var times = double.IsNaN(r.TotalTime.TotalMinutes) ? "-" : r.TotalTime.TotalMinutes.ToString("#0") + " minut";
                 // TotalLength is divided by 1000 to show kilometres. Example: 12345 becomes "12.3
                 // km". NaN is shown as "-".

@@ -12,6 +12,7 @@ public sealed class ApiLoopbackService : IDisposable
     private readonly TimeSpan _tokenLifetime;
     private readonly IReadOnlyDictionary<string, string> _answers;
     private string _token;
+    private int _tokensIssued;
 
     /// <param name="answers">JSON body for each "Controller/Action".</param>
     public ApiLoopbackService(string userName, string password, TimeSpan tokenLifetime, IReadOnlyDictionary<string, string> answers)
@@ -28,9 +29,6 @@ public sealed class ApiLoopbackService : IDisposable
     /// <summary>Each request as "Authorization header | path and query", in order.</summary>
     public List<string> Requests { get; } = new();
 
-    /// <summary>Number of tokens issued.</summary>
-    public int TokensIssued { get; private set; }
-
     private async Task HandleAsync(HttpListenerContext context)
     {
         var authorization = context.Request.Headers["Authorization"] ?? string.Empty;
@@ -43,7 +41,7 @@ public sealed class ApiLoopbackService : IDisposable
         {
             if (authorization == _basic)
             {
-                _token = $"token-{++TokensIssued}";
+                _token = $"token-{++_tokensIssued}";
                 var expires = DateTime.Now.Add(_tokenLifetime).ToString("o");
                 (status, body) = (HttpStatusCode.OK, $"{{\"token\":\"{_token}\",\"expires\":\"{expires}\"}}");
             }

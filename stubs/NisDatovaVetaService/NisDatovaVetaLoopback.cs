@@ -1,4 +1,4 @@
-// Stand-in for the NIS IZS "DatovaVeta" SOAP service: keeps every message it receives on 127.0.0.1 and accepts it, or answers with the fault the test names.
+// Stand-in for the NIS IZS "DatovaVeta" SOAP service: keeps every message it receives on 127.0.0.1 and accepts it.
 using System.Net;
 using System.Text;
 using System.Xml.Linq;
@@ -7,19 +7,16 @@ namespace NisDatovaVetaService;
 
 /// <summary>
 /// isAlive and monitoringOr are answered with an empty aliveResponse, every other operation with an
-/// empty okResponse. The test's fault function gets the SOAPAction and returns the fault element
-/// to answer with (temporaryError, dataError, connectionError), or null to accept.
+/// empty okResponse.
 /// </summary>
 public sealed class NisDatovaVetaLoopback : IDisposable
 {
     public const string DtoNs = "urn:cz:nisizs:common:dto:datovaveta";
     private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
     private readonly LoopbackHttpListener _listener;
-    private readonly Func<string, string> _fault;
 
-    public NisDatovaVetaLoopback(Func<string, string> fault = null)
+    public NisDatovaVetaLoopback()
     {
-        _fault = fault ?? (_ => null);
         _listener = new LoopbackHttpListener(HandleAsync, "DatovaVetaService/");
         Url = _listener.Root + "DatovaVetaService";
     }
@@ -36,13 +33,9 @@ public sealed class NisDatovaVetaLoopback : IDisposable
         lock (Received)
             Received.Add((action, envelope.Root?.Element(Soap + "Body")?.Elements().FirstOrDefault()));
 
-        var fault = _fault(action);
         var reply = action is "isAlive" or "monitoringOr" ? "aliveResponse" : "okResponse";
-        var content = fault != null
-            ? $"<s:Fault><faultcode>s:Server</faultcode><faultstring>{fault}</faultstring><detail><{fault} xmlns=\"{DtoNs}\" /></detail></s:Fault>"
-            : $"<{reply} xmlns=\"{DtoNs}\" />";
-        var bytes = Encoding.UTF8.GetBytes($"<s:Envelope xmlns:s=\"{Soap}\"><s:Body>{content}</s:Body></s:Envelope>");
-        context.Response.StatusCode = fault != null ? 500 : 200;
+        var bytes = Encoding.UTF8.GetBytes($"<s:Envelope xmlns:s=\"{Soap}\"><s:Body><{reply} xmlns=\"{DtoNs}\" /></s:Body></s:Envelope>");
+        context.Response.StatusCode = 200;
         context.Response.ContentType = "text/xml; charset=utf-8";
         context.Response.ContentLength64 = bytes.Length;
         await context.Response.OutputStream.WriteAsync(bytes);

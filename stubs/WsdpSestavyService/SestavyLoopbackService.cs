@@ -24,6 +24,7 @@ public sealed class SestavyLoopbackService : IDisposable
     private readonly string[] _states;
     private readonly Dictionary<long, (byte[] File, int Polls)> _reports = new();
     private long _nextId = 1000;
+    private readonly X509Certificate2 _certificate;
 
     public SestavyLoopbackService(Func<string, byte[]> file, params string[] states)
     {
@@ -35,15 +36,13 @@ public sealed class SestavyLoopbackService : IDisposable
         names.AddIpAddress(IPAddress.Loopback);
         request.CertificateExtensions.Add(names.Build());
         using var certificate = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
-        Certificate = X509CertificateLoader.LoadPkcs12(certificate.Export(X509ContentType.Pfx), null);
+        _certificate = X509CertificateLoader.LoadPkcs12(certificate.Export(X509ContentType.Pfx), null);
         _listener.Start();
         Url = $"https://127.0.0.1:{((IPEndPoint)_listener.LocalEndpoint).Port}/sestavy";
         _ = Task.Run(ServeAsync);
     }
 
     public string Url { get; }
-
-    public X509Certificate2 Certificate { get; }
 
     /// <summary>Operation and request envelope of every call received, in order.</summary>
     public List<(string Operation, string Envelope)> Requests { get; } = new();
@@ -75,7 +74,7 @@ public sealed class SestavyLoopbackService : IDisposable
     {
         using var _ = client;
         using var ssl = new SslStream(client.GetStream());
-        await ssl.AuthenticateAsServerAsync(Certificate);
+        await ssl.AuthenticateAsServerAsync(_certificate);
         var head = new List<byte>();
         while (head.Count < 4 || head[^1] != '\n' || head[^3] != '\n')
         {

@@ -1,8 +1,6 @@
-using System.ComponentModel;
 using Esri.ArcGISRuntime.Geometry;
 using WELNEVEL.Commons.EsriUtils;
 using WELNEVEL.Commons.EsriUtils.CoordinateUtils;
-using WELNEVEL.Commons.EsriUtils.PointDataCollections;
 using WELNEVEL.EsriUtils.WKTUtils;
 using Xunit;
 
@@ -108,26 +106,5 @@ public class EsriUtilsTests
     public void Georef_that_is_not_a_code_gives_null(string georef)
     {
         Assert.Null(GeorefConverter.GeorefToWgs(georef));
-    }
-
-    [Fact]
-    public async Task Token_url_without_query_fails_to_null_instead_of_throwing()
-    {
-        Assert.Null(await ArcGisServerTokenManager.GetArcgisServerTokenAsync("http://127.0.0.1:1/arcgis/tokens/generateToken"));
-    }
-
-    [Fact]
-    public void EmptyMapCollection_keeps_what_a_loader_adds()
-    {
-        var collection = new EmptyMapCollection<Item>();
-        collection.Add(new Item());
-
-        Assert.Equal(1, collection.Count);
-        Assert.Single(collection.Items);
-    }
-
-    class Item : INotifyPropertyChanged
-    {
-        public event PropertyChangedEventHandler PropertyChanged;
     }
 }

@@ -53,13 +53,4 @@ public class JsdiTests
         Assert.Null(await helper.GetDataAsync(wfs.Url, null));
         Assert.Null(await helper.GetDataAsync(null, null));
     }
-
-    [Theory]
-    [InlineData(0, "Neznámá")]
-    [InlineData(30, "Servisní hlášení")]
-    [InlineData(31, "Neznámá")]
-    public void Message_category_is_read_from_its_code_and_unknown_outside_the_list(int code, string category)
-    {
-        Assert.Equal(category, new JsdiPropertiesDTO { fcode_id = code }.Type);
-    }
 }

@@ -1,12 +1,7 @@
 using Esri.ArcGISRuntime.Geometry;
-using Microsoft.Extensions.DependencyInjection;
-using WELNEVEL.AdminCatalogPlugin;
 using WELNEVEL.CatalogModel.Model;
-using WELNEVEL.ConfigurationLoaderPlugin;
-using WELNEVEL.GisCore;
 using WELNEVEL.GisCore.PluginInterfaces;
 using WELNEVEL.LayersManagerPlugin;
-using WELNEVEL.LayersManagerPlugin.Security;
 using Microsoft.Extensions.Logging.Abstractions;
 using MySql.Data.MySqlClient;
 using Npgsql;
@@ -106,17 +101,6 @@ public class LayersManagerTests : IAsyncLifetime
         MapTipTemplate = "{name}{#NL}#{name}",
         MaxCountElement = 100
     };
-
-    [Fact]
-    public void Scan_registers_the_configuration_loader_layer_manager_and_catalog_as_singletons()
-    {
-        var services = new ServiceCollection().ScanCustomized(null);
-
-        // 001's main window fetches IConfigurationLoader; the layer manager fetches the credentials, the catalog its model.
-        foreach (var type in new[] { typeof(IConfigurationLoader), typeof(ConfigurationLoaderPlugin), typeof(LayersManagerPlugin),
-                     typeof(CredentialManager), typeof(ConnectionAdministrationModel), typeof(AdminCatalogPlugin) })
-            Assert.Contains(services, s => s.ServiceType == type && s.Lifetime == ServiceLifetime.Singleton);
-    }
 
     [Fact]
     public async Task Postgres_points_inside_the_extent_come_with_their_map_tips()

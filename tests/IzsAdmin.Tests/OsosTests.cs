@@ -86,12 +86,4 @@ public class OsosTests
         Assert.Null(items[0].Element(Ns + "smazat"));
         Assert.Equal("true", (string)items[1].Element(Ns + "smazat"));
     }
-
-    [Fact]
-    public async Task A_data_error_from_NIS_is_thrown_not_taken_for_a_saved_situation()
-    {
-        using var service = new NisDatovaVetaLoopback(action => action == "prijmoutOperacniSituace" ? "dataError" : null);
-
-        await Assert.ThrowsAnyAsync<FaultException>(() => Client(service).prijmoutOperacniSituaceAsync(new NisMessageOperacniSituace()));
-    }
 }

@@ -1,6 +1,8 @@
 using GisPublicContracts.IntegrationInterfaces;
 using Microsoft.Extensions.DependencyInjection;
 using WELNEVEL.GisCore;
+using WELNEVEL.GisCore.PluginInterfaces;
+using WELNEVEL.LayersManagerPlugin;
 using WELNEVEL.GisCore.LogHelpers;
 using WELNEVEL.OrGISPlugin;
 using WELNEVEL.RALRIROIntegrationPlugin.NamedPipes;
@@ -20,8 +22,11 @@ public class StartTests
     {
         var services = new ServiceCollection().ScanCustomized(null);
 
+        // What App and the main window fetch by type, the interfaces other parts fetch (013 -> IInfoLayers -> IAutoNotice), and
+        // an internal service, which only the scan's publicOnly: false finds.
         foreach (var type in new[] { typeof(AppVersion), typeof(DiLogger), typeof(MapVisualizer), typeof(IGisMainForm),
-                     typeof(RemoteGisClient), typeof(DockManager) })
+                     typeof(RemoteGisClient), typeof(DockManager), typeof(IConfigurationLoader), typeof(IInfoLayers), typeof(IAutoNotice),
+                     typeof(LayersManagerPlugin).Assembly.GetType("WELNEVEL.LayersManagerPlugin.Portal.PortalViewModel", true) })
             Assert.Contains(services, s => s.ServiceType == type && s.Lifetime == ServiceLifetime.Singleton);
     }
 }

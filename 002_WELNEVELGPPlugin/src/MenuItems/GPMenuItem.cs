@@ -6,7 +6,7 @@ using WELNEVEL.GisCore.WindowComponents;
 namespace WELNEVEL.GPPlugin.MenuItems
 {
     /// <summary>
-    /// Ribbon button on the home tab; Index sets its order within the group.
+    /// Item of the map's context menu; Index sets its order among the items.
     /// </summary>
     public class GPMenuItem : MenuControl
     {

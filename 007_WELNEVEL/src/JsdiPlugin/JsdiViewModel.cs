@@ -181,8 +181,6 @@ public class JsdiViewModel : ISingletonService, IPartImportsSatisfiedNotificatio
         {
             jsdiFeatureCollectionDTO = null;
             _logger.LogError(e.Message);
-            // _notificationManager is never assigned in this class, so the modal message box
-            // branch is the one that runs.
             if (_notificationManager != null)
             {
                 _notificationManager.AddNotification("JSDI informace", "Nepodařilo se stáhnout informace z JSDI",

@@ -56,19 +56,18 @@ namespace GisPublicContracts.IntegrationInterfaces
         IkisZasahLayer,
 
         // Other names the callers use for the layers above.
-        IkisObjekt = IkisObjektLayer, IkisObjects = IkisObjektLayer, IncidentsLayer = IkisObjektLayer,
-        IkisFireUnitLayer = FireUnitLayer, FireUnit = FireUnitLayer, FireUnits = FireUnitLayer,
+        IkisObjects = IkisObjektLayer, IncidentsLayer = IkisObjektLayer,
+        IkisFireUnitLayer = FireUnitLayer, FireUnits = FireUnitLayer,
         Feature = FeatureLayer,
         IkisTermActionLayer = TermActionLayer, FireUnitsLayer = TermActionLayer,
-        IkisVehicleLayer = VehicleLayer, Vehicle = VehicleLayer, Vehicles = VehicleLayer,
+        IkisVehicleLayer = VehicleLayer, Vehicles = VehicleLayer,
         Trace = VehicleTraceLayer,
         History = HistoryTrackLayer,
-        IkisZpvLayer = ZpvLayer, Zpv = ZpvLayer,
-        IkisVoxSireneLayer = VoxSireneLayer, VoxSirens = VoxSireneLayer,
-        IkisPegasLayer = PegasLayer, Pegas = PegasLayer,
+        IkisZpvLayer = ZpvLayer,
+        IkisVoxSireneLayer = VoxSireneLayer,
+        IkisPegasLayer = PegasLayer,
         MeteoAlarm = MeteoAlarmLayer,
         IkisCampLayer = CampLayer, Camp = CampLayer,
-        VehicleOthers = OtherVehicleLayers,
         JPO = AedLayer, JSDHZS = FrLayer, JRES = MrLayer,
     }
 

@@ -28,7 +28,7 @@ namespace WELNEVEL.Commons.EsriUtils
             // The URL must carry its parameters after '?'. The part before it is the endpoint, and
             // the rest is posted as the form body.
             var splitUrl = getTokenUrl.Split('?');
-            var urlParams = splitUrl.Length > 1 ? splitUrl[1] : string.Empty;
+            var urlParams = splitUrl[1];
             var postData = Encoding.UTF8.GetBytes(urlParams);
 
 

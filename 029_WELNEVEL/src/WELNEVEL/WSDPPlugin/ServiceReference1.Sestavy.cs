@@ -344,19 +344,15 @@ namespace WELNEVEL.WSDPPlugin {
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujCenoveUdajeDleNemovitosti(generujCenoveUdajeDleNemovitostiRequest request) => Channel.generujCenoveUdajeDleNemovitosti(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujCenoveUdajeDleNemovitostiAsync(generujCenoveUdajeDleNemovitostiRequest request) => Channel.generujCenoveUdajeDleNemovitostiAsync(request);
-        public GenerujSestavuResponseType generujCenoveUdajeDleNemovitosti(GenerujCenoveUdajeDleNemovitostiRequestType request) => ((sestavy)this).generujCenoveUdajeDleNemovitosti(new generujCenoveUdajeDleNemovitostiRequest { GenerujCenoveUdajeDleNemovitostiRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujCenoveUdajeDleRizeni(generujCenoveUdajeDleRizeniRequest request) => Channel.generujCenoveUdajeDleRizeni(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujCenoveUdajeDleRizeniAsync(generujCenoveUdajeDleRizeniRequest request) => Channel.generujCenoveUdajeDleRizeniAsync(request);
-        public GenerujSestavuResponseType generujCenoveUdajeDleRizeni(GenerujCenoveUdajeDleRizeniRequestType request) => ((sestavy)this).generujCenoveUdajeDleRizeni(new generujCenoveUdajeDleRizeniRequest { GenerujCenoveUdajeDleRizeniRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujCenoveUdajeDleKu(generujCenoveUdajeDleKuRequest request) => Channel.generujCenoveUdajeDleKu(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujCenoveUdajeDleKuAsync(generujCenoveUdajeDleKuRequest request) => Channel.generujCenoveUdajeDleKuAsync(request);
-        public GenerujSestavuResponseType generujCenoveUdajeDleKu(GenerujCenoveUdajeDleKuRequestType request) => ((sestavy)this).generujCenoveUdajeDleKu(new generujCenoveUdajeDleKuRequest { GenerujCenoveUdajeDleKuRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujEvidenciPravProOsobu(generujEvidenciPravProOsobuRequest request) => Channel.generujEvidenciPravProOsobu(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujEvidenciPravProOsobuAsync(generujEvidenciPravProOsobuRequest request) => Channel.generujEvidenciPravProOsobuAsync(request);
-        public GenerujSestavuResponseType generujEvidenciPravProOsobu(GenerujEvidenciPravProOsobuRequestType request) => ((sestavy)this).generujEvidenciPravProOsobu(new generujEvidenciPravProOsobuRequest { GenerujEvidenciPravProOsobuRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujInfoOBodech(generujInfoOBodechRequest request) => Channel.generujInfoOBodech(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujInfoOBodechAsync(generujInfoOBodechRequest request) => Channel.generujInfoOBodechAsync(request);
@@ -364,7 +360,6 @@ namespace WELNEVEL.WSDPPlugin {
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujInfoOJednotkach(generujInfoOJednotkachRequest request) => Channel.generujInfoOJednotkach(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujInfoOJednotkachAsync(generujInfoOJednotkachRequest request) => Channel.generujInfoOJednotkachAsync(request);
-        public GenerujSestavuResponseType generujInfoOJednotkach(GenerujInfoOJednotkachRequestType request) => ((sestavy)this).generujInfoOJednotkach(new generujInfoOJednotkachRequest { GenerujInfoOJednotkachRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujInfoOParcelach(generujInfoOParcelachRequest request) => Channel.generujInfoOParcelach(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujInfoOParcelachAsync(generujInfoOParcelachRequest request) => Channel.generujInfoOParcelachAsync(request);
@@ -372,7 +367,6 @@ namespace WELNEVEL.WSDPPlugin {
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujInfoORizeni(generujInfoORizeniRequest request) => Channel.generujInfoORizeni(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujInfoORizeniAsync(generujInfoORizeniRequest request) => Channel.generujInfoORizeniAsync(request);
-        public GenerujSestavuResponseType generujInfoORizeni(GenerujInfoORizeniRequestType request) => ((sestavy)this).generujInfoORizeni(new generujInfoORizeniRequest { GenerujInfoORizeniRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujInfoOStavbach(generujInfoOStavbachRequest request) => Channel.generujInfoOStavbach(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujInfoOStavbachAsync(generujInfoOStavbachRequest request) => Channel.generujInfoOStavbachAsync(request);
@@ -380,27 +374,21 @@ namespace WELNEVEL.WSDPPlugin {
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujLV(generujLVRequest request) => Channel.generujLV(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujLVAsync(generujLVRequest request) => Channel.generujLVAsync(request);
-        public GenerujSestavuResponseType generujLV(GenerujLVRequestType request) => ((sestavy)this).generujLV(new generujLVRequest { GenerujLVRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujLVPresOS(generujLVPresOSRequest request) => Channel.generujLVPresOS(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujLVPresOSAsync(generujLVPresOSRequest request) => Channel.generujLVPresOSAsync(request);
-        public GenerujSestavuResponseType generujLVPresOS(GenerujLVPresOSRequestType request) => ((sestavy)this).generujLVPresOS(new generujLVPresOSRequest { GenerujLVPresOSRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujLVPresObjekty(generujLVPresObjektyRequest request) => Channel.generujLVPresObjekty(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujLVPresObjektyAsync(generujLVPresObjektyRequest request) => Channel.generujLVPresObjektyAsync(request);
-        public GenerujSestavuResponseType generujLVPresObjekty(GenerujLVPresObjektyRequestType request) => ((sestavy)this).generujLVPresObjekty(new generujLVPresObjektyRequest { GenerujLVPresObjektyRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujLVZjednodusene(generujLVZjednoduseneRequest request) => Channel.generujLVZjednodusene(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujLVZjednoduseneAsync(generujLVZjednoduseneRequest request) => Channel.generujLVZjednoduseneAsync(request);
-        public GenerujSestavuResponseType generujLVZjednodusene(GenerujLVZjednoduseneRequestType request) => ((sestavy)this).generujLVZjednodusene(new generujLVZjednoduseneRequest { GenerujLVZjednoduseneRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujMapu(generujMapuRequest request) => Channel.generujMapu(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujMapuAsync(generujMapuRequest request) => Channel.generujMapuAsync(request);
-        public GenerujSestavuResponseType generujMapu(GenerujMapuRequestType request) => ((sestavy)this).generujMapu(new generujMapuRequest { GenerujMapuRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.generujPrehledVlastnictvi(generujPrehledVlastnictviRequest request) => Channel.generujPrehledVlastnictvi(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.generujPrehledVlastnictviAsync(generujPrehledVlastnictviRequest request) => Channel.generujPrehledVlastnictviAsync(request);
-        public GenerujSestavuResponseType generujPrehledVlastnictvi(GenerujPrehledVlastnictviRequestType request) => ((sestavy)this).generujPrehledVlastnictvi(new generujPrehledVlastnictviRequest { GenerujPrehledVlastnictviRequest1 = request }).GenerujSestavuResponse;
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.seznamSestav(seznamSestavRequest request) => Channel.seznamSestav(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.seznamSestavAsync(seznamSestavRequest request) => Channel.seznamSestavAsync(request);
@@ -416,14 +404,11 @@ namespace WELNEVEL.WSDPPlugin {
 
         generujCenoveUdajeDleNemovitostiResponse sestavy.vypisUctu(vypisUctuRequest request) => Channel.vypisUctu(request);
         System.Threading.Tasks.Task<generujCenoveUdajeDleNemovitostiResponse> sestavy.vypisUctuAsync(vypisUctuRequest request) => Channel.vypisUctuAsync(request);
-        public GenerujSestavuResponseType vypisUctu(VypisUctuRequestType request) => ((sestavy)this).vypisUctu(new vypisUctuRequest { VypisUctuRequest1 = request }).GenerujSestavuResponse;
 
         generujInfoOPravuStavbyResponse sestavy.generujInfoOPravuStavby(generujInfoOPravuStavbyRequest request) => Channel.generujInfoOPravuStavby(request);
         System.Threading.Tasks.Task<generujInfoOPravuStavbyResponse> sestavy.generujInfoOPravuStavbyAsync(generujInfoOPravuStavbyRequest request) => Channel.generujInfoOPravuStavbyAsync(request);
-        public GenerujSestavuResponseType generujInfoOPravuStavby(GenerujInfoOPravuStavbyRequestType request) => ((sestavy)this).generujInfoOPravuStavby(new generujInfoOPravuStavbyRequest { GenerujInfoOPravuStavbyRequest1 = request }).GenerujSestavuResponse;
 
         generujVystupZeSbirkyListinResponse sestavy.generujVystupZeSbirkyListin(generujVystupZeSbirkyListinRequest request) => Channel.generujVystupZeSbirkyListin(request);
         System.Threading.Tasks.Task<generujVystupZeSbirkyListinResponse> sestavy.generujVystupZeSbirkyListinAsync(generujVystupZeSbirkyListinRequest request) => Channel.generujVystupZeSbirkyListinAsync(request);
-        public GenerujSestavuResponseType generujVystupZeSbirkyListin(GenerujVystupZeSbirkyListinRequestType request) => ((sestavy)this).generujVystupZeSbirkyListin(new generujVystupZeSbirkyListinRequest { GenerujVystupZeSbirkyListinRequest1 = request }).GenerujSestavuResponse;
     }
 }

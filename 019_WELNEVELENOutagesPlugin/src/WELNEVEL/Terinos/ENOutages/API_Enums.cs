@@ -34,13 +34,5 @@ namespace WELNEVEL.Terinos.ENOutages
 
         [JsonProperty("expires", Required = Required.Always)]
         public System.DateTime Expires { get; set; }
-
-        public string ToJson() {
-            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
-        }
-
-        public static TokenDTO FromJson(string data) {
-            return Newtonsoft.Json.JsonConvert.DeserializeObject<TokenDTO>(data);
-        }
     }
 }
