@@ -98,7 +98,8 @@ namespace WELNEVEL.GisMainFormCore
                 {
                     Item = propertiesCopy,
                     IsGrouped = true,
-                    NestedPropertiesVisibility = Visibility.Visible
+                    NestedPropertiesVisibility = Visibility.Visible,
+                    EditorTemplateSelector = new FieldTemplateSelector()
                 };
             }
 

@@ -1,4 +1,4 @@
-// Stand-in for Telerik UI for WPF: the property grid, a row a browsable public property of Item (its display name and an editor bound two-way), grouped by category.
+// Stand-in for Telerik UI for WPF: the property grid, a row a browsable public property of Item (its display name and an editor bound two-way, or the one EditorTemplateSelector picks), grouped by category.
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -19,12 +19,14 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid
 
 namespace Telerik.Windows.Controls
 {
-    // Rebuilt when Item, IsGrouped or NestedPropertiesVisibility is set. Check boxes edit bool, combo boxes enums and text
-    // boxes the rest; with nested properties visible, a class-typed value opens a grid of its own when expanded.
+    // Rebuilt when Item, IsGrouped, NestedPropertiesVisibility or EditorTemplateSelector is set. Check boxes edit bool,
+    // combo boxes enums and text boxes the rest, unless the selector picks a template; with nested properties visible, a
+    // class-typed value opens a grid of its own (with the same selector) when expanded.
     public partial class RadPropertyGrid : ContentControl
     {
         private bool _isGrouped;
         private Visibility _nestedPropertiesVisibility = Visibility.Collapsed;
+        private DataTemplateSelector _editorTemplateSelector;
 
         public static readonly DependencyProperty ItemProperty = DependencyProperty.Register(nameof(Item), typeof(object),
             typeof(RadPropertyGrid), new PropertyMetadata(null, (d, _) => ((RadPropertyGrid)d).Build()));
@@ -32,6 +34,7 @@ namespace Telerik.Windows.Controls
         public object Item { get => GetValue(ItemProperty); set => SetValue(ItemProperty, value); }
         public bool IsGrouped { get => _isGrouped; set { _isGrouped = value; Build(); } }
         public Visibility NestedPropertiesVisibility { get => _nestedPropertiesVisibility; set { _nestedPropertiesVisibility = value; Build(); } }
+        public DataTemplateSelector EditorTemplateSelector { get => _editorTemplateSelector; set { _editorTemplateSelector = value; Build(); } }
 
         private void Build()
         {
@@ -47,7 +50,10 @@ namespace Telerik.Windows.Controls
                     var label = new TextBlock { Text = definition.DisplayName ?? definition.SourceProperty.DisplayName,
                         ToolTip = definition.Description ?? definition.SourceProperty.Description, Width = 200 };
                     DockPanel.SetDock(label, Dock.Left);
-                    rows.Children.Add(new DockPanel { Margin = new Thickness(2), Children = { label, CreateEditor(definition.SourceProperty) } });
+                    // A picked template is shown with the source as its data context, which its bindings read.
+                    var template = EditorTemplateSelector?.SelectTemplate(definition, this);
+                    var editor = template == null ? CreateEditor(definition.SourceProperty) : new ContentPresenter { Content = Source, ContentTemplate = template };
+                    rows.Children.Add(new DockPanel { Margin = new Thickness(2), Children = { label, editor } });
                 }
             }
             Content = new ScrollViewer { Content = rows, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
@@ -77,7 +83,7 @@ namespace Telerik.Windows.Controls
             if (NestedPropertiesVisibility == Visibility.Visible && type.IsClass && type != typeof(string) && property.GetValue(Source) is { } value)
             {
                 var expander = new Expander { Header = value.ToString() };
-                expander.Expanded += (s, e) => expander.Content ??= new RadPropertyGrid { NestedPropertiesVisibility = Visibility.Visible, Item = value };
+                expander.Expanded += (s, e) => expander.Content ??= new RadPropertyGrid { NestedPropertiesVisibility = Visibility.Visible, EditorTemplateSelector = EditorTemplateSelector, Item = value };
                 return expander;
             }
             var text = new TextBox { IsReadOnly = property.IsReadOnly };

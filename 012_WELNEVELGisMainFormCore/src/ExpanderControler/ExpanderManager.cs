@@ -77,8 +77,8 @@ public class ExpanderManager : IExpanderManager, ISingletonService
         else
         {
             _expanderControls.Add(control);
-            // Inserts at the list count, not at the end of Children; this assumes RightPanel holds
-            // exactly one other child in front of the expanders, or the index can be out of range.
+            // Inserts at the list count, which is the end of Children: RightPanel holds one other
+            // child, the shortcut help panel (HelpExpander) that GisMainForm.Init places before this.
             _mapContainer.RightPanel.Children.Insert(_expanderControls.Count, control.Expander);
         }
 

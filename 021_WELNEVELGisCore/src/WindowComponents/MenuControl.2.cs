@@ -37,7 +37,7 @@ namespace WELNEVEL.GisCore.WindowComponents
         LeftPanel = MapLeftBorderedPanel, SideMenu = MapLeftBorderedPanel, Expander = MapLeftBorderedPanel,
         ExpanderContent = MapLeftBorderedPanel, MainLeftExpander = MapLeftBorderedPanel,
         OverlayExpander = MapLeftBorderedPanel, SideVesionHistory = MapLeftBorderedPanel,
-        StandAlone = MapLeftBorderedPanel, LayersTree = MapLeftBorderedPanel, DynamicLayer = MapLeftBorderedPanel,
+        StandAlone = MapRightPanel, LayersTree = MapLeftBorderedPanel, DynamicLayer = MapLeftBorderedPanel,
         MoreButton = MapLeftBorderedPanel, LayersComplexExpander = MapLeftBorderedPanel,
         CheckButton = MapLeftBorderedPanel, LeftSideControl = Ribbon,
         MinimalizeLeftPanel = MapMinimalizeLeftBorderedPanel, ExplorerPanelContent = MapMinimalizeLeftBorderedPanel,
