@@ -841,7 +841,7 @@ public class DirectionInfoViewModel : ISingletonService, IPartImportsSatisfiedNo
         {
             return;
         }
-        FeatureLayer featureLayer = new FeatureLayer(new Uri(direction.Url));
+        FeatureLayer featureLayer = new FeatureLayer(new Uri(direction.Url + (string.IsNullOrEmpty(direction.Token) ? "" : "?token=" + direction.Token)));
 
         if (featureLayer.FeatureTable is not ServiceFeatureTable featureTable)
         {

@@ -180,13 +180,15 @@ namespace WELNEVEL.AdminSpatialInfoPlugin
         public event PropertyChangedEventHandler? PropertyChanged;
 
         /// <summary>
-        /// Lists the SQL info layers of the info layer settings for the info-layer assignment.
+        /// Lists the map layers, by the id that the info layers identify them with, for the
+        /// info-layer assignment; the selected source's flags are set again on the new list.
         /// </summary>
         private void _infoLayers_InfoLayersChanged(object? sender, EventArgs e)
         {
             InfoLayersCollection!.Clear();
-            foreach (var sqlInfo in _serviceProvider.GetService<WELNEVEL.InfoLayerPlugin.InfoLayerPluginProperties>()?.SqlInfos ?? [])
-                InfoLayersCollection.Add(new InfoLayer { ID = sqlInfo.ID, Name = sqlInfo.DisplayName });
+            foreach (var layer in _serviceProvider.GetService<WELNEVEL.GisCore.PluginInterfaces.Map.IMapPlugin>()?.MapView?.Map?.AllLayers ?? [])
+                InfoLayersCollection.Add(new InfoLayer { ID = layer.Id, Name = layer.Name });
+            SelectedFindAddress = _selectedFindAddress;
         }
 
         /// <summary>
@@ -196,7 +198,6 @@ namespace WELNEVEL.AdminSpatialInfoPlugin
         /// </summary>
         private void _properties_CommonPropertiesUpdated()
         {
-            _infoLayers_InfoLayersChanged(this, EventArgs.Empty);
             _findAddressConfigurationTab.FindAddressTreeView.ItemsSource = _properties.FindAddresses;
             _findAddressConfigurationTab.FindAddressTreeView.UpdateLayout();
             _reverseGeocodeConfigurationTab.ReverseGeocodeTreeView.ItemsSource = _properties.ReverseGeocodes;

@@ -162,11 +162,14 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
     public InfoLayerModel Model { get; set; }
 
     /// <summary>
-    /// Fixed stubs: the attribute lookup always returns an empty dictionary.
+    /// The popup fields of one sublayer of the map layer with the info layer id, as field name and
+    /// label; empty when the layer or sublayer is not found.
     /// </summary>
     public Dictionary<string, string> GetInfoAttributtes(string infoLayerId, int subLayerId)
     {
-        return [];
+        var sublayer = (_mapPlugin.MapView.Map.AllLayers.FirstOrDefault(l => l.Id == infoLayerId) as ArcGISMapImageLayer)?
+            .Sublayers.FirstOrDefault(s => s.Id == subLayerId);
+        return sublayer?.PopupDefinition?.Fields.ToDictionary(f => f.FieldName, f => f.Label) ?? [];
     }
 
     /// <summary>
@@ -305,6 +308,8 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
 
         Model.PropertyChanged += SelectedInfoResultOnPropertyChanged;
         _mapPlugin.MapMouseClick += MapPluginOnMapMouseClick;
+        // A changed map or layer changes the info layers that the lists of other plugins show.
+        _mapPlugin.MapConfigChanged += (sender, e) => InfoLayersChanged?.Invoke(this, e);
         // The throttle interval never goes below 250 ms, whatever the configured value.
         var queryThrottleTime = Math.Max(_properties.QueryThrottleTime, 250);
         _queryThrottleTimer = new ThrottleTimer(queryThrottleTime, QueryThrottleTimeAction);

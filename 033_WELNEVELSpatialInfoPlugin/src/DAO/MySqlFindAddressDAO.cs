@@ -22,7 +22,7 @@ namespace WELNEVEL.SpatialInfoPlugin.DAO
             int partVillageIndex = string.IsNullOrWhiteSpace(findAddress.PartVillageAttribute) ? 0 : 2;
             int villageIndex = string.IsNullOrWhiteSpace(findAddress.VillageAttribute) ? 0 : 2 + (partVillageIndex > 0 ? 1 : 0);
             int districtIndex = string.IsNullOrWhiteSpace(findAddress.DistrictAttribute) ? 0 : 2 + (partVillageIndex > 0 ? 1 : 0) + (villageIndex > 0 ? 1 : 0);
-            int attributesIndex = string.IsNullOrWhiteSpace(findAddress.NoteAttributeTemplate) ? 0 : 2 + (partVillageIndex > 0 ? 1 : 0) + (villageIndex > 0 ? 1 : 0) + (districtIndex > 0 ? 1 : 0);
+            int attributesIndex = (string.IsNullOrWhiteSpace(findAddress.NoteAttributeTemplate) && string.IsNullOrWhiteSpace(findAddress.AddressAttribute)) ? 0 : 2 + (partVillageIndex > 0 ? 1 : 0) + (villageIndex > 0 ? 1 : 0) + (districtIndex > 0 ? 1 : 0);
 
             List<string> allAttributes = new List<string>() { findAddress.PartVillageAttribute, findAddress.VillageAttribute, findAddress.DistrictAttribute };
             List<string> attributeList = new List<string>();

@@ -37,13 +37,13 @@ public class FindAddress : INotifyPropertyChanged
     private string _url;
     
     
+    public FindAddress() : this(null, null, null) { }
+
     /// <summary>
     /// The lists and the cancellation source are created here so that callers can add to them
     /// without null checks. Other list properties such as AddressFields and Columns stay null until
     /// they are set.
     /// </summary>
-    public FindAddress() : this(null, null, null) { }
-
     public FindAddress(string url, string getTokenUrl, NetworkCredential networkCredential)
     {
         Url = url;

@@ -361,6 +361,7 @@ namespace WELNEVEL.SpatialInfoPlugin.Models
         private async Task GetToken(string getTokenUrl)
         {
             Token = await ArcGisServerTokenManager.GetArcgisServerTokenAsync(getTokenUrl);
+            await CreateLocator();
         }
 
         /// <summary>
@@ -384,7 +385,7 @@ namespace WELNEVEL.SpatialInfoPlugin.Models
         {
             if (Url != null)
             {
-                Locator = new LocatorTask(new Uri(Url));
+                Locator = new LocatorTask(new Uri(Url + (string.IsNullOrEmpty(Token) ? "" : "?token=" + Token)));
                 // Only fills an empty selection; with the "-" entry first in the list, the default
                 // is the template text mode.
                 if (string.IsNullOrEmpty(SelectedAddressField) && DisplayAddressFields != null)

@@ -241,6 +241,7 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
                     // This keeps the commas separating X, Y and the WKID unambiguous, e.g.
                     // "location=-742000.5,-1043000.25,5514".
                     url += $"?location={CurrentLocation.X.ToString(new CultureInfo("en-gb"))},{CurrentLocation.Y.ToString(new CultureInfo("en-gb"))},{CRSConstants.WKID_5514}";
+                    url += string.IsNullOrEmpty(geocode.Token) ? "" : "&token=" + geocode.Token;
                     // A distance of zero or less is left out, so the service applies its own
                     // default.
                     if (geocode.Distance > 0)

@@ -69,8 +69,8 @@ public partial class FindAddressTab
     }
 
     /// <summary>
-    /// Every menu item in both context menus receives the same parameter built from the clicked
-    /// row; with no row under the cursor the candidate passed is null.
+    /// Every top-level menu item in both context menus receives the same parameter built from the
+    /// clicked row; with no row under the cursor the candidate passed is null.
     /// </summary>
     private void ResultsGridView_OnMouseRightButtonDown(object? sender, MouseButtonEventArgs e)
     {
