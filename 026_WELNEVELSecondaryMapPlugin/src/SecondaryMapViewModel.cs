@@ -219,7 +219,7 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// </summary>
         public bool IsShowMaptip()
         {
-            return IsActive && MapView.IsMouseOver;
+            return false;
         }
 
         /// <summary>
@@ -289,15 +289,10 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// <param name="groupLayer">Group layer, ktera se vlozi jako operational layer</param>
         public void RegisterMapLayers(GroupLayer groupLayer)
         {
-            MapView.Map.OperationalLayers.Add(groupLayer);
         }
 
         public void RegisterTimeSliderLayer(Esri.ArcGISRuntime.Mapping.Layer timeSliderGroupLayer, FrameworkElement timeSliderControl)
         {
-            // The slider sits under the layer panels, one at a time.
-            MapView.Map.OperationalLayers.Add(timeSliderGroupLayer);
-            _mapControl.TimeSliderGrid.Children.Clear();
-            _mapControl.TimeSliderGrid.Children.Add(timeSliderControl);
         }
 
         /// <summary>
@@ -314,18 +309,11 @@ namespace WELNEVEL.SecondaryMapPlugin
 
             GraphicsOverlayIndex.Remove(layerID);
             GraphicsOverlayDisplayNames.Remove(layerID);
-            UpdateLayers();
+            _mapControl.GraphicsOverlaysListBox.ItemsSource = MapView.GraphicsOverlays.Reverse();
         }
 
         public void RemoveTimeSliderLayer(string id)
         {
-            var layer = MapView.Map.OperationalLayers.FirstOrDefault(l => l.Id == id);
-            if (layer != null)
-            {
-                MapView.Map.OperationalLayers.Remove(layer);
-            }
-
-            _mapControl.TimeSliderGrid.Children.Clear();
         }
 
         /// <summary>
@@ -334,16 +322,10 @@ namespace WELNEVEL.SecondaryMapPlugin
         /// <param name="timeExtent">Casova definice vstupniho parametru</param>
         public void SetTimeExtent(Esri.ArcGISRuntime.TimeExtent timeExtent)
         {
-            MapView.TimeExtent = timeExtent;
         }
 
-        /// <summary>
-        /// Shows the overlays and layers the map holds now in the panels, topmost first.
-        /// </summary>
         public void UpdateLayers()
         {
-            _mapControl.GraphicsOverlaysListBox.ItemsSource = MapView.GraphicsOverlays.Reverse();
-            _mapControl.RebindMapView();
         }
 
         /// <summary>

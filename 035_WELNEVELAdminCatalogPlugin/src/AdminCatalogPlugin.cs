@@ -1113,6 +1113,7 @@ namespace WELNEVEL.AdminCatalogPlugin
                  || _adminCatalogProperties.SQLLayers.Any()
                  || _adminCatalogProperties.JSONLayers.Any()
                  || _adminCatalogProperties.XMLLayers.Any()
+                 || _adminCatalogProperties.GeoRSSList.Any()
                 ) &&
                 RadWindowHelper.ShowQuestionMB(
                     "Chcete nejprve smazat st\u00e1vaj\u00edc\u00ed katalog?", "Import katalogu"))
@@ -1128,6 +1129,7 @@ namespace WELNEVEL.AdminCatalogPlugin
                 _adminCatalogProperties.SQLLayers.Clear();
                 _adminCatalogProperties.JSONLayers.Clear();
                 _adminCatalogProperties.XMLLayers.Clear();
+                _adminCatalogProperties.GeoRSSList.Clear();
                 ConnectionAdministrationModel.ArcGisServerCollection.Clear();
                 ConnectionAdministrationModel.TileCacheLayersCollection.Clear();
                 ConnectionAdministrationModel.GeocodeServerCollection.Clear();
@@ -1137,6 +1139,7 @@ namespace WELNEVEL.AdminCatalogPlugin
                 ConnectionAdministrationModel.SqlLayerCollection.Clear();
                 ConnectionAdministrationModel.JSONLayerCollection.Clear();
                 ConnectionAdministrationModel.XMLLayerCollection.Clear();
+                ConnectionAdministrationModel.GeoRSSCollection.Clear();
             }
         }
 

@@ -154,8 +154,7 @@ namespace WELNEVEL.AdminCatalogPlugin
         }
 
         /// <summary>
-        /// The service provider calls this once injection is done. If the plugin cannot be
-        /// resolved, the null-conditionals leave every field null rather than throwing here.
+        /// The service provider calls this once injection is done.
         /// </summary>
         public void OnImportsSatisfied()
         {

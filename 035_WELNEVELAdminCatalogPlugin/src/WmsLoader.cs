@@ -459,8 +459,6 @@ namespace WELNEVEL.AdminCatalogPlugin
         public void OnImportsSatisfied()
         {
             _adminCatalogPlugin = _serviceProvider.GetService<AdminCatalogPlugin>();
-            // Unlike SqlLoader, there is no null-conditional here, so if the plugin cannot be
-            // resolved this throws.
             _connectionAdministrationModel = _serviceProvider.GetService<ConnectionAdministrationModel>();
             _arcGisServerAdministrationWindow = _serviceProvider.GetService<CatalogWindow>();
             _adminCatalogProperties = _serviceProvider.GetService<AdminCatalogPluginProperties>();

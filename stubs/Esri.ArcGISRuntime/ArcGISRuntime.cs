@@ -3,9 +3,9 @@ namespace Esri.ArcGISRuntime;
 
 public static class ArcGISRuntimeEnvironment
 {
-    public static string LicenseKey { get; private set; }
+    private static string _licenseKey;
 
-    public static void SetLicense(string licenseKey) => LicenseKey = licenseKey;
+    public static void SetLicense(string licenseKey) => _licenseKey = licenseKey;
 }
 
 public class TimeExtent

@@ -120,7 +120,6 @@ public class LayersManagerTests : IAsyncLifetime
         var columns = await DBLayerLoader.GetColumnsForTable(Pg, _table, SQLDBType.POSTGRES);
 
         Assert.Equal(new[] { "angle", "geom", "id", "kind", "name", "x", "y" }, columns.OrderBy(c => c));
-        Assert.Equal(new[] { "id", "x", "y", "name" }, await DBLayerLoader.GetColumnsForTable(MySql, _table, SQLDBType.MySQL));
     }
 
     [Fact]

@@ -109,7 +109,7 @@ public static class DBLayerLoader
    }
 
    /// <summary>
-   /// ORACLE, MSSQL, POSTGRES and MYSQL are dispatched here. Every other DbType returns null.
+   /// Only ORACLE, MSSQL and POSTGRES are dispatched here. Every other DbType returns null.
    /// </summary>
    public static async Task<List<string>> GetColumns(ISQLLayer sqlLayer)
    {
@@ -121,8 +121,6 @@ public static class DBLayerLoader
             return await _mssqlDbLayerDAO.GetColumnsAsync(sqlLayer);
          case SQLDBType.POSTGRES:
             return await _postrgesDbLayerDAO.GetColumnsAsync(sqlLayer);
-         case SQLDBType.MYSQL:
-            return await _mysqlDbLayerDao.GetColumnsAsync(sqlLayer);
       }
       return null;
    }

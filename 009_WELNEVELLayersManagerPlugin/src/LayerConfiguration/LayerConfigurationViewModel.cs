@@ -1078,7 +1078,8 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
             {
                 DraggedItem = dragged,
                 DropTargetItem = target,
-                Index = dragDropOptions.DropTargetItem?.Index ?? 0
+                Index = dragDropOptions.DropTargetItem?.Index ?? 0,
+                CollectionType = layerCollectionType
             };
 
 

@@ -111,8 +111,7 @@ public partial class DirectoryConfigurationTab : UserControl, IPartImportsSatisf
                 // the item instead.
                 options.DropAction = DropAction.Copy;
                 return;
-            // Map and feature layers are accepted; SQLLayer falls to default here, even though
-            // Drop can handle it.
+            // Map, feature and SQL layers are accepted; Drop handles each.
             case ArcGISServerMapServerLayer:
             case ArcGISServerFeatureLayer:
             case SQLLayer:

@@ -19,6 +19,4 @@ public sealed class SpatialReference
 public static class SpatialReferences
 {
     public static SpatialReference Wgs84 { get; } = new(4326);
-
-    public static SpatialReference WebMercator { get; } = new(3857);
 }

@@ -19,7 +19,6 @@ public class ArcGISPortal
 public class PortalQueryParameters(string query, int limit)
 {
     public string Query { get; } = query;
-    public int Limit { get; } = limit;
 
     public static PortalQueryParameters CreateForItemsWithId(string itemId) => new($"id:{itemId}", 1);
 }

@@ -31,7 +31,6 @@ public class CredentialRequestInfo
 // Asked for a credential when a service refuses a request; no request is sent here, so it is never asked.
 public class ChallengeHandler(Func<CredentialRequestInfo, Task<Credential>> handler)
 {
-    public Task<Credential> CreateCredentialAsync(CredentialRequestInfo info) => handler(info);
 }
 
 public partial class AuthenticationManager

@@ -34,16 +34,6 @@ namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO
       return results != null ? results.Count > 0 : false;
     }
 
-    public async Task<List<string>> GetColumnsAsync(ISQLLayer sqlLayer)
-    {
-      SimpleMySQLDbHelper dbHelper = new SimpleMySQLDbHelper(sqlLayer.ConnectionString);
-      List<List<object>> results = await dbHelper.ExecuteReader(
-        "SELECT column_name FROM information_schema.columns WHERE table_schema = DATABASE() AND table_name = @tableName ORDER BY ordinal_position",
-        new Dictionary<string, object> { ["@tableName"] = sqlLayer.TableName });
-
-      return results?.Select(row => row.FirstOrDefault() as string).Where(name => name != null).ToList();
-    }
-
     public async Task<List<DbObject>> GetObjectsAsync(SqlLayerEx sqlLayer, Envelope extent)
     {
       SimpleMySQLDbHelper dbHelper = new SimpleMySQLDbHelper(sqlLayer.ConnectionString);

@@ -29,8 +29,6 @@ public abstract class GeoView : Control
 
     public GraphicsOverlayCollection GraphicsOverlays { get; set; } = new();
     public bool IsAttributionTextVisible { get; set; } = true;
-    // Kept; nothing is filtered by time.
-    public TimeExtent TimeExtent { get; set; }
 
     public event EventHandler ViewpointChanged;
     public event EventHandler<DrawStatusChangedEventArgs> DrawStatusChanged;

@@ -7,10 +7,11 @@ namespace Esri.ArcGISRuntime.UI.Controls;
 
 public partial class MapView
 {
-    private Map _map;
+    // The view loads the map it is given once the caller is done with it, as a view that draws it would; bindings hear of each new map.
+    public static readonly DependencyProperty MapProperty = DependencyProperty.Register(nameof(Map), typeof(Map), typeof(MapView),
+        new PropertyMetadata(null, (d, e) => d.Dispatcher.BeginInvoke(() => (e.NewValue as Map)?.LoadAsync())));
 
-    // The view loads the map it is given once the caller is done with it, as a view that draws it would.
-    public Map Map { get => _map; set { _map = value; Dispatcher.BeginInvoke(() => value?.LoadAsync()); } }
+    public Map Map { get => (Map)GetValue(MapProperty); set => SetValue(MapProperty, value); }
     public Polygon VisibleArea { get; set; }
 
     public Task<IReadOnlyList<IdentifyLayerResult>> IdentifyLayersAsync(Point screenPoint, double tolerance, bool returnPopupsOnly) =>

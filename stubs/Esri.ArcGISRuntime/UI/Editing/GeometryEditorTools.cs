@@ -72,10 +72,11 @@ public class ShapeToolConfiguration
 // A shape tool stands where a vertex tool does (NoteMap picks either for one variable).
 public class ShapeTool : VertexTool
 {
-    private ShapeTool(ShapeToolType shapeType) => ShapeType = shapeType;
+    private ShapeTool()
+    {
+    }
 
-    public ShapeToolType ShapeType { get; }
     public ShapeToolConfiguration Configuration { get; } = new();
 
-    public static ShapeTool Create(ShapeToolType shapeType) => new(shapeType);
+    public static ShapeTool Create(ShapeToolType shapeType) => new();
 }
