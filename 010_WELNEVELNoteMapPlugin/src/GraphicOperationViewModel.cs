@@ -55,8 +55,9 @@ public class GraphicOperationViewModel
             bufferButton.Command = new RelayCommand(_ => Buffer(), hasSelection);
 
         // A sketch added to the overlay (drawn, or replaced after a geometry edit under the same id)
-        // loses the labels of its old shape and, while the toggle is on, gets new ones. The change
-        // waits for the dispatcher, because the collection cannot change inside its own event.
+        // loses the labels of its old shape and, while the toggle is on or when it had labels, gets
+        // new ones. The change waits for the dispatcher, because the collection cannot change
+        // inside its own event.
         if (controlManager.GetMenuControl(typeof(MeasureRibbonToggleButton))?.Control is RadRibbonToggleButton measureToggle)
             _mapVisualizer.NoteGraphicsOverlay.Graphics.CollectionChanged += (_, e) =>
             {
@@ -67,8 +68,9 @@ public class GraphicOperationViewModel
                     if (IsSketch(graphic))
                         Application.Current.Dispatcher.BeginInvoke(() =>
                         {
+                            var measured = _mapVisualizer.NoteGraphicsOverlay.Graphics.Any(g => !IsSketch(g) && g.Attributes["id"].ToString() == graphic.Attributes["id"].ToString());
                             _mapVisualizer.RemoveMeasures(graphic.Attributes["id"], true);
-                            if (measureToggle.IsChecked == true)
+                            if (measureToggle.IsChecked == true || measured)
                                 Measure(graphic);
                         });
             };

@@ -1250,15 +1250,17 @@ namespace WELNEVEL.NoteMapPlugin
 
                 if (_editedGraphics != null)
                 {
-                    // An edited graphic keeps its existing id and description, so it must carry
-                    // both "id" and "description" attributes, and "id" must hold an integer in
-                    // text form, or this throws.
+                    // An edited graphic keeps its existing id, description and any name, so it
+                    // must carry both "id" and "description" attributes, and "id" must hold an
+                    // integer in text form, or this throws.
                     graphicsId = int.Parse(_editedGraphics.Attributes["id"].ToString());
                     // The original graphic is removed and replaced by a new Graphic built from the
                     // stopped geometry and the current style, so the replacement ends up at the
                     // end of the overlay's graphics collection.
                     _mapVisualizer?.NoteGraphicsOverlay.Graphics.Remove(_editedGraphics);
                     description = _editedGraphics.Attributes["description"].ToString();
+                    if (_editedGraphics.Attributes.TryGetValue("name", out var name))
+                        editedGraphic.Attributes.Add("name", name);
                 }
                 else
                 {

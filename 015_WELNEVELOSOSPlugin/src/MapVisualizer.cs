@@ -166,7 +166,7 @@ namespace WELNEVEL.OSOSPlugin
 
         public void RemoveSelectedGraphics()
         {
-            // ToList is needed because the loop removes graphics from the overlay that owns
+            // ToList is needed because the loop removes label graphics from the overlay that owns
             // SelectedGraphics.
             SosGraphicsOverlay.SelectedGraphics.ToList().ForEach(graphic =>
             {

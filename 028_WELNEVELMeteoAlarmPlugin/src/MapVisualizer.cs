@@ -275,7 +275,7 @@ public class MapVisualizer : IPartImportsSatisfiedNotification, INotifyPropertyC
         if (secondaryMap == null || _meteoAlarmsLayer == null)
             return;
 
-        _meteoAlarmViewModel.MapPlugin?.RemoveMapLayer(MeteoAlarmsLayerId);
+        _meteoAlarmViewModel.MapPlugin?.RemoveInternalLayer(_meteoAlarmsLayer);
         _meteoAlarmViewModel.MapPlugin?.RemoveMapLayer(SelectedMeteoAlarmOverlayId);
         if (!secondaryMap.Layers.Contains(_meteoAlarmsLayer))
             secondaryMap.Layers.Add(_meteoAlarmsLayer);
@@ -338,20 +338,21 @@ public class MapVisualizer : IPartImportsSatisfiedNotification, INotifyPropertyC
 
     public void RemoveMeteoAlarmLayer()
     {
-        if (_meteoAlarmViewModel == null || _meteoAlarmViewModel.Model == null)
+        if (_meteoAlarmViewModel == null || _meteoAlarmViewModel.Model == null || _meteoAlarmsLayer == null)
         {
             return;
         }
 
-        // Layers are removed by ID from whichever map the model says is active.
+        // The layer and the overlay are removed, the way they were added, from whichever map the
+        // model says is active.
         if (_meteoAlarmViewModel.Model.IsSecondaryMap)
         {
-            _meteoAlarmViewModel.SecondaryMap?.RemoveDynamicLayer(MeteoAlarmsLayerId);
+            _meteoAlarmViewModel.SecondaryMap?.Layers.Remove(_meteoAlarmsLayer);
             _meteoAlarmViewModel.SecondaryMap?.RemoveDynamicLayer(SelectedMeteoAlarmOverlayId);
         }
         else
         {
-            _meteoAlarmViewModel.MapPlugin?.RemoveMapLayer(MeteoAlarmsLayerId);
+            _meteoAlarmViewModel.MapPlugin?.RemoveInternalLayer(_meteoAlarmsLayer);
             _meteoAlarmViewModel.MapPlugin?.RemoveMapLayer(SelectedMeteoAlarmOverlayId);
         }
     }

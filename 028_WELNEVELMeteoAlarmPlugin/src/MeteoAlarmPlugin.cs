@@ -10,8 +10,7 @@ using WELNEVEL.GisCore.PluginInterfaces.Map;
 namespace WELNEVEL.MeteoAlarmPlugin;
 
 /// <summary>
-/// Plugin entry point; it resolves settings, map plugin and view model from the container and
-/// passes initialisation to the view model.
+/// Plugin entry point; it resolves settings, map plugin and view model from the container.
 /// </summary>
 public class MeteoAlarmPlugin : SinglePlugin
 {
@@ -32,8 +31,7 @@ public class MeteoAlarmPlugin : SinglePlugin
 
     public override void OnImportsSatisfied()
     {
-        // Any of these may come back null; Initialized uses a null-conditional call, so a missing
-        // view model does nothing.
+        // Any of these may come back null.
         _properties = _serviceProvider.GetService<MeteoAlarmPluginProperties>();
         _mapPlugin = _serviceProvider.GetService<IMapPlugin>();
         _viewModel = _serviceProvider.GetService<MeteoAlarmViewModel>();

@@ -1,4 +1,5 @@
-// Stand-in for Telerik UI for WPF: what RadWindow adds to a Window (an owner given as any control, Closed with the dialog result, the state-change hook) and its interop helper.
+// Stand-in for Telerik UI for WPF: what RadWindow adds to a Window (an owner given as any control, Closed with the dialog result, Show() again after closing, the state-change hook) and its interop helper.
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -18,10 +19,34 @@ namespace Telerik.Windows.Controls
 
         public new event EventHandler<WindowClosedEventArgs> Closed;
 
+        // A Telerik window can be shown again after it was closed, a WPF window cannot: closing a window
+        // shown with Show() hides it and reports it closed. Dialogs (ShowDialog) close as before.
+        private bool _hidesOnClose;
+
+        public new void Show()
+        {
+            _hidesOnClose = true;
+            base.Show();
+        }
+
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (e.Cancel || !_hidesOnClose)
+                return;
+            // When the owner or the application closes, the window still closes for real.
+            e.Cancel = true;
+            if (!IsVisible)
+                return;
+            Hide();
+            Closed?.Invoke(this, new WindowClosedEventArgs { DialogResult = DialogResult });
+        }
+
         protected override void OnClosed(EventArgs e)
         {
             base.OnClosed(e);
-            Closed?.Invoke(this, new WindowClosedEventArgs { DialogResult = DialogResult });
+            if (!_hidesOnClose)
+                Closed?.Invoke(this, new WindowClosedEventArgs { DialogResult = DialogResult });
         }
 
         protected override void OnStateChanged(EventArgs e)

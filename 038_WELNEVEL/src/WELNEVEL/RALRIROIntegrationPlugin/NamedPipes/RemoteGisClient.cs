@@ -408,16 +408,16 @@ public class RemoteGisClient : IPartImportsSatisfiedNotification
                                 var screenshotwidth1 = SerializeUtils.ToInt32(gisMessage.ParamList[0]);
                                 var screenshotheight1 = SerializeUtils.ToInt32(gisMessage.ParamList[1]);
                                 var screenshotdpi1 = SerializeUtils.ToInt32(gisMessage.ParamList[2]);
-                                var screenshotStream = _ralriroAdapter.ExportMapScreenshotToStreamAsync(screenshotwidth1, screenshotheight1, screenshotdpi1);
+                                var screenshotStream = await _ralriroAdapter.ExportMapScreenshotToStreamAsync(screenshotwidth1, screenshotheight1, screenshotdpi1);
 
-                                // The reply carries the ToString of the value returned by
-                                // ExportMapScreenshotToStreamAsync. That call is not awaited.
+                                // The PNG bytes of the stream go back to the caller as a Base64
+                                // string, as for ExportMapScreenshot.
                                 SendGisMessage(new GisMessage
                                 {
                                     MethodName = MethodEnum.ExportMapScreenshotToStream.ToString(),
                                     ParamList = new List<string>
                                                 {
-                                                screenshotStream.ToString()
+                                                Convert.ToBase64String(screenshotStream.ToArray())
                                                 }
                                 });
                                 break;
