@@ -518,7 +518,7 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
             // state and mirrors it to the overview map and the target circle.
             item.ShowProximityCheckBox.Command = new RelayCommand(o =>
             {
-                _orGisOverviewMap.SetVisibility(OrModel.ProximityCircle?.IsActive ?? false);
+                _orGisOverviewMap.DistanceCirclesVisible = OrModel.ProximityCircle?.IsActive ?? false;
                 _mapVisualizer.SetVisibilityTargetCircle(OrModel.ProximityCircle?.IsActive ?? false);
             });
             item.ShowProximityCheckBox.SetBinding(UIElement.VisibilityProperty,
@@ -1350,12 +1350,32 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
 
         if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.SapLayers))
         {
-            mapLayers.Add(nameof(IntegrationExportMapLayers.SapLayers));
+            mapLayers.Add(_mapVisualizer.SapGraphicsLayer.Id);
         }
 
         if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.SelectedIncidents))
         {
             mapLayers.Add("SelectedIncidentsGraphicsLayer");
+        }
+
+        if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.IkisObjektLayer))
+        {
+            mapLayers.Add(nameof(IntegrationExportMapLayers.IkisObjektLayer));
+        }
+
+        if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.NoteMapGraphicsLayer))
+        {
+            mapLayers.Add(nameof(IntegrationExportMapLayers.NoteMapGraphicsLayer));
+        }
+
+        if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.SOSGraphicsLayer))
+        {
+            mapLayers.Add(nameof(IntegrationExportMapLayers.SOSGraphicsLayer));
+        }
+
+        if (integrationMapLayers.HasFlag(IntegrationExportMapLayers.ZpvLayer))
+        {
+            mapLayers.Add(nameof(IntegrationExportMapLayers.ZpvLayer));
         }
 
         var mapPoint = new MapPoint(center.X, center.Y, EsriConstants.SpatialReferenceSjtsk);

@@ -7,7 +7,6 @@ using Esri.ArcGISRuntime.Geometry;
 using Esri.ArcGISRuntime.Symbology;
 using Esri.ArcGISRuntime.UI;
 using GisPublicContracts.IntegrationDTOs.IncidentDTO;
-using Microsoft.Extensions.DependencyInjection;
 using OrGisPlugin.Graphics;
 using WELNEVEL.Commons.EsriUtils.CoordinateUtils;
 using WELNEVEL.Commons.EsriUtils.XamlSymbol;
@@ -54,8 +53,6 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
 
         public void OnImportsSatisfied()
         {
-            _mapVisualizer = _serviceProvider.GetService<MapVisualizer>();
-            _orModel = _serviceProvider.GetService<OrModel>();
         }
 
         public void IncidentChanged(long incidentId)

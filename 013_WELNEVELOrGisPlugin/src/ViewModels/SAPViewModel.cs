@@ -121,6 +121,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
                 }
 
                 PropertyChanged.Raise(() => ShowSAPOr);
+                _sapExpander?.Visibility = ShowSAPOr || ShowSAPIncidents ? Visibility.Visible : Visibility.Collapsed;
                 // Polling stays on while any source of interest exists: this toggle, or a selected
                 // incident.
                 if (value || !string.IsNullOrWhiteSpace(NisIncidentUuid))
@@ -153,6 +154,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
                 }
 
                 PropertyChanged.Raise(() => ShowSAPIncidents);
+                _sapExpander?.Visibility = ShowSAPOr || ShowSAPIncidents ? Visibility.Visible : Visibility.Collapsed;
                 if (value || !string.IsNullOrWhiteSpace(NisIncidentUuid))
                 {
                     if (_errorCount < 10)

@@ -187,6 +187,12 @@ public abstract class IkisOracleDaoBase : IkisDaoBase
                     Cmd += " WHERE KC_TMI_TYP != 6";
                 }
 
+                if (!string.IsNullOrEmpty(this.Filter))
+                {
+                    // Filter is trimmed and added as raw SQL text, as in FindInExtent.
+                    Cmd += (Cmd.Contains(" WHERE ") ? " AND " : " WHERE ") + this.Filter.Trim();
+                }
+
                 // The type condition is part of the text before the command is made from it.
                 using OracleCommand cmd = OracleDbHelper.GetTextCommand(Cmd);
 
