@@ -1,4 +1,4 @@
-// Stand-in for Telerik UI for WPF: the property grid, a row a browsable public property of Item (its display name and an editor bound two-way, or the one EditorTemplateSelector picks), grouped by category.
+// Stand-in for Telerik UI for WPF: the property grid, a row a browsable public property of Item (its display name and an editor bound two-way, or its definition's EditorTemplate, or the one EditorTemplateSelector picks), grouped by category.
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -20,7 +20,7 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid
 namespace Telerik.Windows.Controls
 {
     // Rebuilt when Item, IsGrouped, NestedPropertiesVisibility or EditorTemplateSelector is set. Check boxes edit bool,
-    // combo boxes enums and text boxes the rest, unless the selector picks a template; with nested properties visible, a
+    // combo boxes enums and text boxes the rest, unless the definition has a template or the selector picks one; with nested properties visible, a
     // class-typed value opens a grid of its own (with the same selector) when expanded.
     public partial class RadPropertyGrid : ContentControl
     {
@@ -50,8 +50,8 @@ namespace Telerik.Windows.Controls
                     var label = new TextBlock { Text = definition.DisplayName ?? definition.SourceProperty.DisplayName,
                         ToolTip = definition.Description ?? definition.SourceProperty.Description, Width = 200 };
                     DockPanel.SetDock(label, Dock.Left);
-                    // A picked template is shown with the source as its data context, which its bindings read.
-                    var template = EditorTemplateSelector?.SelectTemplate(definition, this);
+                    // A definition's or a picked template is shown with the source as its data context, which its bindings read.
+                    var template = definition.EditorTemplate ?? EditorTemplateSelector?.SelectTemplate(definition, this);
                     var editor = template == null ? CreateEditor(definition.SourceProperty) : new ContentPresenter { Content = Source, ContentTemplate = template };
                     rows.Children.Add(new DockPanel { Margin = new Thickness(2), Children = { label, editor } });
                 }
