@@ -226,8 +226,8 @@ namespace WELNEVEL.GPPlugin.Models
             Polyline red = new Polyline(redLine, spatialReference);
             Polyline blue = new Polyline(blueLine, spatialReference);
 
-            SimpleLineSymbol symbol1 = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Red, 2.0);
-            SimpleLineSymbol symbol2 = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Green, 2.0);
+            SimpleLineSymbol symbol1 = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Green, 2.0);
+            SimpleLineSymbol symbol2 = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Red, 2.0);
             SimpleLineSymbol symbol3 = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Blue, 2.0);
 
             _graphics.Add(new Graphic(green, symbol1));
