@@ -87,7 +87,7 @@ namespace WELNEVEL.GPPlugin.Models
         }
 
         /// <summary>
-        /// async void: callers cannot await it, and any error is swallowed by the empty catch
+        /// async void: callers cannot await it, and any error is shown to the user by the catch
         /// below.
         /// </summary>
         public override async void Start(Geometry input)
@@ -147,7 +147,10 @@ namespace WELNEVEL.GPPlugin.Models
                 IsBusy = true;
                 IsCompleted = false;
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error");
+            }
         }
 
         private void GpJob_StatusChanged(object sender, Esri.ArcGISRuntime.Tasks.JobStatus e)
