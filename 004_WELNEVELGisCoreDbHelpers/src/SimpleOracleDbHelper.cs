@@ -72,6 +72,7 @@ namespace WELNEVEL.GisCore.DbHelpers
                             CommandType = CommandType.Text,
                             CommandText = text,
                             CommandTimeout = 0,
+                            BindByName = true,
                             Connection = connection
                         })
                         {
