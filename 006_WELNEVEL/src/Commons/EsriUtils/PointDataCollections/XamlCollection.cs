@@ -215,7 +215,7 @@ public class XamlCollection<T> : IMapCollection<T> where T : INotifyPropertyChan
 			{
 				OffsetX = OffsetX,
 				OffsetY = OffsetY,
-				Angle = anglePropertyValue != null ? Convert.ToDouble(anglePropertyValue) : 0
+				Angle = !string.IsNullOrWhiteSpace(anglePropertyValue) ? Convert.ToDouble(anglePropertyValue) : 0
 			};
 			graphic.Symbol = pictureMarkerSymbol;
 			if (graphic2 is not null)
