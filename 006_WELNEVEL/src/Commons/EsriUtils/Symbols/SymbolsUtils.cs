@@ -7,12 +7,12 @@ namespace WELNEVEL.Commons.EsriUtils.Symbols
 {
 	public class SymbolsUtils
 	{
-		public static async Task<PictureMarkerSymbol> GetPictureMarkerSymbolAsync(string name, Assembly assembly = null)
+		public static Task<PictureMarkerSymbol> GetPictureMarkerSymbolAsync(string name, Assembly assembly = null)
 		{
 			// GetCallingAssembly is read here, so resources are looked up in the assembly that
 			// called this method unless one is passed.
 			assembly ??= Assembly.GetCallingAssembly();
-			return await PictureMarkerSymbol.CreateAsync(assembly?.GetManifestResourceStream(name));
+			return PictureMarkerSymbol.CreateAsync(assembly?.GetManifestResourceStream(name));
 		}
 
 		public static PictureMarkerSymbol GetPictureMarkerSymbol(string name, Assembly assembly = null)
