@@ -149,14 +149,6 @@ namespace WELNEVEL.RoutingPlugin
 
                 if (type == StopType.MidStop && oldEndGraphic is not null)
                     _stopsOverlay?.Graphics.Add(oldEndGraphic);
-
-                // oldEndGraphic is set only in the MidStop branch, so this block never runs for
-                // StartStop.
-                if (type == StopType.StartStop && oldEndGraphic is not null)
-                {
-                    _stopsOverlay?.Graphics.Add(oldEndGraphic);
-                    _stopsOverlay?.Graphics.Move(_stopsOverlay.Graphics.IndexOf(oldEndGraphic), 0);
-                }
             }
             else
 
@@ -196,7 +188,11 @@ namespace WELNEVEL.RoutingPlugin
                     Geometry = new MapPoint(mapStop.X, mapStop.Y)
                 };
                 graphic.Attributes.Add(ROUTE_TYPE, mapStop.StopType.ToString());
-                _stopsOverlay?.Graphics.Add(graphic);
+                // A start stop goes first, so GetStops keeps it first when an end stop already exists.
+                if (mapStop.StopType == StopType.StartStop)
+                    _stopsOverlay?.Graphics.Insert(0, graphic);
+                else
+                    _stopsOverlay?.Graphics.Add(graphic);
             }
             else
             {
