@@ -96,7 +96,7 @@ namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO
 
       int rotationIndex = string.IsNullOrWhiteSpace(sqlLayer.AngleAttribute) ? 0 : 2;
       int typeIndex = string.IsNullOrWhiteSpace(sqlLayer.SymbolTypeAttribute) ? 0 : 2 + rotationIndex / 2;
-      int attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) ? 0 : 2 + rotationIndex / 2 + typeIndex / 2;
+      int attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) && string.IsNullOrWhiteSpace(sqlLayer.LabelTemplate) ? 0 : 2 + rotationIndex / 2 + typeIndex / 2;
 
       List<string> attributeList = new List<string>() { sqlLayer.AngleAttribute, sqlLayer.SymbolTypeAttribute };
       List<string> attributeLis1 = sqlLayer.AttributesList;
@@ -156,7 +156,7 @@ namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO
 
       int rotationIndex = string.IsNullOrWhiteSpace(sqlLayer.AngleAttribute) ? 0 : 2;
       int typeIndex = string.IsNullOrWhiteSpace(sqlLayer.SymbolTypeAttribute) ? 0 : 2 + rotationIndex / 2;
-      int attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) ? 0 : 2 + rotationIndex / 2 + typeIndex / 2;
+      int attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) && string.IsNullOrWhiteSpace(sqlLayer.LabelTemplate) ? 0 : 2 + rotationIndex / 2 + typeIndex / 2;
 
       List<string> attributeList = new List<string>() { sqlLayer.AngleAttribute, sqlLayer.SymbolTypeAttribute };
       List<string> attributeList2 = sqlLayer.AttributesList;
