@@ -51,7 +51,7 @@ namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO
 
             var rotationIndex = string.IsNullOrWhiteSpace(sqlLayer.AngleAttribute) ? 0 : 2;
             var typeIndex = string.IsNullOrWhiteSpace(sqlLayer.SymbolTypeAttribute) ? 0 : 2 + rotationIndex / 2;
-            var attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate)
+            var attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) && string.IsNullOrWhiteSpace(sqlLayer.LabelTemplate)
                 ? 0
                 : 2 + rotationIndex / 2 + typeIndex / 2;
 
@@ -158,7 +158,7 @@ namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO
 
             var rotationIndex = string.IsNullOrWhiteSpace(sqlLayer.AngleAttribute) ? 0 : 2;
             var typeIndex = string.IsNullOrWhiteSpace(sqlLayer.SymbolTypeAttribute) ? 0 : 2 + rotationIndex / 2;
-            var attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate)
+            var attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) && string.IsNullOrWhiteSpace(sqlLayer.LabelTemplate)
                 ? 0
                 : 2 + rotationIndex / 2 + typeIndex / 2;
 
