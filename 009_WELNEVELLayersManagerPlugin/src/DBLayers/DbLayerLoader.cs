@@ -60,7 +60,7 @@ public static class DBLayerLoader
          case SQLDBType.POSTGRES:
             return await _postrgesDbLayerDAO.TestSelectSQLAsync(sqlLayerProp);
          case SQLDBType.MYSQL:
-            return await _mysqlDbLayerDao.TestSelectAsync(sqlLayerProp);
+            return await _mysqlDbLayerDao.TestSelectSQLAsync(sqlLayerProp);
       }
       return false;
    }

@@ -34,6 +34,21 @@ namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO
       return results != null ? results.Count > 0 : false;
     }
 
+    public async Task<bool> TestSelectSQLAsync(SqlLayerProp sqlLayerProp)
+    {
+      SimpleMySQLDbHelper dbHelper = new SimpleMySQLDbHelper(sqlLayerProp.ConnectionString);
+
+      string sqlText = $"select {sqlLayerProp.XAttribute}, {sqlLayerProp.YAttribute} {(sqlLayerProp.AttributesList.Any() ? "," : string.Empty)} {string.Join(",", sqlLayerProp.AttributesList)} from {sqlLayerProp.TableName} limit 1";
+      List<List<object>> results = await dbHelper.ExecuteReader(sqlText);
+
+      if(dbHelper.LastError != null)
+      {
+        MessageBoxHelper.ShowErrorMB(dbHelper.LastError.Message, "Chyba MySQL");
+      }
+
+      return results != null;
+    }
+
     public async Task<List<DbObject>> GetObjectsAsync(SqlLayerEx sqlLayer, Envelope extent)
     {
       SimpleMySQLDbHelper dbHelper = new SimpleMySQLDbHelper(sqlLayer.ConnectionString);
