@@ -66,7 +66,7 @@ public class MapJsonViewModel : IPartImportsSatisfiedNotification, INotifyProper
 
     /// <summary>
     /// Saving is possible only while both editor texts parse as JSON; the async lambda returns to
-    /// the command without being awaited, so any exception other than a JSON one escapes
+    /// the command without being awaited, so any exception escaping SaveMap would go
     /// unobserved.
     /// </summary>
     public ICommand SaveJsonCmd => _saveJsonCmd ??= new RelayCommand(async o =>
@@ -177,13 +177,13 @@ public class MapJsonViewModel : IPartImportsSatisfiedNotification, INotifyProper
         {
             JsonConfig = _jsonWindow.MapConfigEditor.Document.CurrentSnapshot.GetText();
             var o = JsonConvert.DeserializeObject(JsonConfig);
-            _properties.MapConfig = o;
             var map = Map.FromJson(JsonConfig);
+            _properties.MapConfig = o;
             _mapPlugin.SetMap(map);
             
             LocalJsonConfig = _jsonWindow.LocalMapConfigEditor.Document.CurrentSnapshot.GetText();
             // A local text that parses as JSON but has a different shape can leave localConfig
-            // null, and only JsonException is caught here.
+            // null; the general catch below reports it before anything is saved.
             var localConfig = JsonConvert.DeserializeObject<MapUtils.LocalMapConfig>(LocalJsonConfig);
             MapUtils.SetLocalLayers(_mapPlugin.MapView.Map, localConfig.LocalLayers, _layerPropMapper);
             _searchPortalMapsViewModel.SetMobileMapConfig(localConfig.MobileMapPackage);
@@ -194,6 +194,10 @@ public class MapJsonViewModel : IPartImportsSatisfiedNotification, INotifyProper
         catch (JsonException jsonException)
         {
             RadWindowHelper.ShowErrorMB("Neplatný JSON", "Chyba");
+        }
+        catch (Exception)
+        {
+            RadWindowHelper.ShowErrorMB("Neplatná konfigurace mapy", "Chyba");
         }
     }
 
