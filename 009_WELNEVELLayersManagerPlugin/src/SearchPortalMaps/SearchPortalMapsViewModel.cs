@@ -81,6 +81,8 @@ public class SearchPortalMapsViewModel : INotifyPropertyChanged, ISingletonServi
     private bool _usePortalConfig;
 
     private LayerConfigurationViewModel? _viewModel;
+    // Layers the last package load put straight into the map, taken out again before the next load.
+    private readonly List<Layer> _mobileMapLayers = new();
 
     public ObservableCollection<PortalItem> LoadedData { get; set; } = new ObservableCollection<PortalItem>();
 
@@ -407,7 +409,7 @@ public class SearchPortalMapsViewModel : INotifyPropertyChanged, ISingletonServi
 
         if (!PortalUrl.StartsWith("https://") && !PortalUrl.StartsWith("http://")) PortalUrl = "https://" + PortalUrl;
 
-        var portalIndex = PortalUrl.IndexOf("/portal", StringComparison.OrdinalIgnoreCase);
+        var portalIndex = PortalUrl.IndexOf("/portal", PortalUrl.IndexOf("://", StringComparison.Ordinal) + 3, StringComparison.OrdinalIgnoreCase);
         if (portalIndex >= 0)
             PortalUrl = PortalUrl.Substring(0, portalIndex + 7);
         else
@@ -635,7 +637,7 @@ public class SearchPortalMapsViewModel : INotifyPropertyChanged, ISingletonServi
             e.PropertyName == nameof(PortalUsername))
         {
             _logger.LogTrace("Portal credential-related property changed: {Property}. Clearing credentials.", e.PropertyName);
-            AuthorizedArcGis = false;
+            AuthorizedArcGis = IntegratedWindowsAuthentication;
             AuthenticationManager.Current.RemoveAllCredentials();
         }
     }
@@ -738,11 +740,21 @@ public class SearchPortalMapsViewModel : INotifyPropertyChanged, ISingletonServi
                     // walks. Each layer is removed from the package map before it is added
                     // elsewhere, because an ArcGIS Runtime layer can be in only one layer
                     // collection at a time.
+                    groupLayer?.Layers.Clear();
+                    _mobileMapLayers.ForEach(layer =>
+                    {
+                        mapPlugin!.MapView.Map?.OperationalLayers.Remove(layer);
+                        mapPlugin.MapView.Map?.Basemap?.BaseLayers.Remove(layer);
+                    });
+                    _mobileMapLayers.Clear();
                     foreach (var layer in mobilePackage.Maps[mobileMapPackageIndex].OperationalLayers.ToList())
                     {
                         mobilePackage.Maps[mobileMapPackageIndex].OperationalLayers.Remove(layer);
                         if (groupLayer == null)
+                        {
                             mapPlugin!.RegisterLayer(layer);
+                            _mobileMapLayers.Add(layer);
+                        }
                         else
                             groupLayer.Layers.Add(layer);
                     }
@@ -752,7 +764,11 @@ public class SearchPortalMapsViewModel : INotifyPropertyChanged, ISingletonServi
                         mobilePackage.Maps[mobileMapPackageIndex].Basemap.BaseLayers.Remove(layer);
                         // When a group layer exists, base layers are only taken out of the package
                         // map and are not registered anywhere.
-                        if (groupLayer == null) mapPlugin!.RegisterBasemapLayer(layer);
+                        if (groupLayer == null)
+                        {
+                            mapPlugin!.RegisterBasemapLayer(layer);
+                            _mobileMapLayers.Add(layer);
+                        }
                     }
                     _logger.LogDebug("Mobile map layers registered from package. Index: {Index}", mobileMapPackageIndex);
                 }
