@@ -173,6 +173,7 @@ public class ExportImportViewModel
         // The clear question is asked only when there is something to clear and a file was chosen.
         if (_mapVisualizer.NoteGraphicsOverlay.Graphics.Any()
             && !string.IsNullOrWhiteSpace(openFileDialog.FileName)
+            && openFileDialog.FileName.Split('.').LastOrDefault() == "inm"
             && RadWindowHelper.ShowQuestionMB("Chcete vymazat stávající grafiku v mapě?", "Kreslení", null))
         {
             _mapVisualizer.NoteGraphicsOverlay.Graphics.Clear();
