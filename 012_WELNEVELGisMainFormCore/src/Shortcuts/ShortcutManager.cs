@@ -112,7 +112,8 @@ namespace WELNEVEL.GisMainFormCore.Shortcuts
 		{
 			// Modifiers must match exactly. The first registered match wins, and the event is not
 			// marked handled, so it keeps routing.
-			var shortcut = _shortcutCollection.FirstOrDefault(shorctut => GetAllKeys(shorctut.Key).Contains(e.Key) && Keyboard.Modifiers == shorctut.ModifierKey);
+			var pressedKey = e.Key == Key.System ? e.SystemKey : e.Key;
+			var shortcut = _shortcutCollection.FirstOrDefault(shorctut => GetAllKeys(shorctut.Key).Contains(pressedKey) && Keyboard.Modifiers == shorctut.ModifierKey);
 			shortcut?.ShortcutAction.Invoke();
 		}
 
