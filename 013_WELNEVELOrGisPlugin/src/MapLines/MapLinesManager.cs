@@ -34,9 +34,8 @@ public class MapLinesManager
     public void CheckSelectedMapLines()
     {
         // This catches lines whose vehicle now points to a different incident, so the line is
-        // stale. A line with no vehicle compares its incident id against null, so it is dropped
-        // unless that id is also null.
-        var removingLines = _mapLines.Where(line => line?.MapIncident?.Id != (line?.MapVehicle?.DynamicFeature as GisPublicContracts.IntegrationDTOs.VehicleDTO.Vehicle)?.IncidentId).ToList();
+        // stale. A line with no vehicle, such as a SAP line, is not checked here.
+        var removingLines = _mapLines.Where(line => line?.MapVehicle != null && line.MapIncident?.Id != (line.MapVehicle.DynamicFeature as GisPublicContracts.IntegrationDTOs.VehicleDTO.Vehicle)?.IncidentId).ToList();
         foreach (var line in removingLines)
         {
             // The line and its label are separate graphics and are always removed together, so no
