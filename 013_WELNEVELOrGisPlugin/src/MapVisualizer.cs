@@ -407,9 +407,9 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
         CreateClusteredLayer();
         CreatePlannedRoutesLayer();
         CreateSAPLayer();
-        // The sirene layer reads _sireneFakeLayer.IsVisible when a URL is configured, so this call
-        // relies on the fake overlay already existing from an earlier call (for example
-        // ResetSireneLayer after a URL-less start).
+        // The sirene layer reads _sireneFakeLayer.IsVisible when a URL is configured and the fake
+        // overlay exists from an earlier call (for example ResetSireneLayer after a URL-less
+        // start); otherwise it keeps the current SireneLayerVisible value.
         CreateSireneFeatureLayer();
         CreateRouteLayer();
         CreateSelectedIncidentsGraphicsLayer();
@@ -527,13 +527,13 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
         SireneFeatureLayer = new FeatureLayer(new Uri(_properties.SireneUrl))
         {
             Id = SireneLayerId,
-            IsVisible = _sireneFakeLayer.IsVisible
+            IsVisible = _sireneFakeLayer?.IsVisible ?? _sireneLayerVisible
         };
 
         _mapPlugin.RegisterInternalLayer(SireneFeatureLayer);
         // Going through the property setter applies the scale limit (MaxSireneScale) and raises
         // PropertyChanged, which a plain field assignment would skip.
-        SireneLayerVisible = _sireneFakeLayer.IsVisible;
+        SireneLayerVisible = _sireneFakeLayer?.IsVisible ?? _sireneLayerVisible;
     }
 
     private void CreateClusterInfoWindow()
@@ -1278,7 +1278,7 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
 
     /// <summary>
     /// Removes the current feature layer and rebuilds it from the current SireneUrl. Visibility is
-    /// taken from _sireneFakeLayer, which must therefore already exist.
+    /// taken from _sireneFakeLayer when it exists.
     /// </summary>
     public void ResetSireneLayer()
     {
@@ -1309,8 +1309,8 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
     public void ShowHoveredline(Polyline geometry, string ids)
     {
         // The cast assumes every graphic in this overlay carries "idLines". Line and text graphics
-        // with the same ids share that key, so the first match may be either one.
-        var graphic = _hoveredLinesGraphicsLayer.Graphics.FirstOrDefault(g => (string)g.Attributes["idLines"] == ids);
+        // with the same ids share that key, so the symbol type tells them apart.
+        var graphic = _hoveredLinesGraphicsLayer.Graphics.FirstOrDefault(g => g.Symbol is not TextSymbol && (string)g.Attributes["idLines"] == ids);
         if (graphic == null)
         {
             graphic = new Graphic()
@@ -1331,7 +1331,7 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
 
     public void ShowHoveredLineTexts(MapPoint p1, MapPoint p2, string ids)
     {
-        var graphic = _hoveredLinesGraphicsLayer.Graphics.FirstOrDefault(g => (string)g.Attributes["idLines"] == ids);
+        var graphic = _hoveredLinesGraphicsLayer.Graphics.FirstOrDefault(g => g.Symbol is TextSymbol && (string)g.Attributes["idLines"] == ids);
         // The angle is folded into -90..90 so the distance label is never drawn upside down. For
         // example, a raw angle of 135 becomes -45.
         var vector = new Vector(p1.X - p2.X, p1.Y - p2.Y);
@@ -1433,8 +1433,8 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
     /// <param name="id">Unikátní id prvku (pro svázání textu s prvkem)</param>
     public void AddCircleGraphic(GisPublicContracts.IntegrationDTOs.GeometryDTO.Point point, int radius, SolidColorBrush circleBrush, string labelText, long id)
     {
-        // Circle.Create receives radius / 2 using integer division. For example, 101 becomes 50.
-        var polygon = Circle.Create(MapPointFromPoint(point, _defaultSpatialReference), radius / 2);
+        // Circle.Create receives the radius in metres.
+        var polygon = Circle.Create(MapPointFromPoint(point, _defaultSpatialReference), radius);
         var circleSymbol = OrGisSymbols.DrawCircle;
         circleSymbol.Color = circleBrush.ToColor();
         var graphic = new Graphic
@@ -1586,9 +1586,9 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
 
         foreach (var graphicId in graphicsIds)
         {
-            // The indexer is used without ContainsKey, so any graphic in the overlay that lacks
-            // keyName reaches Attributes[keyName].
-            var graphic = _decorationsGraphicsLayer.Graphics.FirstOrDefault(p => p.Attributes[keyName] != null && p.Attributes[keyName].ToString().Equals(graphicId.id));
+            // ContainsKey is checked first, so graphics in the overlay that lack keyName are
+            // skipped.
+            var graphic = _decorationsGraphicsLayer.Graphics.FirstOrDefault(p => p.Attributes.ContainsKey(keyName) && p.Attributes[keyName] != null && p.Attributes[keyName].ToString().Equals(graphicId.id));
             if (graphic != null)
             {
                 _decorationsGraphicsLayer.Graphics.Remove(graphic);
