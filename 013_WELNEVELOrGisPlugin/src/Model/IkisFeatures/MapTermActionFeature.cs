@@ -138,8 +138,7 @@ namespace WELNEVEL.OrGISPlugin.Model.IkisFeatures
             Passage = Convert.ToBoolean(feature.Attributes["PRUJEZD_IZS"]);
             AdultCount = Convert.ToUInt32(feature.Attributes["POC_DOSP"]);
             ChildrenCount = Convert.ToUInt32(feature.Attributes["POC_DETI"]);
-            // Document is set here and from the reader, but Update does not copy it, so refreshed
-            // data keeps the old Document.
+            // Document is set here and from the reader, and Update copies it from refreshed data.
             Document = feature.Attributes["DOC"] as string;
         }
         #endregion
@@ -401,6 +400,7 @@ namespace WELNEVEL.OrGISPlugin.Model.IkisFeatures
             Passage = newTaObj.Passage;
             AdultCount = newTaObj.AdultCount;
             ChildrenCount = newTaObj.ChildrenCount;
+            Document = newTaObj.Document;
             // A fresh Point is built instead of keeping the incoming instance, so later changes to
             // newTaObj's geometry do not move this feature. Any geometry that is not a Point
             // clears the position to null.
