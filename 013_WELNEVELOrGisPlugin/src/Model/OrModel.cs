@@ -568,10 +568,14 @@ namespace WELNEVEL.OrGISPlugin.Model
 		{
 			if (e.PropertyName.Equals("State"))
 			{
-				var vehicle = sender as Vehicle;
+				var vehicle = sender as OtherVehicle;
+				if (vehicle == null)
+					return;
 
-				// This looks in HandledVehicles, not in HandledOtherVehiclesList.
-				var mapVehicle = HandledVehicles.FirstOrDefault(v => v.Id == vehicle.Id);
+				// This looks in the HandledOtherVehiclesList collection of the vehicle's provider.
+				MapVehicle mapVehicle = null;
+				if (HandledOtherVehiclesList.TryGetValue(vehicle.ProviderId, out var otherVehicles))
+					mapVehicle = otherVehicles.FirstOrDefault(v => v.DynamicFeature == vehicle);
 
 				if (mapVehicle != null)
 				{
@@ -582,7 +586,17 @@ namespace WELNEVEL.OrGISPlugin.Model
 
 		public void UpdateVehicle(MapVehicle existVehicle, BaseVehicle newVehicleDto)
 		{
+			var oldVehicleDto = existVehicle.DynamicFeature;
+			if (oldVehicleDto != null)
+			{
+				oldVehicleDto.PropertyChanged -= VehicleDynamicFeature_PropertyChanged;
+				oldVehicleDto.PropertyChanged -= OtherVehicleDynamicFeature_PropertyChanged;
+			}
 			existVehicle.DynamicFeature = newVehicleDto;
+			if (newVehicleDto is OtherVehicle)
+				newVehicleDto.PropertyChanged += OtherVehicleDynamicFeature_PropertyChanged;
+			else if (newVehicleDto != null)
+				newVehicleDto.PropertyChanged += VehicleDynamicFeature_PropertyChanged;
 		}
 		#endregion
 
