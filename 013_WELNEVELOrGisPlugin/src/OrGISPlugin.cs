@@ -390,6 +390,10 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
                     }
                 }
             }
+
+            _dragAndDropFeature = null;
+            OrModel.ActiveMapTool = OrModel.MapToolEnum.None;
+            _mapWindow.SetMapCursor(Cursors.Arrow);
         }
         else
         {
@@ -830,6 +834,8 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
 
         _defaultDynamicLayersVisibilityCheckBox.Add(OrModel.TraceVisbility, OrModel.TraceVisbility.IsChecked);
         OrModel.TraceVisbility.PropertyChanged += VisibilityObject_PropertyChanged;
+
+        if (OrModel.AllOtherVehiclesVisibility is null) return;
 
         _defaultDynamicLayersVisibilityCheckBox.Add(OrModel.AllOtherVehiclesVisibility,
             OrModel.AllOtherVehiclesVisibility.IsChecked);
@@ -2380,16 +2386,19 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
         _ikisViewModel.ShowFr = _mapVisualizer.FrGraphicsLayer.IsVisible;
         _ikisViewModel.ShowMr = _mapVisualizer.MrGraphicsLayer.IsVisible;
 
-        foreach (var visibilityObject in OrModel.AllOtherVehiclesVisibility.Objects)
+        if (OrModel.AllOtherVehiclesVisibility != null)
         {
-            // Another vehicle's node is matched to its layer by name. When no layer has that name,
-            // the node is unchecked.
-            visibilityObject.IsChecked = _mapVisualizer.OtherVehicleLayers
-                .FirstOrDefault(layer => layer.Name == visibilityObject.Name)?.Layer?.IsVisible ?? false;
-        }
+            foreach (var visibilityObject in OrModel.AllOtherVehiclesVisibility.Objects)
+            {
+                // Another vehicle's node is matched to its layer by name. When no layer has that
+                // name, the node is unchecked.
+                visibilityObject.IsChecked = _mapVisualizer.OtherVehicleLayers
+                    .FirstOrDefault(layer => layer.Name == visibilityObject.Name)?.Layer?.IsVisible ?? false;
+            }
 
-        OrModel.AllOtherVehiclesVisibility.IsChecked =
-            OrModel.AllOtherVehiclesVisibility.Objects.Exists(o => o.IsChecked);
+            OrModel.AllOtherVehiclesVisibility.IsChecked =
+                OrModel.AllOtherVehiclesVisibility.Objects.Exists(o => o.IsChecked);
+        }
 
         _mapVisualizer.ContextLoaded();
         _mapWindow.RefreshExtent();
