@@ -115,6 +115,7 @@ public class PplRoutesViewModel :IPartImportsSatisfiedNotification,INotifyProper
     /// </summary>
     private async Task DrawPplRoutesAsync(long idPpl)
     {
+        _cancellationTokenSource.Cancel();
         _mapVisualizer.PPLRouteGraphicsLayer.Graphics.Clear();
         if (_lastIdPpl <= 0)
         {
@@ -267,7 +268,7 @@ public class PplRoutesViewModel :IPartImportsSatisfiedNotification,INotifyProper
         foreach (int facilityIndex in result.GetRankedFacilityIndexes(0))
         {
             var rt = result.GetRoute(facilityIndex, 0);
-            var routeGraphic = new Graphic(rt?.RouteGeometry);
+            var routeGraphic = rt is null ? new Graphic(rt?.RouteGeometry) : new Graphic(rt.RouteGeometry, new Dictionary<string, object> { { "Total_Time", rt.TotalTime.TotalMinutes }, { "Total_Length", rt.TotalLength } });
 
             // FacilityId was set from the unit id truncated to int, so ids above int.MaxValue will
             // not match back here.
@@ -312,8 +313,8 @@ public class PplRoutesViewModel :IPartImportsSatisfiedNotification,INotifyProper
     }
 
     /// <summary>
-    /// Returns false only when no URL is configured. If creating the task fails, the error is
-    /// logged but true is still returned, leaving _routeTask null for the caller.
+    /// Returns false when no URL is configured. If creating the task fails, the error is
+    /// logged and reported and false is returned.
     /// </summary>
     private async Task<bool> TryCreateRouteTask()
     {
@@ -340,6 +341,8 @@ public class PplRoutesViewModel :IPartImportsSatisfiedNotification,INotifyProper
             catch (Exception ex)
             {
                 _logger.LogError(ex, $"Nepodařilo se vytvořit RouteTask");
+                RouteTaskOnFailed();
+                return false;
             }
         }
 
@@ -355,6 +358,7 @@ public class PplRoutesViewModel :IPartImportsSatisfiedNotification,INotifyProper
         _lastIdPpl = 0;
         ActiveStupenJpo = false;
         _pplRoutes?.Clear();
+        _cancellationTokenSource.Cancel();
         _mapVisualizer.PPLRouteGraphicsLayer.Graphics.Clear();
 
         if (_ikisViewModel?.EmbeddedFireUnits != null)
@@ -384,6 +388,11 @@ public class PplRoutesViewModel :IPartImportsSatisfiedNotification,INotifyProper
 
     public async Task FindNearest(MapPoint currentPosition, List<RouteMapPoint> points)
     {
+        // Cancelling the previous source marks earlier requests as outdated, so their results are
+        // not drawn.
+        _cancellationTokenSource.Cancel();
+        _cancellationTokenSource = new CancellationTokenSource();
+        var token = _cancellationTokenSource.Token;
         _mapVisualizer.PPLRouteGraphicsLayer.Graphics.Clear();
         
         if (!await TryCreateRouteTask()) { return; }
@@ -416,9 +425,8 @@ public class PplRoutesViewModel :IPartImportsSatisfiedNotification,INotifyProper
         closestFacilityParams.DefaultTargetFacilityCount = facilities.Count;
         closestFacilityParams.TravelDirection = TravelDirection.ToFacility;
 
-        // This token is never passed to the solve, so cancelling it does not stop an earlier
-        // request.
-        _cancellationTokenSource.Cancel();
+        // A newer request has started meanwhile, so this one draws nothing.
+        if (token.IsCancellationRequested) { return; }
 
         // The incident marker is added before solving, so it stays on the map even if solving
         // fails.
@@ -428,6 +436,7 @@ public class PplRoutesViewModel :IPartImportsSatisfiedNotification,INotifyProper
         try
         {
             var result = await _routeTask.SolveClosestFacilityAsync(closestFacilityParams);
+            if (token.IsCancellationRequested) { return; }
             RouteTaskOnSolveClosestFacilityCompleted(result);
         }
         catch (Exception ex)

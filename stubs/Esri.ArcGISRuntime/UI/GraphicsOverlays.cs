@@ -36,6 +36,10 @@ public partial class Graphic
             Attributes[attribute.Key] = attribute.Value;
     }
 
+    public Graphic(Geometry.Geometry geometry, IEnumerable<KeyValuePair<string, object>> attributes) : this(geometry, attributes, null)
+    {
+    }
+
     public GraphicsOverlay GraphicsOverlay { get; internal set; }
 }
 
