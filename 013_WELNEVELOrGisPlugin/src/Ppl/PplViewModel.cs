@@ -133,9 +133,17 @@ public class PplViewModel : IPartImportsSatisfiedNotification, INotifyPropertyCh
             layer.IsVisible = visibleLayerIds.Contains(layer.Id);
         }
 
-        // Only a failed load is logged; every other status change is ignored.
+        // Once loaded, only the boundary sublayers are shown; a failed load is logged.
         _pplLayer.LoadStatusChanged += (sender, args) =>
         {
+            if (args.Status == Esri.ArcGISRuntime.LoadStatus.Loaded && sender is ArcGISMapImageLayer loadedLayer)
+            {
+                foreach (var sublayer in loadedLayer.Sublayers)
+                {
+                    sublayer.IsVisible = visibleLayerIds.Contains(sublayer.Id);
+                }
+            }
+
             if (args.Status != Esri.ArcGISRuntime.LoadStatus.FailedToLoad)
             {
                 return;
@@ -434,6 +442,15 @@ public class PplViewModel : IPartImportsSatisfiedNotification, INotifyPropertyCh
             {
                 _mapPlugin.RemoveMapLayer(_pplLayer.Id);
                 CreateLayer();
+            }
+            try
+            {
+                // Sublayers are only known once the layer has loaded.
+                await _pplLayer.LoadAsync();
+            }
+            catch (Exception)
+            {
+                // A failed load is logged by the LoadStatusChanged handler.
             }
             SetRenderer(pplList);
 
