@@ -7,8 +7,8 @@ using WELNEVEL.OrGISPlugin.Model.OrFeatures;
 namespace WELNEVEL.OrGISPlugin.Utils;
 
 /// <summary>
-/// Read-only view that yields c1, then c2 when visible, then c3, and raises the source events as
-/// they come.
+/// Read-only view that yields c1, then c2 when visible, then c3, and raises change events as the
+/// sources change.
 /// </summary>
 public class MergedCollection : IEnumerable, INotifyCollectionChanged
 {
@@ -43,9 +43,14 @@ public class MergedCollection : IEnumerable, INotifyCollectionChanged
 
     private void c_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
-        // Event args are forwarded unchanged, so their indexes refer to the source list, not to
-        // positions in the merged sequence.
-        CollectionChanged?.Invoke(this, e);
+        if (sender == _c2 && !_isVisibleC2)
+        {
+            return;
+        }
+
+        // Changes in c1 keep their indexes in the merged sequence; later sources are announced as a
+        // Reset so that listeners re-enumerate.
+        CollectionChanged?.Invoke(this, sender == _c1 ? e : new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
     }
 
     public IEnumerator GetEnumerator()
@@ -55,8 +60,8 @@ public class MergedCollection : IEnumerable, INotifyCollectionChanged
             yield return o;
         }
 
-        // Hiding c2 only skips it during enumeration; its items stay subscribed and still raise
-        // events.
+        // Hiding c2 skips it during enumeration; it stays subscribed, but its events are not
+        // forwarded while hidden.
         if (IsVisibleC2)
         {
             foreach (var o in _c2)
