@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Esri.ArcGISRuntime.Geometry;
+using WELNEVEL.Commons.EsriUtils;
 using WELNEVEL.Commons.EsriUtils.CoordinateUtils;
 
 namespace WELNEVEL.OrGISPlugin.Utils;
@@ -32,9 +33,10 @@ public static class PolylineUtils
                     return geometry;
                 }
 
-                var segments = new List<Segment>();
+                var parts = new List<List<Segment>>();
                 foreach (var part in polyline.Parts)
                 {
+                    var segments = new List<Segment>();
                     foreach (var seg in part)
                     {
                         CoordinateNormalizer.ConvertToSjtsk(seg.StartPoint.X, seg.StartPoint.Y, out var startX,
@@ -42,15 +44,17 @@ public static class PolylineUtils
                         CoordinateNormalizer.ConvertToSjtsk(seg.EndPoint.X, seg.EndPoint.Y, out var endX,
                             out var endY);
 
-                        // Each segment is rebuilt as a straight line without a spatial reference,
+                        // Each segment is rebuilt as a straight line,
                         // so curves become chords.
-                        segments.Add(new LineSegment(startX, startY, endX, endY));
+                        segments.Add(new LineSegment(startX, startY, endX, endY, EsriConstants.SpatialReferenceSjtsk));
                     }
+
+                    parts.Add(segments);
                 }
 
-                // Parts are flattened into one segment list, so the output may not keep the
+                // Each part keeps its own segment list, so the output keeps the
                 // original part boundaries.
-                return new Polyline(segments);
+                return new Polyline(parts, EsriConstants.SpatialReferenceSjtsk);
             }
 
             return geometry;

@@ -38,6 +38,11 @@ public sealed class Polyline : Multipart
     {
     }
 
+    public Polyline(IEnumerable<IEnumerable<Segment>> parts, SpatialReference spatialReference)
+        : this(parts.SelectMany(Segment.ToPaths), spatialReference)
+    {
+    }
+
     public override GeometryType GeometryType => GeometryType.Polyline;
 }
 
