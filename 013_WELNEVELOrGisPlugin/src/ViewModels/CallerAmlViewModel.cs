@@ -205,8 +205,8 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
 
         private Symbol GetSymbol(SolidColorBrush brush)
         {
-            // The shared line symbol is recoloured and returned, so every call changes the colour
-            // of that one symbol instance.
+            // CallerLine builds a new symbol on each read, so recolouring it changes only this
+            // line.
             var lineSymbol = OrGisSymbols.CallerLine;
             lineSymbol.Color = brush.ToColor();
 
@@ -224,26 +224,21 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
 
         private void UpdateGeometry(long incidentId)
         {
-            // Only the newest position of a caller tied to this incident is used as the line
-            // start.
-            if (_orModel.CallersAml.FirstOrDefault(x => x.IsLast && x.IncidentId == incidentId) is not { } callerAml)
-            {
-                return;
-            }
-
             if (_orModel.AllHandledIncidents.FirstOrDefault(x =>
                     x.Id == incidentId) is not { } incident)
             {
                 return;
             }
 
-            if (_mapVisualizer.CallerAmlLineGraphicsLayer.Graphics
-                    .FirstOrDefault(x => (long)x.Attributes[IncidentId] == incidentId) is not { } graphic)
+            // Each line tied to this incident starts at the newest position of its own caller.
+            foreach (var graphic in _mapVisualizer.CallerAmlLineGraphicsLayer.Graphics
+                         .Where(x => (long)x.Attributes[IncidentId] == incidentId))
             {
-                return;
+                if (_orModel.CallersAml.FirstOrDefault(x => x.IsLast && x.IncidentId == incidentId && x.Id == (long)graphic.Attributes[CallerId]) is { } callerAml)
+                {
+                    graphic.Geometry = GetGeometry(callerAml, incident);
+                }
             }
-
-            graphic.Geometry = GetGeometry(callerAml, incident);
         }
 
     }
