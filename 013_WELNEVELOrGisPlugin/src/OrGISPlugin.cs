@@ -2205,6 +2205,7 @@ public class OrGISPlugin : SinglePlugin, IOrGIS, INotifyPropertyChanged, IVehicl
         _shortcutZoomToFilterCircleID = _shortcutManager.RegisterShortcut(Key.NumPad5, ModifierKeys.Control, () =>
         {
             if (_mapVisualizer.DecorationsGraphicsLayer.Graphics.FirstOrDefault(graphic =>
+                        graphic.Attributes.ContainsKey("DataContext") &&
                         graphic.Attributes["DataContext"] is FilterCircle) != null)
             {
                 _ikisViewModel.ZoomToFilterCircle();

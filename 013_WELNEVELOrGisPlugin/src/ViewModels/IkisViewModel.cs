@@ -1649,6 +1649,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
         public void ZoomToFilterCircle()
         {
             var filterCircleGraphic = _mapVisualizer.DecorationsGraphicsLayer.Graphics.FirstOrDefault(graphic =>
+                graphic.Attributes.ContainsKey("DataContext") &&
                 graphic.Attributes["DataContext"] is FilterCircle);
 
 
