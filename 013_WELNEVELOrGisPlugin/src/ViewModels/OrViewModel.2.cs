@@ -72,7 +72,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
                                         mapPoint = b.point != null ? new RouteMapPoint(b.point.X, b.point.Y,
                                             SpatialReference.Create(b.point.EPSG), b.vehicle.Id) : null })
                                     .Select(b => b.mapPoint)
-                                    .Where(point => point.MapPoint != null)
+                                    .Where(point => point?.MapPoint != null)
                                     .ToList(), p);
                         }
                 );
