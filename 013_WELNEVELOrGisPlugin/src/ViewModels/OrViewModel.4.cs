@@ -52,7 +52,8 @@ public partial class OrViewModel : INotifyPropertyChanged, IPartImportsSatisfied
         {
             var geometry = features.First().DynamicFeature.Geometry as GisPublicContracts.IntegrationDTOs.GeometryDTO.Point;
 
-            this._mapWindow.ZoomToAsync(geometry.X, geometry.Y, this._properties.DefaultZoomScale);
+            if (geometry != null)
+                this._mapWindow.ZoomToAsync(geometry.X, geometry.Y, this._properties.DefaultZoomScale);
         }
         else
         {
