@@ -302,11 +302,11 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
             {
                 Envelope extent = null;
                 // The collection is copied before iteration, so changes during the loop do not
-                // break the enumeration. Every handled feature is assumed to have a point
-                // geometry.
+                // break the enumeration. Features without a point geometry are skipped.
                 _orModel.HandledFeatures.ToList().ForEach(feature =>
                 {
                     var point = feature.Geometry as Point;
+                    if (point == null) return;
                     MapPoint mpoint = new MapPoint(point.X, point.Y, WELNEVEL.Commons.EsriUtils.EsriConstants.SpatialReferenceSjtsk);
 
                     if (extent == null)
@@ -318,7 +318,10 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
                         extent = extent.Union(mpoint.Extent).Extent;
                     }
                 });
-                await _mapWindow.ZoomToAsync(extent.Expand(1.2));
+                if (extent != null)
+                {
+                    await _mapWindow.ZoomToAsync(extent.Expand(1.2));
+                }
             }
             // Returns true whether or not a zoom happened.
             return true;
