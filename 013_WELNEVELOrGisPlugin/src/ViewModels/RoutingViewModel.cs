@@ -96,7 +96,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels {
             InicializeControls(_controlManager);
             // The interval is in whole seconds. A value of 0 or less leaves the timer created but
             // never started.
-            _closestFacilitiesTimer = new DispatcherTimer() { Interval = new TimeSpan(0,0,0, _properties.TimeRoutesToIncident)};
+            _closestFacilitiesTimer = new DispatcherTimer() { Interval = new TimeSpan(0,0,0, Math.Max(0, _properties.TimeRoutesToIncident))};
             _closestFacilitiesTimer.Tick += _closestFacilitiesTimer_Tick;
             if (_properties.TimeRoutesToIncident > 0) {
                 _closestFacilitiesTimer.Start();
@@ -108,7 +108,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels {
             // The timer is stopped before the interval changes, so a shorter value takes effect at
             // once, and a value of 0 or less leaves it stopped.
             _closestFacilitiesTimer.Stop();
-            _closestFacilitiesTimer.Interval = new TimeSpan(0, 0, 0, _properties.TimeRoutesToIncident);
+            _closestFacilitiesTimer.Interval = new TimeSpan(0, 0, 0, Math.Max(0, _properties.TimeRoutesToIncident));
             if (_properties.TimeRoutesToIncident > 0) {
                 _closestFacilitiesTimer.Start();
             }
@@ -240,28 +240,28 @@ namespace WELNEVEL.OrGISPlugin.ViewModels {
             if (!features.Any()) {
                 return;
             }
-            // A new task is created on every refresh, so a changed ClosestFacilitiesUrl is picked
-            // up.
-            _nearestRouteTask = await ClosestFacilityTask.CreateAsync(new Uri(_routing.ClosestFacilitiesUrl));
-            if (isRemoveRouteFirst) {
-                _mapVisualizer.ClearRoutesToIncident();
-            }
-            var parameters = await _nearestRouteTask.CreateDefaultParametersAsync();
-            parameters.SetIncidents(new []{new Incident(center)});
-            parameters.SetFacilities(features.Select(x => new Facility(x)));
-            parameters.ReturnRoutes = true;
-            parameters.ReturnPointBarriers = false;
-            parameters.ReturnPolylineBarriers = false;
-            parameters.ReturnPolygonBarriers = false;
-            parameters.ReturnDirections = false;
-            // Facilities beyond an impedance of 100 are not routed. The target count equals the
-            // number of vehicles, so every vehicle within the cutoff gets a route.
-            parameters.DefaultImpedanceCutoff = 100;
-            parameters.DefaultTargetFacilityCount = features.Count;
-            // Routes run from vehicle to incident, which is the direction a vehicle drives.
-            parameters.TravelDirection = TravelDirection.FacilityToIncident;
-            parameters.OutputSpatialReference = SpatialReference.Create(102067);
             try {
+                // A new task is created on every refresh, so a changed ClosestFacilitiesUrl is picked
+                // up.
+                _nearestRouteTask = await ClosestFacilityTask.CreateAsync(new Uri(_routing.ClosestFacilitiesUrl));
+                if (isRemoveRouteFirst) {
+                    _mapVisualizer.ClearRoutesToIncident();
+                }
+                var parameters = await _nearestRouteTask.CreateDefaultParametersAsync();
+                parameters.SetIncidents(new []{new Incident(center)});
+                parameters.SetFacilities(features.Select(x => new Facility(x)));
+                parameters.ReturnRoutes = true;
+                parameters.ReturnPointBarriers = false;
+                parameters.ReturnPolylineBarriers = false;
+                parameters.ReturnPolygonBarriers = false;
+                parameters.ReturnDirections = false;
+                // Facilities beyond an impedance of 100 are not routed. The target count equals the
+                // number of vehicles, so every vehicle within the cutoff gets a route.
+                parameters.DefaultImpedanceCutoff = 100;
+                parameters.DefaultTargetFacilityCount = features.Count;
+                // Routes run from vehicle to incident, which is the direction a vehicle drives.
+                parameters.TravelDirection = TravelDirection.FacilityToIncident;
+                parameters.OutputSpatialReference = SpatialReference.Create(102067);
                 _nearestRouteTask_SolveClosestFacilityCompleted(await _nearestRouteTask.SolveClosestFacilityAsync(parameters));
             }
             catch(Exception ex) {
