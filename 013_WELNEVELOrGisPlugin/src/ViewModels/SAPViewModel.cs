@@ -71,9 +71,9 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
             set
             {
                 _nisIncidentUuid = value;
-                // The incident filter only applies while the SaP toggle is off. With it on, a new
-                // incident id is stored but the view is left alone.
-                if (!ShowSAPOr)
+                // The incident filter only applies while both SaP toggles are off. With either on, a
+                // new incident id is stored but the view is left alone.
+                if (!ShowSAPOr && !ShowSAPIncidents)
                 {
                     _orModel.SapCollection.Clear();
                     ClearSapGraphics();
@@ -527,7 +527,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
             {
                 if (layer != null)
                 {
-                    foreach (SAPFeature f in _orModel.SapCollection)
+                    foreach (SAPFeature f in _orModel.SapCollection.ToList())
                     {
                         Graphic graphic = layer.Graphics.FirstOrDefault(p => p.Attributes["IdSAP"].ToString() == f.IdSAP);
                         // The symbol and label are only built for a new graphic. Later label or
