@@ -61,7 +61,19 @@ public partial class ExportCompositionWindow : RadWindow
         DataContext = this;
 
         CancelButton.Command = new RelayCommand((p) => { Close(); });
-        OkButton.Command = new RelayCommand((p) => { ExportAsync(); });
+        OkButton.Command = new RelayCommand(async (p) =>
+        {
+            try
+            {
+                await ExportAsync();
+            }
+            catch (System.Exception ex)
+            {
+                BusyIndicator.IsBusy = false;
+                ControlsGrid.IsEnabled = true;
+                MessageBox.Show(ex.Message);
+            }
+        });
     }
 
     /// <summary>
