@@ -1953,7 +1953,7 @@ namespace WELNEVEL.OSOSPlugin
                 // In version mode the tick refreshes only the version list, and the error limit
                 // does not apply.
                 _sosTimer.Stop();
-                await LoadSOSVersions();
+                await _currentDispatcher.InvokeAsync(() => LoadSOSVersions()).Task.Unwrap();
                 await _currentDispatcher.BeginInvoke(() => { _ososVersionControl.OsosVersionTreeView.Items.Refresh(); });
                 _sosTimer.Start();
                 return;
