@@ -175,10 +175,15 @@ namespace WELNEVEL.OSOSPlugin.Utils
 			var pointIndexsToKeep = new List<int> {firstPoint, lastPoint};
 
 			// For a closed ring A,B,C,A the baseline becomes A to C, so its length is not zero.
-			while (points[firstPoint].Equals(points[lastPoint]))
+			while (lastPoint > firstPoint && points[firstPoint].Equals(points[lastPoint]))
 			{
 				// 'lastPoint' is my 'unmoving' point, so I need to move it to the last point in case the loop is its on first point.
 				--lastPoint;
+			}
+
+			if (lastPoint > firstPoint && lastPoint != points.Count - 1)
+			{
+				pointIndexsToKeep.Add(lastPoint);
 			}
 
 			DouglasPeuckerReduction(points, firstPoint, lastPoint, tolerance, ref pointIndexsToKeep);
