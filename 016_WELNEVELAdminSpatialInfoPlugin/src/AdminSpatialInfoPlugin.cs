@@ -207,9 +207,14 @@ namespace WELNEVEL.AdminSpatialInfoPlugin
             _properties.ReverseGeocodes.CollectionChanged += CollectionChanged;
 
             // Each existing find address gets two handlers: item_PropertyChanged saves changes,
-            // and AddressOnPropertyChanged refreshes the tree. Reverse geocodes get no item
-            // handler here, so edits to their properties are not saved through this path.
+            // and AddressOnPropertyChanged refreshes the tree. Each existing reverse geocode gets
+            // item_PropertyChanged only, so edits to its properties are saved as well.
             foreach (var item in _properties.FindAddresses)
+            {
+                item.PropertyChanged += this.item_PropertyChanged;
+            }
+
+            foreach (var item in _properties.ReverseGeocodes)
             {
                 item.PropertyChanged += this.item_PropertyChanged;
             }
