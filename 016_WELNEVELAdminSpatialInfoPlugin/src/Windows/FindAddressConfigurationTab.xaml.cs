@@ -183,10 +183,17 @@ public partial class FindAddressConfigurationTab : UserControl
             {
                 int oldIndex = _properties.FindAddresses.IndexOf(findAddressFirst);
                 int itemsCount = _properties.FindAddresses.Count();
-                int newIndex = dropInfo.Index;
-                // ObservableCollection.Move needs an index below Count, but a drop after the last
-                // entry reports Index == Count. With 3 entries a drop past the end gives 3, so the
-                // entry moves to 2, the last slot.
+                // The target index counts the dragged entry at its old slot, so it is shifted down
+                // when moving downward; dropping on empty space moves the entry to the end.
+                // ObservableCollection.Move needs an index below Count, so an index equal to Count
+                // moves the entry to the last slot.
+                int newIndex = dropInfo.DropTargetItem == null
+                    ? itemsCount
+                    : dropInfo.Index + (dropInfo.DropPosition == DropPosition.After ? 1 : 0);
+                if (newIndex > oldIndex)
+                {
+                    newIndex--;
+                }
                 _properties.FindAddresses.Move(oldIndex, newIndex >= itemsCount ? (newIndex - 1) : newIndex);
             }
 

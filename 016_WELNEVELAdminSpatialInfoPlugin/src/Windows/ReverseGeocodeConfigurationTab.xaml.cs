@@ -104,7 +104,7 @@ public partial class ReverseGeocodeConfigurationTab : UserControl
         if (dropInfo.DraggedItem is ReverseGeocode)
         {
             e.Effects = DragDropEffects.Move;
-            dragDropOptions.DropAction = DropAction.Copy;
+            dragDropOptions.DropAction = DropAction.None;
             return;
         }
 
@@ -156,10 +156,16 @@ public partial class ReverseGeocodeConfigurationTab : UserControl
             {
                 var oldIndex = _properties.ReverseGeocodes.IndexOf(reverseGeocode);
                 var count = _properties.ReverseGeocodes.Count;
-                // The target index counts the dragged entry at its old slot; an index equal to
-                // Count means after the last item, so it is clamped to Count - 1. With 3 entries
-                // and index 3, Move goes to 2.
-                var newIndex = dropInfo.Index;
+                // The target index counts the dragged entry at its old slot, so it is shifted down
+                // when moving downward; an index equal to Count means after the last item, so it is
+                // clamped to Count - 1. Dropping on empty space moves the entry to the end.
+                var newIndex = dropInfo.DropTargetItem == null
+                    ? count
+                    : dropInfo.Index + (dropInfo.DropPosition == DropPosition.After ? 1 : 0);
+                if (newIndex > oldIndex)
+                {
+                    newIndex--;
+                }
                 _properties.ReverseGeocodes.Move(oldIndex,
                     newIndex >= count ? newIndex - 1 : newIndex);
             }
@@ -204,7 +210,7 @@ public partial class ReverseGeocodeConfigurationTab : UserControl
         if (dropInfo.DropTargetItem is ReverseGeocode)
         {
             var count = _properties.ReverseGeocodes.Count;
-            var newIndex = dropInfo.Index;
+            var newIndex = dropInfo.Index + (dropInfo.DropPosition == DropPosition.After ? 1 : 0);
             _properties.ReverseGeocodes.Move(count - 1,
                     newIndex >= count ? newIndex - 1 : newIndex);
                
