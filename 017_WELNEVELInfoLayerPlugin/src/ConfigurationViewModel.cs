@@ -275,6 +275,12 @@ public class ConfigurationViewModel : ISingletonService, IPartImportsSatisfiedNo
                     return;
                 }
 
+                // Another layer may have been selected while the table was loading.
+                if (!ReferenceEquals(SelectedLayer, featureLayer))
+                {
+                    return;
+                }
+
                 // Attributes are cleared only after the await. A slow load of an earlier layer
                 // therefore cannot leave fields from two layers mixed together.
                 PopupTemplate.Attributes.Clear();
@@ -290,7 +296,22 @@ public class ConfigurationViewModel : ISingletonService, IPartImportsSatisfiedNo
             {
                 // The sublayer is loaded so its Table and PopupDefinition are available. Its Table
                 // can still be null, so field names are added only when it exists.
-                await mapImageSublayer.LoadAsync();
+                try
+                {
+                    await mapImageSublayer.LoadAsync();
+                }
+                catch (Exception exception)
+                {
+                    _logger.LogError(exception, "Error loading map image sublayer");
+                    PopupTemplate.Attributes.Clear();
+                    return;
+                }
+
+                // Another layer may have been selected while the sublayer was loading.
+                if (!ReferenceEquals(SelectedLayer, mapImageSublayer))
+                {
+                    return;
+                }
 
                 PopupTemplate.Attributes.Clear();
                 if (mapImageSublayer.Table?.Fields != null)
@@ -389,8 +410,8 @@ public class ConfigurationViewModel : ISingletonService, IPartImportsSatisfiedNo
 
                     if (SelectedLayer is ArcGISMapImageSublayer mapImageSublayer)
                     {
-                        selectableFields = mapImageSublayer.Table.Fields
-                            .Select(x => new SelectableField(x.Name, x.Alias)).ToList();
+                        selectableFields = mapImageSublayer.Table?.Fields
+                            ?.Select(x => new SelectableField(x.Name, x.Alias)).ToList() ?? new List<SelectableField>();
                     }
 
                     foreach (PopupField field in fieldsPopupElement.Fields)
@@ -616,6 +637,11 @@ public class ConfigurationViewModel : ISingletonService, IPartImportsSatisfiedNo
 
     private void RemoveWms()
     {
+        if (WmsInfo == null)
+        {
+            return;
+        }
+
         // Removing a missing entry passes null to Remove, which finds nothing and leaves the list
         // unchanged.
         _properties.WmsInfos.Remove(_properties.WmsInfos.FirstOrDefault(x => x.Url == WmsInfo.Url));
