@@ -39,8 +39,8 @@ public class AutoNoticeViewModel : IPartImportsSatisfiedNotification, INotifyPro
     private ThrottleTimer _throttleTimer;
     private IMapPlugin _mapPlugin;
     private PositionObject? _lastPositionObject;
-    // Stores confirmed results as (IncidentId, ResultId) pairs so they are not shown again for the same incident
-    private readonly List<(long IncidentId, int ResultId)> _confirmed = new();
+    // Stores confirmed results as (IncidentId, ResultId, Description) so they are not shown again for the same incident
+    private readonly List<(long IncidentId, int ResultId, string Description)> _confirmed = new();
     private List<PositionObject>? _positionObjects;
     
 
@@ -129,6 +129,7 @@ public class AutoNoticeViewModel : IPartImportsSatisfiedNotification, INotifyPro
         if (positionObject is null || !_properties.EnabledAutoNotice)
         {
             _mapPlugin.HideCallout();            
+            _lastPositionObject = null;
             return;
         }
         // If the selected incident/point hasn't changed, do nothing (no need to re-evaluate or hide callout)
@@ -152,9 +153,11 @@ public class AutoNoticeViewModel : IPartImportsSatisfiedNotification, INotifyPro
         // SQL queries evaluation
         var sqlResults = await EvaluateSqlQueries(positionObject);
         results.AddRange(sqlResults ?? new List<AutoNoticeResult>());
-        // With nothing found, an existing callout stays as it is instead of being cleared.
+        // With nothing found, an existing callout is hidden and its results cleared.
         if (results.Count == 0 && HandledSqlResults.Count == 0)
         {
+            _mapPlugin.HideCallout();
+            Application.Current.Dispatcher.Invoke(() => HandledResults.Clear());
             return;
         }
 
@@ -164,11 +167,13 @@ public class AutoNoticeViewModel : IPartImportsSatisfiedNotification, INotifyPro
             long incidentId = positionObject.Id.Value;
             // Confirmations are keyed by incident, so the same result reappears for a different
             // incident; an incident without Id is never filtered.
-            results = results.Where(r => !_confirmed.Contains((incidentId, r.Id))).ToList();
+            results = results.Where(r => !_confirmed.Contains((incidentId, r.Id, r.Description))).ToList();
         }
 
         if (results.Count == 0 && HandledSqlResults.Count == 0)
         {
+            _mapPlugin.HideCallout();
+            Application.Current.Dispatcher.Invoke(() => HandledResults.Clear());
             return;
         }
 
@@ -204,8 +209,7 @@ public class AutoNoticeViewModel : IPartImportsSatisfiedNotification, INotifyPro
         var sqlResults = new List<AutoNoticeResult>();
         foreach (var sqlInfo in Model.SqlCollection)
         {
-            // Results from SQL get no Id, so they default to 0 and confirming one hides every Id-0
-            // result for that incident.
+            // Results from SQL get no Id, so they default to 0 and are told apart by Description.
             if (sqlInfo.OnlyFire && positionObject.Classification != FireClassification) 
             {
                 continue;
@@ -289,8 +293,8 @@ public class AutoNoticeViewModel : IPartImportsSatisfiedNotification, INotifyPro
                 {
                     if (feature.Attributes.ContainsKey(cfg.IDAttribute))
                     {
-                        // A missing or non-integer ID becomes 0, so such features share one
-                        // confirmation key.
+                        // A missing or non-integer ID becomes 0, so such features are told apart
+                        // by Description.
                         int id = 0;
                         var v = feature.Attributes[cfg.IDAttribute];
                         if (v != null && int.TryParse(v.ToString(), out var pid))
@@ -387,7 +391,7 @@ public class AutoNoticeViewModel : IPartImportsSatisfiedNotification, INotifyPro
         {
             foreach (var item in HandledResults)
             {
-                _confirmed.Add((incidentId.Value, item.Id));
+                _confirmed.Add((incidentId.Value, item.Id, item.Description));
             }
         }
         _mapPlugin?.HideCallout();
