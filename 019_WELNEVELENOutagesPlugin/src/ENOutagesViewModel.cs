@@ -360,7 +360,8 @@ public class ENOutagesViewModel : IPartImportsSatisfiedNotification
         // from the end of a load.
         _timer.Stop();
         await Model.UpdateAllData();
-        _timer.Start();
+        if (Model.IsEnabled)
+            _timer.Start();
         Model.Ready();
     }
 
