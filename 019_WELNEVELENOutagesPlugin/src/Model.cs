@@ -308,7 +308,7 @@ public class Model : IPartImportsSatisfiedNotification, INotifyPropertyChanged
     /// </summary>
     public void SetDetail()
     {
-        if (_lastLayerId == -1)
+        if (_lastLayerId == -1 && ShowDetail)
         {
             return;
         }
