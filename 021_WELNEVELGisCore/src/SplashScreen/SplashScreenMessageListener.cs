@@ -14,7 +14,7 @@ public class SplashScreenMessageListener : DependencyObject
 
     public static readonly DependencyProperty ProgressProperty =
         DependencyProperty.Register(
-            nameof(Progress), typeof(double), typeof(SplashScreenMessageListener), new UIPropertyMetadata(null));
+            nameof(Progress), typeof(double), typeof(SplashScreenMessageListener), new UIPropertyMetadata(0.0));
 
     private static SplashScreenMessageListener _instance;
 
