@@ -21,15 +21,15 @@ public partial class SplashWindow : INotifyPropertyChanged
     private string _version;
 
     /// <summary>
-    /// The image is loaded only if the URI's path exists as a file, otherwise the background stays
-    /// empty.
+    /// A file URI's image is loaded only if its local path exists as a file, otherwise the background
+    /// stays empty; a non-file URI is loaded directly.
     /// </summary>
     public SplashWindow(Uri backgroundImageUri, bool closable)
     {
         InitializeComponent();
         DataContext = this;
 
-        if (File.Exists(backgroundImageUri.AbsolutePath))
+        if (!backgroundImageUri.IsFile || File.Exists(backgroundImageUri.LocalPath))
             BackGroundImage.Source = new BitmapImage(backgroundImageUri);
 
         // A closable splash hides the progress bar, shows the close button and closes on any mouse
