@@ -491,8 +491,8 @@ namespace WELNEVEL.MapBookmarksPlugin
 
     /// <summary>
     /// Replaces the shortcut only when the key or modifier changed; returns false on a clash and
-    /// leaves the old shortcut in place. When the keys change it also updates the context, extent
-    /// and default flag, even when the Edit dialog answer was No.
+    /// leaves the old shortcut in place. When the keys change it also updates the context; the
+    /// extent and default flag are left to the Yes branch of SaveEditedImp.
     /// </summary>
     private bool EditShorcutBookmark(Bookmark editedBookmark)
     {
@@ -529,8 +529,6 @@ namespace WELNEVEL.MapBookmarksPlugin
         editedBookmark.ShortcutModifier = ShortcutModifier;
 
         editedBookmark.ContextId = BookmarkContext?.Id;
-        editedBookmark.SetExtent(_mapPlugin.GetExtent());
-        SetDefalult(editedBookmark);
 
         if (newShortcutId != -1)
           _shortcutIdList.Add(newShortcutId);
@@ -562,10 +560,19 @@ namespace WELNEVEL.MapBookmarksPlugin
     }
 
     /// <summary>
-    /// Empties the list only; shortcuts stay registered and _shortcutIdList is unchanged.
+    /// Empties the list and removes the shortcuts of the removed bookmarks.
     /// </summary>
     private void RemoveAllBookmarks()
     {
+      foreach (Bookmark bookmark in Bookmarks)
+      {
+        if (bookmark.ShortcutId != -1)
+        {
+          _shortcutManager.RemoveShortcut(bookmark.ShortcutId);
+          _shortcutIdList.Remove(bookmark.ShortcutId);
+        }
+      }
+
       Bookmarks.Clear();
     }
 
