@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -15,6 +17,9 @@ namespace WELNEVEL.Commons.Extensions.SerializationExtensions;
 
 public static class ObjectUtils
 {
+    private static readonly ConcurrentDictionary<string, XmlSerializer> SerializerCache = new();
+
+    [ThreadStatic] private static Dictionary<object, object>? _copies;
     /// <summary>
     ///  This function creates object of type T from serialized data in xmlData string. Type T is used to deserialize data.
     /// </summary>
@@ -83,7 +88,8 @@ public static class ObjectUtils
 
             var stringBuilder = new System.Text.StringBuilder();
             // The runtime type is used, so derived objects serialize with their own members.
-            var xmlSerializer = new XmlSerializer(type: xmlObject.GetType(), overrides: attributeOverrides);
+            var cacheKey = xmlObject.GetType().AssemblyQualifiedName + "|" + classType?.AssemblyQualifiedName + "|" + string.Join("|", ignoredFields ?? Array.Empty<string>());
+            var xmlSerializer = SerializerCache.GetOrAdd(cacheKey, _ => new XmlSerializer(type: xmlObject.GetType(), overrides: attributeOverrides));
             var settings = new XmlWriterSettings();
             var stringWriter = XmlWriter.Create(stringBuilder, settings);
             xmlSerializer.Serialize(stringWriter, xmlObject);
@@ -159,13 +165,24 @@ public static class ObjectUtils
     {
         if (obj == null)
             throw new ArgumentNullException("Object cannot be null");
-        return (T)Process(obj);
+        var previous = _copies;
+        _copies = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+        try
+        {
+            return (T)Process(obj);
+        }
+        finally
+        {
+            _copies = previous;
+        }
     }
 
     private static object? Process(object? obj)
     {
         if (obj == null)
             return null;
+        if (_copies != null && _copies.TryGetValue(obj, out var existing))
+            return existing;
         Type type = obj.GetType();
 
         // Value types and strings are returned as is; a struct's reference-type fields are not
@@ -179,6 +196,7 @@ public static class ObjectUtils
             Type? elementType = type.GetElementType();
             var array = obj as System.Array;
             System.Array copied = System.Array.CreateInstance(elementType!, array!.Length);
+            _copies?.TryAdd(obj, copied);
             for (int i = 0; i < array.Length; i++)
             {
                 copied.SetValue(Process(array.GetValue(i)), i);
@@ -190,8 +208,8 @@ public static class ObjectUtils
         {
             // Requires a public parameterless constructor on every class reached.
             object? toret = Activator.CreateInstance(obj.GetType());
-            FieldInfo[] fields = type.GetFields(BindingFlags.Public |
-                        BindingFlags.NonPublic | BindingFlags.Instance);
+            _copies?.TryAdd(obj, toret!);
+            FieldInfo[] fields = GetAllInstanceFields(type);
             foreach (FieldInfo field in fields)
             {
                 object? fieldValue = field.GetValue(obj);
@@ -208,6 +226,15 @@ public static class ObjectUtils
         }
         else
             throw new ArgumentException("Unknown type");
+    }
+
+    private static FieldInfo[] GetAllInstanceFields(Type type)
+    {
+        var result = new List<FieldInfo>();
+        for (Type? t = type; t != null; t = t.BaseType)
+            result.AddRange(t.GetFields(BindingFlags.Public | BindingFlags.NonPublic |
+                        BindingFlags.Instance | BindingFlags.DeclaredOnly));
+        return result.ToArray();
     }
 
     static bool IsEvent(object? o, FileInfo fi)
