@@ -90,7 +90,7 @@ public static class StreamExtensions
     {
         // Copies from the current position to the end; restoring position needs a seekable input.
         var buffer = new byte[bufferSize];
-        var position = input.Position;
+        var position = resetPosition ? input.Position : 0;
         while (true)
         {
             var read = input.Read(buffer, 0, buffer.Length);
@@ -235,7 +235,7 @@ public static class StreamExtensions
         if (count <= 0)
             return null;
 
-        var lineData = new StringBuilder(128);
+        using var lineData = new MemoryStream(128);
         var lineEnd = false;
 
         // loop while read >0
@@ -243,8 +243,8 @@ public static class StreamExtensions
         {
             for (var i = 0; i < count; i++)
             {
-                // Each byte is cast to char directly, so only single-byte characters come out
-                // intact despite the UTF-8 claim.
+                // Each byte is cast to char only to find line ends; bytes of multi-byte UTF-8
+                // characters never equal CR or LF.
                 var ch = (char)buffer[i];
                 if (ch == '\n')
                 {
@@ -269,7 +269,7 @@ public static class StreamExtensions
                     lineEnd = true;
                     break;
                 }
-                lineData.Append(ch);
+                lineData.WriteByte(buffer[i]);
             }
             // Read again
             if (!lineEnd)
@@ -278,7 +278,7 @@ public static class StreamExtensions
 
         // Reset position after future read
         stream.Seek(startPos + lineData.Length + skipSymbolFound, SeekOrigin.Begin);
-        var readedLine = lineData.ToString();
+        var readedLine = Encoding.UTF8.GetString(lineData.ToArray());
 
         return readedLine;
     }
