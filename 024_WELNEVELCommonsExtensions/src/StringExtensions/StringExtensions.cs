@@ -71,7 +71,7 @@ public static class StringExtensions
     /// </summary>
     public static double ParseDouble(this string value)
     {
-        if (!double.TryParse(value, out var result))
+        if (!double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out var result))
             result = double.Parse(value.Replace(',', '.'), new CultureInfo("en-US", false));
         return result;
     }
@@ -84,7 +84,7 @@ public static class StringExtensions
     /// </summary>
     public static double ParseDouble(this string value, double def, bool allowNaN)
     {
-        if (!double.TryParse(value, out var result))
+        if (!double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out var result))
             if (!double.TryParse(value.Replace(',', '.'), NumberStyles.Any, new CultureInfo("en-US", false), out result))
                 result = def;
         // With the default allowNaN false, input "NaN" yields def, which is what IsNumber relies
