@@ -24,7 +24,7 @@ public static class Property
     {
         if(expression is MemberExpression m)
         {
-            if(m.Expression.NodeType == ExpressionType.MemberAccess)
+            if(m.Expression != null && m.Expression.NodeType == ExpressionType.MemberAccess)
                 return GetMemberName(m.Expression) + "." + m.Member.Name;
             return m.Member.Name;
         }
