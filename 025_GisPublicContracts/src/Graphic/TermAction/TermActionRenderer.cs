@@ -79,11 +79,11 @@ namespace GisPublicContracts.Graphic.TermAction
 
            
 
-            if (typeId == 4 && isActive)
+            if (typeId == 4 && isActive && genTypeId != 24 && genTypeId != 5)
             {
                 return TermActionTypeEnum.BurningActive;
             }
-            else if (typeId == 4 && !isActive)
+            else if (typeId == 4 && !isActive && genTypeId != 24 && genTypeId != 5)
             {
                 return TermActionTypeEnum.BurningPlan;
             }
