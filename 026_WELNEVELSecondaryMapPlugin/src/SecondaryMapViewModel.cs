@@ -112,15 +112,16 @@ namespace WELNEVEL.SecondaryMapPlugin
             {
                 string json = JsonConvert.SerializeObject(_properties.SecondaryMapConfig);
 
-                if (!string.IsNullOrWhiteSpace(json))
+                if (!string.IsNullOrWhiteSpace(json) && json != "{}")
                 {
                     // The map is assigned before loading, so a map that fails to load stays on the
                     // view.
-                    MapView.Map = Map.FromJson(json);
+                    MapView.Map = new Map(SpatialReference.Create(5514));
 
                     //Deserializace mapy je asynchronni operace. Abych zjistil zda deserializace probehla bezchybne, tak je na toto nutne cekat
                     try
                     {
+                        MapView.Map = Map.FromJson(json);
                         await MapView.Map!.LoadAsync();
                     }
                     catch (Exception ex)
