@@ -247,6 +247,7 @@ namespace WELNEVEL.MeteoAlarmPlugin.Model
 
             // Runs even when the query failed; with a null result nothing is shown.
             attrOrpID = _meteoAlarmViewModel.Properties.GetAttributeOrpIDAlias();
+            _canvas.Children.Remove(_meteoAlertMaptipControl);
 
             if (result != null && result.Attributes.ContainsKey(attrOrpID))
             {
