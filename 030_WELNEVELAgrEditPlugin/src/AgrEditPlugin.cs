@@ -671,8 +671,14 @@ namespace WELNEVEL.AgrEditPlugin
                     // Load editable fields from service definition
                     _editableFields = await GetEditableFieldsAsync(url);
                 }
+                else
+                {
+                    _editableFields = new HashSet<string>(SelectedFeatureLayer.FeatureTable.Fields
+                        .Where(f => f.IsEditable)
+                        .Select(f => f.Name));
+                }
 
-                // An attribute is marked editable only when its name is in the service's editable
+                // An attribute is marked editable only when its name is in the layer's editable
                 // list. SaveImp writes back only those, so fields the service marks read-only are
                 // never assigned.
                 SelectedFeature.Attributes

@@ -26,6 +26,7 @@ public class Field(string name, string alias)
 {
     public string Name { get; } = name;
     public string Alias { get; } = alias;
+    public bool IsEditable { get; init; }
 }
 
 public class FeatureQueryResult(IEnumerable<Feature> features) : IEnumerable<Feature>
