@@ -59,7 +59,8 @@ namespace WELNEVEL.ExportMapPlugin
             window.Show();
 
             //按设置大小渲染打印窗口
-            var renderBitmap = new RenderTargetBitmap(width + 26, height + 49, dpi, dpi, PixelFormats.Pbgra32);
+            var renderBitmap = new RenderTargetBitmap((int)Math.Ceiling((width + 26) * dpi / 96.0),
+                (int)Math.Ceiling((height + 49) * dpi / 96.0), dpi, dpi, PixelFormats.Pbgra32);
             // The target is 26 wider and 49 taller than the map to fit the 12 margin on each side
             // plus the border; for 800x600 at 96 dpi it is 826x649 pixels.
             renderBitmap.Render(printWindow);
