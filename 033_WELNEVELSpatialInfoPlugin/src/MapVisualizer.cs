@@ -158,10 +158,9 @@ public class MapVisualizer : IPartImportsSatisfiedNotification
             graphic.ZIndex = 0;
         });
 
-        // This looks for a "DataContext" attribute, which CreateAndAddPoint never sets, and
-        // compares object references.
+        // This looks for the "Id" attribute set by CreateAndAddPoint and compares values.
         var gr = PointGraphicsLayer!.Graphics.FirstOrDefault(graphic =>
-            (graphic.Attributes.ContainsKey("DataContext") && graphic.Attributes["DataContext"] == selectedFindAddressResult.Id));
+            (graphic.Attributes.ContainsKey("Id") && Equals(graphic.Attributes["Id"], selectedFindAddressResult.Id)));
         if (gr != null)
             gr.ZIndex = 100;
     }
