@@ -64,9 +64,8 @@ namespace WELNEVEL.SpatialInfoPlugin.Models
 
             using var client = new HttpClient();
             
-            // The search text is inserted as given, without URL encoding, so spaces or ampersands
-            // in it change the query.
-            var url = $"{_url}/findAddressCandidates?searchCat={searchCatsParam}&text={searchText}&outSR={{\"wkid\":102067}}&outFields={fields}&&f=json";
+            // The search text is URL-encoded, so spaces or ampersands in it stay part of the text.
+            var url = $"{_url}/findAddressCandidates?searchCat={searchCatsParam}&text={System.Uri.EscapeDataString(searchText)}&outSR={{\"wkid\":102067}}&outFields={fields}&&f=json";
 
             if (regionId != null)
             {
