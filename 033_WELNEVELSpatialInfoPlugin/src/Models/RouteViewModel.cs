@@ -321,9 +321,8 @@ namespace WELNEVEL.SpatialInfoPlugin.Models
 			}
 		}
 		/// <summary>
-		/// The parameter is 0 for the start stop and 1 for the end. CanExecute parses it into
-		/// typeStop, which the action reads, so it relies on CanExecute having run with the same
-		/// parameter just before; a parameter that is not a number disables the command.
+		/// The parameter is 0 for the start stop and 1 for the end. CanExecute and the action each
+		/// parse it into typeStop; a parameter that is not a number disables the command.
 		/// </summary>
 		public ICommand RemoveAddressStopCmd
 		{
@@ -332,7 +331,7 @@ namespace WELNEVEL.SpatialInfoPlugin.Models
                 int typeStop = -1;
 				return _removeAddressStopCmd ?? (_removeAddressStopCmd = new RelayCommand(param =>
 				{
-
+				    if (!int.TryParse(param?.ToString(), out typeStop)) typeStop = -1;
 				    if (typeStop == 0)
 				    {
 						Routing.RemoveStartStop();
