@@ -50,7 +50,7 @@ public class SystemDataCollection
                 .Select(a => new
                 {
                     a.data,
-                    address = GetProperty(a.data, AddressPath)?.ToString(),
+                    address = AddressPath == null ? null : GetProperty(a.data, AddressPath)?.ToString(),
                 })
                 .Select(a => new
                 {
@@ -102,8 +102,7 @@ public class SystemDataCollection
 
     /// <summary>
     /// Walks a dotted path such as "Location.X" one property at a time. A missing property name
-    /// throws. A null step leaves the current object unchanged, so the result can be a parent
-    /// object rather than null.
+    /// throws. A null step makes the result null.
     /// </summary>
     public object? GetProperty(object data, string path)
     {
@@ -112,10 +111,12 @@ public class SystemDataCollection
         foreach (string item in arr)
         {
             object value = current.GetType().GetProperty(item).GetValue(current, null);
-            if (value != null)
+            if (value == null)
             {
-                current = value;
+                return null;
             }
+
+            current = value;
         }
 
         return current;
