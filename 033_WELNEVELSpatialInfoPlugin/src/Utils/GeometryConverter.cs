@@ -62,11 +62,11 @@ namespace WELNEVEL.SpatialInfoPlugin.Utils
             var builder = new PolylineBuilder(_defaultSpatialReference);
             foreach (var path in polyline.Paths)
             {
+                builder.Parts.Add(new Part(_defaultSpatialReference));
                 foreach (var point in path)
                 {
-                    // Vertices of all paths are appended to the builder's current part, so several
-                    // paths end up joined in one part; each point needs at least two values or
-                    // indexing throws.
+                    // Each path starts its own part and its vertices are appended to it; each
+                    // point needs at least two values or indexing throws.
                     builder.AddPoint(new MapPoint(point[0], point[1], point.Count > 2 ? point[2] : 0.0));
                 }
             }
@@ -84,10 +84,10 @@ namespace WELNEVEL.SpatialInfoPlugin.Utils
             var builder = new PolygonBuilder(_defaultSpatialReference);
             foreach (var ring in polygon.Rings)
             {
+                builder.Parts.Add(new Part(_defaultSpatialReference));
                 foreach (var point in ring)
                 {
-                    // As with polylines, every ring's vertices go into one part rather than
-                    // separate rings.
+                    // As with polylines, each ring's vertices go into their own part.
                     builder.AddPoint(new MapPoint(point[0], point[1], point.Count > 2 ? point[2] : 0.0));
                 }
             }

@@ -77,6 +77,10 @@ public class Part
         Points = new PointCollection(points, spatialReference);
     }
 
+    public Part(SpatialReference spatialReference) : this([], spatialReference)
+    {
+    }
+
     public PointCollection Points { get; }
 
     public int PointCount => Points.Count;
