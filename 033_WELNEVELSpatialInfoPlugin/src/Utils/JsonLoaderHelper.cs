@@ -136,9 +136,9 @@ public static class JsonLoaderHelper
                     double y = 0.0;
                     if (!string.IsNullOrWhiteSpace(findAddress.XAttribute) && !string.IsNullOrWhiteSpace(findAddress.YAttribute) && jItem != null)
                     {
-                       // Throws if an x or y attribute is configured but missing from the item.
-                       x = Convert.ToDouble(JsonLoaderHelper.GetValue(findAddress.XAttribute, jItem).Value);
-                       y = Convert.ToDouble(JsonLoaderHelper.GetValue(findAddress.YAttribute, jItem).Value);
+                       // An x or y attribute configured but missing from the item leaves that coordinate at 0.
+                       x = Convert.ToDouble(JsonLoaderHelper.GetValue(findAddress.XAttribute, jItem)?.Value);
+                       y = Convert.ToDouble(JsonLoaderHelper.GetValue(findAddress.YAttribute, jItem)?.Value);
                     }
 
                     // A position array overrides separate x/y attributes when it has at least two
