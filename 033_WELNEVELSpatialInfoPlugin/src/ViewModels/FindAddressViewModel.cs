@@ -644,9 +644,11 @@ namespace WELNEVEL.SpatialInfoPlugin.ViewModels
                 else
                 {
                     // A locator source without a URL, or without both locator objects, is skipped
-                    // by continue. That skip does not decrement _taskCount.
+                    // by continue. That skip still decrements _taskCount.
                     if (string.IsNullOrWhiteSpace(findAddress.Url) || findAddress.Locator == null && findAddress.NisIzsLocator == null)
                     {
+                        _taskCount--;
+                        IsBusy = false;
                         continue;
                     }
                     
@@ -809,7 +811,7 @@ namespace WELNEVEL.SpatialInfoPlugin.ViewModels
                             // unparseable text does not switch NISIZS off.
                             if (webEx != null && webEx.StatusCode == System.Net.HttpStatusCode.BadRequest && findAddress.LocatorProfile == LocatorProfile.Nisizs)
                             {
-                                _logger.LogDebug("locator failed; url:{0}; error:{1}", findAddress.Locator.Uri.ToString(), webEx.StatusCode);
+                                _logger.LogDebug("locator failed; url:{0}; error:{1}", findAddress.Url, webEx.StatusCode);
                                 _operatorLogger.LogInformation($"Locator: {findAddress.DisplayName}; Vyhledávání: '{searchText}'; Chyba: '{webEx.StatusCode}'; Čas: {findAddress.Stopwatch.ElapsedMilliseconds} ms");
                             }
                             else
@@ -936,6 +938,8 @@ namespace WELNEVEL.SpatialInfoPlugin.ViewModels
                     findAddress.CreateServiceFeatureTable();
                     if (findAddress.ServiceFeatureTable == null)
                     {
+                        _taskCount--;
+                        IsBusy = false;
                         continue;
                     }
 
@@ -1068,6 +1072,8 @@ namespace WELNEVEL.SpatialInfoPlugin.ViewModels
                     findAddress.CreateServiceFeatureTable();
                     if (findAddress.ServiceFeatureTable == null)
                     {
+                        _taskCount--;
+                        IsBusy = false;
                         continue;
                     }
 
@@ -1287,6 +1293,8 @@ namespace WELNEVEL.SpatialInfoPlugin.ViewModels
                 {
                     if (string.IsNullOrWhiteSpace(findAddress.Url))
                     {
+                        _taskCount--;
+                        IsBusy = false;
                         continue;
                     }
 
@@ -1999,7 +2007,7 @@ namespace WELNEVEL.SpatialInfoPlugin.ViewModels
         private async void LoadInfoResultAsync()
         {
             FindAddressResult result = SelectedFindAddressResult;
-            if (result.InfoLayerIds == null || !result.InfoLayerIds.Any())
+            if (result == null || result.InfoLayerIds == null || !result.InfoLayerIds.Any())
             {
                 _logger.LogDebug("- result.InfoLayerIds = null || !result.InfoLayerIds.Any()");
                 return;
