@@ -123,6 +123,7 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
                 stopwatch?.Start();
 
                 var parameters = new ReverseGeocodeParameters { MaxDistance = geocode.Distance };
+                var cancellationTokenSource = geocode.CancellationTokenSource;
                 try
                 {
                     var results =
@@ -155,8 +156,8 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
                     {
                         if (string.IsNullOrWhiteSpace(geocode.Text))
                         {
-                            geocode.Result =  result.Label;
-                            geocode.ResultGeometry = geocode.IsShowGraphic ? result.DisplayLocation : null;
+                            geocode.Result =  result?.Label ?? " - ";
+                            geocode.ResultGeometry = geocode.IsShowGraphic ? result?.DisplayLocation : null;
                         }
                         else
                         {
@@ -183,8 +184,11 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
                     geocode.ResultGeometry = null;
 
                     _logger.LogDebug("locator canceled");
-                    geocode.CancellationTokenSource?.Cancel();
-                    geocode.CancellationTokenSource = new CancellationTokenSource();
+                    if (geocode.CancellationTokenSource == cancellationTokenSource)
+                    {
+                        geocode.CancellationTokenSource?.Cancel();
+                        geocode.CancellationTokenSource = new CancellationTokenSource();
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -225,6 +229,7 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
         while (geocodesNis.MoveNext())
         {
             var geocode = geocodesNis.Current;
+            var cancellationToken = geocode.CancellationTokenSource?.Token ?? CancellationToken.None;
             if (CurrentLocation != null)
             {
                 try
@@ -262,7 +267,7 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
                     httpWebRequest.Timeout = 2000;
                     using(var response = await httpWebRequest.GetResponseAsync())
                     {
-                        if (response != null)
+                        if (response != null && !cancellationToken.IsCancellationRequested)
                         {
                             ClearErrorCount(geocode);
                             using (var stream = new StreamReader(response.GetResponseStream()))
@@ -275,7 +280,7 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
                                     location = new MapPoint(result.location.x, result.location.y);
                                 }
 
-                                if (geocode.SelectedAddressField != "-")
+                                if (geocode.SelectedAddressField != "-" && geocode.SelectedAddressField != null)
                                 {
                                     var dataValue = result.address
                                         .FirstOrDefault(pair => pair.Key == geocode.SelectedAddressField).Value;
@@ -458,6 +463,7 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
             if (position != null)
             {
                 var parameters = new ReverseGeocodeParameters { MaxDistance = distance };
+                var cancellationTokenSource = geocode.CancellationTokenSource;
                 try
                 {
                     var results =
@@ -468,12 +474,12 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
                     var result = results.MaxBy(x => x.Score);
                     result?.Attributes
                         .Where(pair => attributes.Contains(pair.Key))
-                        .ForEach(pair => { data.Add(pair.Key, pair.Value.ToString()); });
-                    location = result.DisplayLocation;
+                        .ForEach(pair => { data.Add(pair.Key, pair.Value?.ToString()); });
+                    location = result?.DisplayLocation;
 
                     // The distance is added under "AdrBod_Distance" in map units, next to the
                     // attributes.
-                    if (isGetDistance)
+                    if (isGetDistance && result != null)
                     {
                         var dist = GetDistance(position, result.DisplayLocation);
                         data.Add("AdrBod_Distance", dist.ToString());
@@ -482,8 +488,11 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
                 catch (TaskCanceledException)
                 {
                     _logger.LogDebug("locator canceled");
-                    geocode.CancellationTokenSource?.Cancel();
-                    geocode.CancellationTokenSource = new CancellationTokenSource();
+                    if (geocode.CancellationTokenSource == cancellationTokenSource)
+                    {
+                        geocode.CancellationTokenSource?.Cancel();
+                        geocode.CancellationTokenSource = new CancellationTokenSource();
+                    }
                 }
                 catch (Exception e)
                 {
@@ -519,15 +528,15 @@ public class ReverseGeocodeViewModel : IPartImportsSatisfiedNotification, INotif
                     data = new Dictionary<string, string>();
                     var result = results.MaxBy(x => x.Score);
                     foreach (var pair in
-                             result.Attributes.Where(pair =>
+                             (result?.Attributes ?? new Dictionary<string, object?>()).Where(pair =>
                                  attributes.Contains(pair.Key)))
                     {
-                        data.Add(pair.Key, pair.Value.ToString());
+                        data.Add(pair.Key, pair.Value?.ToString());
                     }
 
-                    location = result.DisplayLocation;
+                    location = result?.DisplayLocation;
 
-                    if (isGetDistance)
+                    if (isGetDistance && result != null)
                     {
                         var dist = GetDistance(position, result.DisplayLocation);
                         data.Add("AdrBod_Distance", dist.ToString());
