@@ -259,10 +259,10 @@ namespace WELNEVEL.MockPlugin.Windows
 
         private async void AddCrosshairButton_OnClick(object sender, RoutedEventArgs e)
         {
-            // long.Parse accepts only whole numbers, so coordinates with a decimal point in LonTB
-            // or LatTB throw here. The id the adapter returns replaces the box text, so Clear
+            // The coordinates are parsed as floats with the invariant culture, as in the other
+            // handlers. The id the adapter returns replaces the box text, so Clear
             // crosshair removes that same crosshair.
-            var id = await _ralriroAdapter.SetCrosshairAsync(long.Parse(LonTB.Text), long.Parse(LatTB.Text), Convert.ToInt64(CrosshairTextBox.Text));
+            var id = await _ralriroAdapter.SetCrosshairAsync(float.Parse(LonTB.Text, CultureInfo.InvariantCulture), float.Parse(LatTB.Text, CultureInfo.InvariantCulture), Convert.ToInt64(CrosshairTextBox.Text));
             CrosshairTextBox.Text = id.ToString();
         }
 
