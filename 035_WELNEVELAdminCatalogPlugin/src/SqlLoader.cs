@@ -34,6 +34,7 @@ namespace WELNEVEL.AdminCatalogPlugin
         /// </summary>
         internal void ShowNewSqlLayerWindowImp()
         {
+            _connectionAdministrationModel.SQLEditedLayer = null;
             _connectionAdministrationModel.SQLConnectionString = string.Empty;
             _connectionAdministrationModel.SQLLayerName = string.Empty;
             _connectionAdministrationModel.SQLTableName = string.Empty;
@@ -85,6 +86,7 @@ namespace WELNEVEL.AdminCatalogPlugin
                 _connectionAdministrationModel.SQLEditedLayer.YAttribute = _connectionAdministrationModel.SQLYCoordinate;
                 _connectionAdministrationModel.SQLEditedLayer.DbType = _connectionAdministrationModel.SQLTypeDB;
                 _connectionAdministrationModel.SQLEditedLayer.DbEpsgCode = _connectionAdministrationModel.SQLEpsgCode;
+                _connectionAdministrationModel.SQLEditedLayer.Columns = await DBLayerLoader.GetColumns(_connectionAdministrationModel.SQLEditedLayer);
                 // The edited layer is changed in place and raises no collection change, so the
                 // tree view has to be refreshed by hand to show the new name.
                 _arcGisServerAdministrationWindow.ServicesTreeView.Items.Refresh();
