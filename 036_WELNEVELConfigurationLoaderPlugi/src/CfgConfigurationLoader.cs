@@ -37,6 +37,7 @@ public class CfgConfigurationLoader : INotifyPropertyChanged, IPartImportsSatisf
     private ICommonPropertiesManager? _propertiesManager;
     private ConfigurationLoaderViewModel? _configurationLoaderViewModel;
     private readonly Dispatcher _dispatcher;
+    private bool _listAwaitsEndpoint;
 
     private const string CfgServicePathFile = "cfgServicePath.txt";
     /// <summary>
@@ -130,12 +131,14 @@ public class CfgConfigurationLoader : INotifyPropertyChanged, IPartImportsSatisf
             catch
             {
                 // Zobrazit dialog pro zadání cesty
+                _listAwaitsEndpoint = true;
                 CreateCfgEndpoinFile();
             }
         }
         else
         {
             // Zobrazit dialog pro zadání cesty
+            _listAwaitsEndpoint = true;
             CreateCfgEndpoinFile();
         }
     }
@@ -146,14 +149,24 @@ public class CfgConfigurationLoader : INotifyPropertyChanged, IPartImportsSatisf
         // the client and the file unchanged.
         Telerik.Windows.Controls.RadWindow.Prompt("Zadejte cestu ke konfigurační službě", (sender, args) =>
         {
+            var listAwaitsEndpoint = _listAwaitsEndpoint;
+            _listAwaitsEndpoint = false;
             if (!args.DialogResult.HasValue || !args.DialogResult.Value)
             {
+                if (listAwaitsEndpoint)
+                {
+                    ServiceLoading = false;
+                }
                 return;
             }
 
             // The client is created before the file is written, so a failed write still leaves a
             // working client for this session and only the error is logged.
             _configurationManager?.CreateConfigurationClient(args.PromptResult);
+            if (listAwaitsEndpoint)
+            {
+                LoadConfigurationList();
+            }
 
             try
             {
@@ -214,6 +227,7 @@ public class CfgConfigurationLoader : INotifyPropertyChanged, IPartImportsSatisf
     /// </summary>
     private void ShowServiceConfigurationWindowAsync()
     {
+        _listAwaitsEndpoint = false;
         LoadCfgEndpoint();
         // The collection and its view are built once and reused, so later openings keep the same
         // bound view sorted by Order.
@@ -224,6 +238,20 @@ public class CfgConfigurationLoader : INotifyPropertyChanged, IPartImportsSatisf
             sourceCollection.SortDescriptions.Add(new System.ComponentModel.SortDescription("Order", System.ComponentModel.ListSortDirection.Ascending));
             ConfigurationsCollectionViewSource = sourceCollection;
         }
+        if (!_listAwaitsEndpoint)
+        {
+            LoadConfigurationList();
+        }
+        // Set before the modal ShowDialog below, which blocks this method until the window is
+        // closed.
+        ServiceLoading = true;
+
+        var serviceConfigurationsWindow = new ServiceConfigurationsWindow { Owner = Application.Current.MainWindow, DataContext = this };
+        serviceConfigurationsWindow.ShowDialog();
+    }
+
+    private void LoadConfigurationList()
+    {
         // The list request runs in the background. The continuation marshals to the UI thread
         // because the ObservableCollection is bound to the window.
         _configurationManager?.GetConfigurationListAsync().ContinueWith(response => _dispatcher.Invoke(() =>
@@ -239,12 +267,6 @@ public class CfgConfigurationLoader : INotifyPropertyChanged, IPartImportsSatisf
             }
             ServiceLoading = false;
         }));
-        // Set before the modal ShowDialog below, which blocks this method until the window is
-        // closed.
-        ServiceLoading = true;
-
-        var serviceConfigurationsWindow = new ServiceConfigurationsWindow { Owner = Application.Current.MainWindow, DataContext = this };
-        serviceConfigurationsWindow.ShowDialog();
     }
 
     public ICommand SaveConfigurationToServiceCmd
