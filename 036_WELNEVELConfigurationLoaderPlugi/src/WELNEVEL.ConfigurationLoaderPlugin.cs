@@ -151,7 +151,8 @@ public class ConfigurationLoaderViewModel : ISingletonService, IPartImportsSatis
                         }
                         else
                         {
-                            SaveToFile(_curentPropertiesName);
+                            SaveToFile(_curentPropertiesName,
+                                _curentPropertiesName.EndsWith(".izsx") || _curentPropertiesName.EndsWith(".izsxn"));
                         }
                     }
                     catch (Exception e)
@@ -400,11 +401,15 @@ public class ConfigurationLoaderViewModel : ISingletonService, IPartImportsSatis
         // prepared state.
         _propertiesManager?.PreparePropertiesForSave();
 
-        // The writer creates or truncates the target file; a null result from the manager is
-        // written as an empty file.
-        using var sw = new StreamWriter(name);
+        // The manager reports a failed serialization itself and returns null; the target file is
+        // then left untouched. Otherwise the writer creates or truncates it.
         string properties = _propertiesManager?.SaveDisplayedProperties(new LayerContractResolver(), encrypt);
+        if (properties == null)
+        {
+            return;
+        }
         properties = Optimize(properties ?? string.Empty);
+        using var sw = new StreamWriter(name);
         sw.Write(properties);
 
         _propertiesSaved = true;
