@@ -147,14 +147,13 @@ namespace WELNEVEL.JalnoRio
                     await _overviewMapPlugin.RefreshMap( refreshRibbonButton, null );
                     _mapPlugin.RefreshGraphicsOverlays();
                 } );
-                // IsEnabled is bound to the loading progress through a converter with 99 as its
-                // parameter.
+                // IsEnabled is bound to the inverted loading flag, so the button is disabled while
+                // the map draws.
                 refreshRibbonButton.SetBinding( UIElement.IsEnabledProperty, new Binding( nameof( MapWindow.MapLoadingProgress ) ) {
                     Source = MapWindow,
-                    Mode = BindingMode.TwoWay,
+                    Mode = BindingMode.OneWay,
                     UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
-                    Converter = new BooleanToVisibilityConverter(),
-                    ConverterParameter = 99
+                    Converter = new InvertedBooleanConverter()
                 } );
                 refreshRibbonButton.SetBinding( UIElement.VisibilityProperty, new Binding( nameof( _properties.ShowRefreshLayersButton ) ) {
                     Source = _properties,
