@@ -115,11 +115,11 @@ public class MapRenderingViewModel: IPartImportsSatisfiedNotification
         var envelope = _mapPlugin?.MapView?.GetCurrentViewpoint(ViewpointType.CenterAndScale)?.TargetGeometry?.Extent;
         // When the extent has not changed since the last event, nothing is recorded, so redraws
         // without panning or zooming stay out of the statistics.
-        if (AreEnvelopesEqual(_lastExtent, envelope))
+        if (e.Status != DrawStatus.Completed || AreEnvelopesEqual(_lastExtent, envelope))
         {
             return;
         }
-        // The extent is remembered even for non-Completed events, so a Completed event at that
+        // The extent is remembered only for Completed events, so a later Completed event at that
         // same extent is then skipped.
         _lastExtent = envelope;
         if (e.Status == DrawStatus.Completed)
