@@ -397,7 +397,7 @@ namespace WELNEVEL.JalnoRio
             // 4) min/max scale
             MapView.Map!.MinScale = Properties.MinScale ?? 0;
             MapView.Map!.MaxScale = Properties.MaxScale ?? 0;
-            MapView.Map.MaxExtent = new Envelope(0, 0, 0, 0);
+            MapView.Map.MaxExtent = null;
 
             _logger.LogInformation("Applied MinScale={Min}, MaxScale={Max}", Properties.MinScale, Properties.MaxScale);
 
