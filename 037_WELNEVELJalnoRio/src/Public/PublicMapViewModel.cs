@@ -664,11 +664,16 @@ public class PublicMapViewModel : IMapPlugin, IPartImportsSatisfiedNotification
     public void SetMap(Map map)
     {
         // The handler is unhooked from the old map and the internal group detached before the
-        // swap; EnsureInternalGroupLayer re-adds it when the new map's load status changes.
+        // swap; EnsureInternalGroupLayer re-adds it when the new map's load status changes, or at
+        // once when the new map is already loaded.
         MapView.Map.LoadStatusChanged -= MapOnLoadStatusChanged;
         MapView?.Map?.OperationalLayers.Remove(InternalGroupLayer);
         MapView.Map = map;
         MapView.Map.LoadStatusChanged += MapOnLoadStatusChanged;
+        if (MapView.Map.LoadStatus == LoadStatus.Loaded)
+        {
+            EnsureInternalGroupLayer();
+        }
         InvokeMapConfigChanged();
     }
 
@@ -861,6 +866,7 @@ public class PublicMapViewModel : IMapPlugin, IPartImportsSatisfiedNotification
             MapView.ContextMenu        = DefaultContextMenu;
             MapView.ContextMenu.IsOpen = true;
             Popup.IsOpen = false;
+            ContextMenuOpening = false;
             return;
         }
 
@@ -871,12 +877,14 @@ public class PublicMapViewModel : IMapPlugin, IPartImportsSatisfiedNotification
         {
             MapView.ContextMenu = DefaultContextMenu;
             Popup.IsOpen        = false;
+            ContextMenuOpening  = false;
             return;
         }
 
         if (!MenuItemDictionary.ContainsKey(result.GraphicsOverlay.Id))
         {
             Popup.IsOpen = false;
+            ContextMenuOpening = false;
             return;
         }
 
@@ -889,7 +897,7 @@ public class PublicMapViewModel : IMapPlugin, IPartImportsSatisfiedNotification
         MapView.ContextMenu    = cotextMenu;
         MapView.ContextMenu.IsOpen = true;
         Popup.IsOpen               = false;
-        // The flag is reset only on this path; the early returns above leave it set.
+        // The flag is reset on this path and on each early return above.
         ContextMenuOpening         = false;
     }
 
