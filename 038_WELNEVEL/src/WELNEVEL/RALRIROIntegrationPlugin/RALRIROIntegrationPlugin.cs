@@ -685,22 +685,21 @@ public class RALRIROIntegrationPlugin
   }
 
   /// <summary>
-  /// Unlike the other raisers, these three invoke the event without a null check, so they throw
-  /// NullReferenceException when nobody has subscribed.
+  /// Like the other raisers, these three skip the invocation when nobody has subscribed.
   /// </summary>
   public void InvokeMapRendering()
   {
-    MapRendering(null, null);
+    MapRendering?.Invoke(null, null);
   }
 
   public void InvokeMapRendered()
   {
-    MapRendered(null, null);
+    MapRendered?.Invoke(null, null);
   }
 
   public void InvokeFeatureSelected(long id)
   {
-    FeatureSelected(id);
+    FeatureSelected?.Invoke(id);
   }
 
   #endregion
