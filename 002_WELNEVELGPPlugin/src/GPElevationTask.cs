@@ -89,8 +89,9 @@ namespace WELNEVEL.GPPlugin
                 IsBusy = true;
                 IsCompleted = false;
             }
-            catch 
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Error");
             }
         }
 
