@@ -130,9 +130,9 @@ namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO
             // angle set gives rotationIndex 2 and typeIndex 3.
             var typeIndex = string.IsNullOrWhiteSpace(sqlLayer.SymbolTypeAttribute) ? 0 : 2 + rotationIndex / 2;
             // Index of the first extra attribute, counting the optional angle and type columns
-            // after X and Y. With both set, 2 + 1 + 1 = 4. A value of 0 means no map tip template,
-            // and then no attributes are read at all.
-            var attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) ? 0 : 2 + rotationIndex / 2 + typeIndex / 2;
+            // after X and Y. With both set, 2 + 1 + 1 = 4. A value of 0 means no map tip or label
+            // template, and then no attributes are read at all.
+            var attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) && string.IsNullOrWhiteSpace(sqlLayer.LabelTemplate) ? 0 : 2 + rotationIndex / 2 + typeIndex / 2;
 
 
             // Order here must match the index arithmetic above. Blank names are dropped from the
@@ -229,7 +229,7 @@ namespace WELNEVEL.LayersManagerPlugin.DBLayers.DAO
 
             var rotationIndex = string.IsNullOrWhiteSpace(sqlLayer.AngleAttribute) ? 0 : 2;
             var typeIndex = string.IsNullOrWhiteSpace(sqlLayer.SymbolTypeAttribute) ? 0 : 2 + rotationIndex / 2;
-            var attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) ? 0 : 2 + rotationIndex / 2 + typeIndex / 2;
+            var attributesIndex = string.IsNullOrWhiteSpace(sqlLayer.MapTipTemplate) && string.IsNullOrWhiteSpace(sqlLayer.LabelTemplate) ? 0 : 2 + rotationIndex / 2 + typeIndex / 2;
 
 
             var attributeList = new List<string> { sqlLayer.AngleAttribute, sqlLayer.SymbolTypeAttribute };
