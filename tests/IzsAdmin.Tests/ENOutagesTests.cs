@@ -72,4 +72,15 @@ public class ENOutagesTests
         Assert.Equal(401, refused.StatusCode);
         Assert.Equal(401, stale.StatusCode);
     }
+
+    // Zoomed in to the detail band at start, before any region level was shown: detail mode comes on.
+    [Fact]
+    public void Detail_band_at_start_turns_detail_on()
+    {
+        var model = new WELNEVEL.ENOutagesPlugin.Model(null!, null!);
+
+        model.SetDetail();
+
+        Assert.True(model.ShowDetail);
+    }
 }
