@@ -4,6 +4,7 @@ using WELNEVEL.SpatialInfoPlugin.DAO;
 using WELNEVEL.SpatialInfoPlugin.FulltextLayer;
 using WELNEVEL.SpatialInfoPlugin.MapServer;
 using WELNEVEL.SpatialInfoPlugin.Models;
+using WELNEVEL.SpatialInfoPlugin.Utils;
 using Xunit;
 
 namespace IzsAdmin.Tests;
@@ -96,6 +97,38 @@ public class SpatialInfoTests
         Assert.Equal(("Obce", "Kolín", "esriGeometryPoint"), (hit.LayerName, hit.Value, hit.GeometryType));
         Assert.Null(hit.Attributes["KOD"]);
     }
+
+    // A find hit's raw geometry as FindAddressViewModel converts it: each path and each ring stays a part of its own.
+    [Fact]
+    public async Task MapService_find_hit_with_two_paths_or_rings_keeps_each_as_a_part()
+    {
+        using var server = new MapServiceLoopbackService((_, _) => (200,
+            """{"results":[{"layerId":1,"layerName":"Silnice","value":"D1","attributes":{},"geometryType":"esriGeometryPolyline","geometry":{"paths":[[[0,0],[1,0]],[[5,5],[6,5]]]}},""" +
+            """{"layerId":3,"layerName":"Areály","value":"A","attributes":{},"geometryType":"esriGeometryPolygon","geometry":{"rings":[[[0,0],[0,9],[9,9],[0,0]],[[1,1],[2,1],[2,2],[1,1]]]}}]}"""));
+
+        var hits = (await new FindTask(server.Url).ExecuteAndParse("D", "1,3", "", true, CancellationToken.None)).Results;
+
+        var line = (Esri.ArcGISRuntime.Geometry.Polyline)GeometryConverter.GetGeometry(hits[0].Geometry, hits[0].GeometryType);
+        var area = (Esri.ArcGISRuntime.Geometry.Polygon)GeometryConverter.GetGeometry(hits[1].Geometry, hits[1].GeometryType);
+        Assert.Equal((2, 2), (line.Parts.Count, area.Parts.Count));
+        Assert.Equal((5.0, 5.0), (line.Parts[1].StartPoint.X, line.Parts[1].StartPoint.Y));
+    }
+
+    // Another plugin's items searched by property paths: one without coordinates is left out, and no address path
+    // means no address.
+    [Fact]
+    public async Task System_data_search_leaves_out_items_without_coordinates()
+    {
+        var collection = new SystemDataCollection(new[] { new Item("Kolín 1", new Loc(-680000, -1060000)), new Item("Kolín 2", new Loc(null, null)) })
+            { SearchPath = "Name", XPath = "Location.X", YPath = "Location.Y" };
+
+        var found = Assert.Single(await collection.FindAsync("kolín", false));
+
+        Assert.Equal((-680000.0, -1060000.0, null), (found.Location.X, found.Location.Y, found.Label));
+    }
+
+    record Loc(double? X, double? Y);
+    record Item(string Name, Loc Location);
 
     [Fact]
     public async Task FulltextLayer_query_sends_where_and_count_and_parses_features()
