@@ -226,13 +226,13 @@ namespace WELNEVEL.GPPlugin.Models
             Polyline red = new Polyline(redLine, spatialReference);
             Polyline blue = new Polyline(blueLine, spatialReference);
 
-            SimpleLineSymbol symbol1 = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Green, 2.0);
-            SimpleLineSymbol symbol2 = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Red, 2.0);
-            SimpleLineSymbol symbol3 = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Blue, 2.0);
+            SimpleLineSymbol greenSymbol = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Green, 2.0);
+            SimpleLineSymbol redSymbol = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Red, 2.0);
+            SimpleLineSymbol blueSymbol = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Blue, 2.0);
 
-            _graphics.Add(new Graphic(green, symbol1));
-            _graphics.Add(new Graphic(red, symbol2));
-            _graphics.Add(new Graphic(blue, symbol3));
+            _graphics.Add(new Graphic(green, greenSymbol));
+            _graphics.Add(new Graphic(red, redSymbol));
+            _graphics.Add(new Graphic(blue, blueSymbol));
 
             var minSymbol = new SimpleMarkerSymbol(SimpleMarkerSymbolStyle.Triangle, Color.Green, 20) { Angle = 180.0, Outline = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Black, 2) };
             var maxSymbol = new SimpleMarkerSymbol(SimpleMarkerSymbolStyle.Triangle, Color.Red, 20) { Outline = new SimpleLineSymbol(SimpleLineSymbolStyle.Solid, Color.Black, 2) };
