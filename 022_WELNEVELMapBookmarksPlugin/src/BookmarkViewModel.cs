@@ -564,16 +564,10 @@ namespace WELNEVEL.MapBookmarksPlugin
     /// </summary>
     private void RemoveAllBookmarks()
     {
-      foreach (Bookmark bookmark in Bookmarks)
+      foreach (Bookmark bookmark in Bookmarks.ToList())
       {
-        if (bookmark.ShortcutId != -1)
-        {
-          _shortcutManager.RemoveShortcut(bookmark.ShortcutId);
-          _shortcutIdList.Remove(bookmark.ShortcutId);
-        }
+        RemoveBookmark(bookmark);
       }
-
-      Bookmarks.Clear();
     }
 
     /// <summary>
