@@ -183,17 +183,9 @@ public partial class FindAddressConfigurationTab : UserControl
             {
                 int oldIndex = _properties.FindAddresses.IndexOf(findAddressFirst);
                 int itemsCount = _properties.FindAddresses.Count();
-                // The target index counts the dragged entry at its old slot, so it is shifted down
-                // when moving downward; dropping on empty space moves the entry to the end.
                 // ObservableCollection.Move needs an index below Count, so an index equal to Count
                 // moves the entry to the last slot.
-                int newIndex = dropInfo.DropTargetItem == null
-                    ? itemsCount
-                    : dropInfo.Index + (dropInfo.DropPosition == DropPosition.After ? 1 : 0);
-                if (newIndex > oldIndex)
-                {
-                    newIndex--;
-                }
+                int newIndex = dropInfo.ReorderIndex(oldIndex, itemsCount);
                 _properties.FindAddresses.Move(oldIndex, newIndex >= itemsCount ? (newIndex - 1) : newIndex);
             }
 

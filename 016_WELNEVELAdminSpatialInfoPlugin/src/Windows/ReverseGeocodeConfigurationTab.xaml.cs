@@ -156,16 +156,9 @@ public partial class ReverseGeocodeConfigurationTab : UserControl
             {
                 var oldIndex = _properties.ReverseGeocodes.IndexOf(reverseGeocode);
                 var count = _properties.ReverseGeocodes.Count;
-                // The target index counts the dragged entry at its old slot, so it is shifted down
-                // when moving downward; an index equal to Count means after the last item, so it is
-                // clamped to Count - 1. Dropping on empty space moves the entry to the end.
-                var newIndex = dropInfo.DropTargetItem == null
-                    ? count
-                    : dropInfo.Index + (dropInfo.DropPosition == DropPosition.After ? 1 : 0);
-                if (newIndex > oldIndex)
-                {
-                    newIndex--;
-                }
+                // An index equal to Count means after the last item, so it is clamped to
+                // Count - 1.
+                var newIndex = dropInfo.ReorderIndex(oldIndex, count);
                 _properties.ReverseGeocodes.Move(oldIndex,
                     newIndex >= count ? newIndex - 1 : newIndex);
             }
