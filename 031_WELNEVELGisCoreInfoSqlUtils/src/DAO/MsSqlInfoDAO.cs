@@ -99,11 +99,12 @@ public class MsSqlInfoDAO
         string sqlCondition = string.IsNullOrWhiteSpace(sqlInfo.Condition) ? string.Empty : "AND " + sqlInfo.Condition;
 
       
-        // The point is always created with SRID 5514, whatever DbEpsgCode is. Invariant culture
+        // The point takes the SRID of DbEpsgCode, as its coordinates were converted above; Auto keeps
+        // the map's 5514. STDistance is NULL between different SRIDs. Invariant culture
         // keeps the decimal separator a dot, so 12.5 is never written as 12,5. The SELECT ends
         // with X, Y and then Distance, so Distance is always the last value in a row.
         string sql = $@"DECLARE @g geometry;
-                             SET @g = geometry::STPointFromText('POINT ({pointXY[0].ToString(CultureInfo.InvariantCulture)} {pointXY[1].ToString(CultureInfo.InvariantCulture)})', 5514);  
+                             SET @g = geometry::STPointFromText('POINT ({pointXY[0].ToString(CultureInfo.InvariantCulture)} {pointXY[1].ToString(CultureInfo.InvariantCulture)})', {(sqlInfo.DbEpsgCode == EPSGCodes.Auto ? 5514 : (int)sqlInfo.DbEpsgCode)});  
                              SELECT TOP({sqlInfo.MaxCount}) {string.Join(", ", columns)}, {sqlInfo.XColumn}, {sqlInfo.YColumn}, {sqlInfo.GeometryColumn}.STDistance(@g) as Distance                           
                              FROM {sqlInfo.TableName}
                              WHERE {sqlInfo.GeometryColumn}.STDistance(@g) IS NOT NULL 
