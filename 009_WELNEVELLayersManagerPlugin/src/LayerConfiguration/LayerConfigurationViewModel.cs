@@ -185,15 +185,15 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
             return o is Layer;
         }
         /// <summary>
-        /// Copies a DropInfo with a new target group. CollectionType is not copied and stays at its
-        /// default.
+        /// Copies a DropInfo with a new target group and an Inside position, so the children go into
+        /// that group. CollectionType is not copied and stays at its default.
         /// </summary>
         private DropInfo CreateCopyDropInfo(DropInfo dropInfo, GroupLayer groupLayer)
         {
             DropInfo dropI = new DropInfo
             {
                 DraggedItem = dropInfo.DraggedItem,
-                DropPosition = dropInfo.DropPosition,
+                DropPosition = DropPosition.Inside,
                 DropTargetItem = groupLayer,
                 Index = dropInfo.Index
             };
@@ -731,8 +731,8 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
 
                 var layer = CreateLayerGroup(groupLayer, dropInfo.DropTargetItem);
                 RegisterLayerToGroup(layer, dropInfo);
-                // The copy keeps position and index but targets the new group, so the children
-                // land in it.
+                // The copy keeps the index but targets the new group with an Inside position, so
+                // the children land in it.
                 var dropI = CreateCopyDropInfo(dropInfo, layer);
 
                 // Each child is started without being awaited, so the layout refresh and
