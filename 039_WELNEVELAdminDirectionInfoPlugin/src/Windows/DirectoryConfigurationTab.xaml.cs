@@ -150,6 +150,7 @@ public partial class DirectoryConfigurationTab : UserControl, IPartImportsSatisf
             dropInfo.Index = options.DropTargetItem.Index;
         }
 
+        int countBefore = _properties.Directions.Count;
         switch (dropInfo.DraggedItem)
         {
             case DirectionInfoPlugin.Models.Direction direction:
@@ -162,7 +163,7 @@ public partial class DirectoryConfigurationTab : UserControl, IPartImportsSatisf
                 {
                     int indexMove = _properties.Directions.IndexOf(nDirection);
                     int countDatasource = _properties.Directions.Count;
-                    int indexDrop = dropInfo.Index;
+                    int indexDrop = dropInfo.ReorderIndex(indexMove, countDatasource);
                     // An index equal to Count (dropped after the last item) is clamped to the last
                     // slot. Example: with 5 items and index 5, the move goes to 4.
                     _properties.Directions.Move(indexMove, indexDrop < countDatasource ? indexDrop : indexDrop - 1);
@@ -230,12 +231,12 @@ public partial class DirectoryConfigurationTab : UserControl, IPartImportsSatisf
         }
 
         // A newly created source is added at the end and then moved to the drop position. A
-        // reorder that has already returned never reaches this code.
-        if (dropInfo.DropTargetItem is DirectionInfoPlugin.Models.Direction)
+        // reorder that has already returned never reaches this code, nor does a drop that created
+        // nothing.
+        if (dropInfo.DropTargetItem is DirectionInfoPlugin.Models.Direction && _properties.Directions.Count > countBefore)
         {
             int countDatasource = _properties.Directions.Count;
-            int indexDrop = dropInfo.Index;
-            // If the catalog drop created nothing, this moves whatever item is last instead.
+            int indexDrop = dropInfo.ReorderIndex(countDatasource - 1, countDatasource);
             _properties.Directions.Move(countDatasource - 1, indexDrop < countDatasource ? indexDrop : indexDrop - 1);
         }
     }
