@@ -469,8 +469,8 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
 
     /// <summary>
     /// Runs the identify pass for a point, or for the last mouse position when point is null.
-    /// Loading is set at the start and cleared only after the layer and WMS steps; an exception
-    /// from IdentifyLayersAsync escapes before Loading is reset.
+    /// Loading is set at the start and cleared after the layer and WMS steps; a failure of either
+    /// step is logged.
     /// </summary>
     private async Task ExecuteLayerIdentificationAsync(bool showClickPoint = true, Point? point = null)
     {
@@ -494,23 +494,30 @@ public class InfoLayerViewModel : ISingletonService, IPartImportsSatisfiedNotifi
             tolerance = _properties.IdentifyTolerance;
         }
 
-        var identifyLayerResults =
-            await _mapPlugin.MapView.IdentifyLayersAsync(point ?? Model.LastMousePosition, tolerance, false);
-        foreach (var identifyLayerResult in identifyLayerResults)
+        try
         {
-            // In Visible mode hidden layers are skipped; in All mode every identified layer is
-            // used.
-            if (!VisibleMode || identifyLayerResult.LayerContent.IsVisible)
+            var identifyLayerResults =
+                await _mapPlugin.MapView.IdentifyLayersAsync(point ?? Model.LastMousePosition, tolerance, false);
+            foreach (var identifyLayerResult in identifyLayerResults)
             {
-                ProcessIdentifyLayerResult(identifyLayerResult, identifyLayerResult.LayerContent.Name);
+                // In Visible mode hidden layers are skipped; in All mode every identified layer is
+                // used.
+                if (!VisibleMode || identifyLayerResult.LayerContent.IsVisible)
+                {
+                    ProcessIdentifyLayerResult(identifyLayerResult, identifyLayerResult.LayerContent.Name);
+                }
             }
+        }
+        catch (Exception e)
+        {
+            _logger.LogError(e, "Layer identification failed");
         }
 
         try
         {
             // WMS failures are logged and swallowed so the layer results already added stay on
             // screen and Loading still returns to false.
-            await _wmsInfoViewModel.ExecuteAsync(Model.LastMouseMapPoint, Model.LastMousePosition, _properties.WmsInfos, VisibleMode);
+            await _wmsInfoViewModel.ExecuteAsync(Model.LastMouseMapPoint, point ?? Model.LastMousePosition, _properties.WmsInfos, VisibleMode);
         }
         catch (Exception e)
         {
