@@ -38,7 +38,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
                     // Only incidents in state 300 are candidates; incidents whose geometry is not
                     // a Point are dropped before the search, so an empty list can reach
                     // FindNearest.
-                    _routing.FindNearest(_currenPosition,
+                    _routing?.FindNearest(_currenPosition,
                         OrModel.AllHandledIncidents.Where(incident => incident.State == 300)
                             .Select(incident => new
                             {   
@@ -61,7 +61,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
                             // Only vehicles in state 7 or 4 are candidates. Unlike the incident
                             // search, the result is typed RouteMapPoint so each point carries the
                             // vehicle Id back from the search.
-                            _routing.FindNearest(_currenPosition,
+                            _routing?.FindNearest(_currenPosition,
                                 OrModel.HandledVehicles.Where(x => x.State == 7 || x.State == 4)
                                     .Select(vehicle => new
                                     {   
@@ -97,7 +97,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
                         }
                     }
                 }
-                , o => _orModel?.HandledSelectedIncident?.Any() == true && IdentifiedMapFeature != null);
+                , o => _routing != null && _orModel?.HandledSelectedIncident?.Any() == true && IdentifiedMapFeature != null);
 
         public ICommand AssignVehicleToIncidentCmd {
             get

@@ -146,7 +146,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
             _properties = _serviceProvider.GetService<OrGISPluginProperties>();
 
             // GetService returns null when IRouting is not registered; Init checks for that before
-            // subscribing, but the find-nearest commands call _routing without a check.
+            // subscribing, and the routing commands then do nothing.
             _routing = _serviceProvider.GetService<IRouting>();
         }
 
@@ -680,7 +680,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
                         List<MapPoint> points = await GetPointsFromFireUnits();
                         // The command parameter p is passed through to routing as is; its meaning
                         // is defined by FindNearest.
-                        _routing.FindNearest(_currenPosition, points, p);
+                        _routing?.FindNearest(_currenPosition, points, p);
                     });
                 }
 
@@ -705,7 +705,7 @@ namespace WELNEVEL.OrGISPlugin.ViewModels
                             b.point,
                             mapPoint = b.point != null ? new MapPoint(b.point.X, b.point.Y, SpatialReference.Create(b.point.EPSG)) : null
                         }).Select(b => b.mapPoint).Where(point => point != null).ToList();
-                        _routing.FindNearest(_currenPosition, points, p);
+                        _routing?.FindNearest(_currenPosition, points, p);
                     });
                 }
 
