@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 using Npgsql;
-using NpgsqlTypes;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -26,10 +25,9 @@ namespace WELNEVEL.GisCore.DbHelpers
         }
 
         /// <summary>
-        /// Unlike the other helpers, the dictionary maps parameter names to NpgsqlDbType values,
-        /// not to parameter values.
+        /// As in the other helpers, the dictionary maps parameter names to parameter values.
         /// </summary>
-        public Task<List<List<object>>?> ExecuteReader(string text, Dictionary<string, NpgsqlDbType>? parametersDict = null)
+        public Task<List<List<object>>?> ExecuteReader(string text, Dictionary<string, object>? parametersDict = null)
         {
             _lastError = null;
             return Task.Factory.StartNew(() =>
@@ -46,9 +44,7 @@ namespace WELNEVEL.GisCore.DbHelpers
                             {
                                 foreach (var key in parametersDict.Keys)
                                 {
-                                    // Each parameter is created with a name and a type only. No
-                                    // Value is assigned here.
-                                    command.Parameters.Add(key, parametersDict[key]);
+                                    command.Parameters.AddWithValue(key, parametersDict[key]);
                                 }
                             }
 

@@ -32,6 +32,16 @@ public class DbHelperTests
     }
 
     [Fact]
+    public async Task Postgres_filters_rows_by_parameter_value()
+    {
+        var rows = await new SimplePostresDbHelper(Pg).ExecuteReader(
+            "SELECT id FROM (VALUES (1), (2), (3)) AS t(id) WHERE id <= @max ORDER BY id",
+            new Dictionary<string, object> { ["@max"] = 2 });
+
+        Assert.Equal(new[] { 1, 2 }, rows.Select(r => (int)r[0]));
+    }
+
+    [Fact]
     public async Task Postgres_bad_statement_returns_null_and_LastError_until_next_call()
     {
         var helper = new SimplePostresDbHelper(Pg);
