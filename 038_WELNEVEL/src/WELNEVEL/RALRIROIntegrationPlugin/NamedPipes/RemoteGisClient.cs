@@ -733,8 +733,9 @@ public class RemoteGisClient : IPartImportsSatisfiedNotification
                                 break;
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        _logger.LogError(ex, "Invoke Method:{message} failed", gisMessage.MethodName);
                     }
                 }
             }));
@@ -821,7 +822,8 @@ public class RemoteGisClient : IPartImportsSatisfiedNotification
 
                         string receivedBase64GisMessages;
                         // ReadLineAsync returns null when the other end closes the pipe. The outer
-                        // loop then rechecks IsConnected and _keepAlive.
+                        // loop then rechecks IsConnected and _keepAlive, and once it ends the
+                        // token is cancelled, which reconnects as after an error.
                         while ((receivedBase64GisMessages = await ioMessages.ReadLineAsync()) != null)
                         {
                             // Invalid Base64 or JSON throws. The catch then cancels the token,
@@ -840,6 +842,7 @@ public class RemoteGisClient : IPartImportsSatisfiedNotification
                     }
                 }
 
+                cancelTokenSource.Cancel();
                 jsonOptions = null;
             }
             catch (Exception)
