@@ -312,8 +312,9 @@ namespace WELNEVEL.NoteMapPlugin
         public ICommand SaveDescriptionCmd
         {
             get => _saveDestriptionCmd ?? (_saveDestriptionCmd = new RelayCommand((param) => { 
-                // Every selected graphic gets the same name and description. The old keys are
-                // removed first because Add throws when the key already exists.
+                // Every selected graphic gets the same name and description; an empty field stores
+                // "", as new graphics have. The old keys are removed first because Add throws when
+                // the key already exists.
                 _mapVisualizer?.GetAllSelectedGraphics().ForEach(graphic =>
                 {
                     if (graphic.Attributes.ContainsKey("name")) {
@@ -325,7 +326,7 @@ namespace WELNEVEL.NoteMapPlugin
                     }
 
                     graphic.Attributes.Add("name", NameDescription);
-                    graphic.Attributes.Add("description", TextDescription);
+                    graphic.Attributes.Add("description", TextDescription ?? string.Empty);
 
                 });
 
