@@ -119,9 +119,9 @@ namespace WELNEVEL.AdminCatalogPlugin
 
                 }
                 XmlNodeList getFeatureInfo = doc.GetElementsByTagName("GetFeatureInfo");
-                // If there is no GetFeatureInfo element, a null node is passed and the exception
-                // ends the parse before any layers are read.
-                ParseFeatureInfoFormat(getFeatureInfo[0], wmsServiceLayer);
+                // GetFeatureInfo is optional; without it FeatureInfoFormat is left unchanged.
+                if (getFeatureInfo.Count > 0)
+                    ParseFeatureInfoFormat(getFeatureInfo[0], wmsServiceLayer);
                 XmlNodeList layerList = doc.GetElementsByTagName("Layer");
                 // Only the first Layer element is parsed. Nested layers come in through recursion,
                 // because GetElementsByTagName also returns descendants.
@@ -193,7 +193,8 @@ namespace WELNEVEL.AdminCatalogPlugin
                 }
                 else if (node.Name.Equals("Style"))
                 {
-                    wmsSubLayer.Style = node.InnerText;
+                    // The style's Name child; of several styles the first listed is kept.
+                    wmsSubLayer.Style ??= node["Name"]?.InnerText;
                 }
                 else if (node.Name.Equals("Layer"))
                 {
