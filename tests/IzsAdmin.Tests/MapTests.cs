@@ -55,6 +55,25 @@ public class MapTests
     }
 
     [Fact]
+    public void Coordinates_panel_gives_UTM_and_MGRS_east_of_18_degrees_in_zone_34()
+    {
+        // Ostrava, 18.26° E.
+        var sjtsk = CoordinateConverter.Convert(new[] { 18.2625, 49.8209 });
+        var panel = new CoordsViewModel();
+        panel.SetPosition(new MapPoint(sjtsk[0], sjtsk[1], SpatialReference.Create(5514)));
+
+        panel.ActiveCoords = panel.CoordsList.Single(c => c.Id == "UTM");
+        var utm = panel.LonOrX.Split(' ');
+        Assert.Equal("34U", utm[0]);
+        var lonLat = CoordinateConverter.Convert(new[] { double.Parse(utm[1]), double.Parse(utm[2]) },
+            SpatialReference.Create(32634), SpatialReferences.Wgs84);
+        Assert.Equal(18.2625, lonLat[0], 1e-4);
+
+        panel.ActiveCoords = panel.CoordsList.Single(c => c.Id == "MGRS");
+        Assert.StartsWith("34U", panel.LonOrX);
+    }
+
+    [Fact]
     public void Extent_history_goes_back_and_forward_and_a_new_move_drops_the_forward_steps()
     {
         // Extents closer than 150 m count as the same step.

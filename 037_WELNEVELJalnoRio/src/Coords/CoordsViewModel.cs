@@ -236,6 +236,9 @@ public class CoordsViewModel : INotifyPropertyChanged
         return new MapPoint(vysP[0], vysP[1]);
     }
 
+    // The UTM zone of the point's longitude: 33 from 12° to 18° E, 34 east of 18° E.
+    private static int UtmZone(MapPoint pntSjtsk) => (int)Math.Floor((ConvertToWgs(pntSjtsk).X + 180) / 6) + 1;
+
     public void SetExtent(Envelope extent)
     {
         _extent = extent;
@@ -299,23 +302,23 @@ public class CoordsViewModel : INotifyPropertyChanged
                     LonOrX = $"{v1:0}";
                     break;
                 case UTM:
-                    var vP5 = CoordinateConverter.Convert(new[] { pnt.X, pnt.Y }, CoordinateConverter.EPSGCodes.S_JTSK_EPSG_102067, CoordinateConverter.EPSGCodes.ETRS89_13N_EPSG_32633);
+                    var zone = UtmZone(pnt);
+                    var vP5 = CoordinateConverter.Convert(new[] { pnt.X, pnt.Y }, SpatialReference.Create(102067), SpatialReference.Create(32600 + zone));
                     v1 = vP5[0];
                     v2 = vP5[1];
                     
                     LatOrY = string.Empty;
-                    // The zone is fixed at 33U to match the target projection, so this text is
-                    // valid only for points within that zone.
-                    LonOrX = $"33U {v1:0} {v2:0}";
+                    // The latitude band is fixed at U (48° to 56° N), which holds the whole country.
+                    LonOrX = $"{zone}U {v1:0} {v2:0}";
                     break;
                 
                 case MGRS:
-                    var vP6 = CoordinateConverter.Convert(new[] { pnt.X, pnt.Y }, CoordinateConverter.EPSGCodes.S_JTSK_EPSG_102067, CoordinateConverter.EPSGCodes.ETRS89_13N_EPSG_32633);
+                    var mgrsZone = UtmZone(pnt);
+                    var vP6 = CoordinateConverter.Convert(new[] { pnt.X, pnt.Y }, SpatialReference.Create(102067), SpatialReference.Create(32600 + mgrsZone));
                     v1 = vP6[0];
                     v2 = vP6[1];
-                    // Zone 33, northern hemisphere, matching the projection used for the
-                    // conversion.
-                    var p2 = MgrsConverter.UtmToMgrs(33, true, v1, v2);
+                    // Northern hemisphere, in the zone used for the conversion.
+                    var p2 = MgrsConverter.UtmToMgrs(mgrsZone, true, v1, v2);
                     LatOrY = string.Empty;
                     LonOrX = $"{p2}";
                     break;

@@ -29,9 +29,9 @@ internal static class Projections
         "PARAMETER[\"azimuth\",30.28813975277778],PARAMETER[\"pseudo_standard_parallel_1\",78.5]," +
         "PARAMETER[\"scale_factor\",0.9999],PARAMETER[\"false_easting\",0],PARAMETER[\"false_northing\",0],UNIT[\"metre\",1]]";
 
-    private static string Utm33N(string name, string geogcs) =>
+    private static string Utm(string name, string geogcs, int zone) =>
         "PROJCS[\"" + name + "\"," + geogcs + ",PROJECTION[\"Transverse_Mercator\"]," +
-        "PARAMETER[\"latitude_of_origin\",0],PARAMETER[\"central_meridian\",15],PARAMETER[\"scale_factor\",0.9996]," +
+        "PARAMETER[\"latitude_of_origin\",0],PARAMETER[\"central_meridian\"," + (zone * 6 - 183) + "],PARAMETER[\"scale_factor\",0.9996]," +
         "PARAMETER[\"false_easting\",500000],PARAMETER[\"false_northing\",0],UNIT[\"metre\",1]]";
 
     private static readonly Dictionary<int, string> Definitions = new()
@@ -39,8 +39,9 @@ internal static class Projections
         [4326] = Wgs84,
         [5514] = KrovakEastNorth,
         [102067] = KrovakEastNorth,
-        [32633] = Utm33N("WGS 84 / UTM zone 33N", Wgs84),
-        [25833] = Utm33N("ETRS89 / UTM zone 33N", Etrs89),
+        [32633] = Utm("WGS 84 / UTM zone 33N", Wgs84, 33),
+        [32634] = Utm("WGS 84 / UTM zone 34N", Wgs84, 34),
+        [25833] = Utm("ETRS89 / UTM zone 33N", Etrs89, 33),
         [3857] = "PROJCS[\"WGS 84 / Pseudo-Mercator\"," + Wgs84 + ",PROJECTION[\"Popular Visualisation Pseudo-Mercator\"]," +
                  "PARAMETER[\"latitude_of_origin\",0],PARAMETER[\"central_meridian\",0],PARAMETER[\"scale_factor\",1]," +
                  "PARAMETER[\"false_easting\",0],PARAMETER[\"false_northing\",0],UNIT[\"metre\",1]]"
