@@ -566,8 +566,8 @@ public class ContextViewModel : ISingletonService, IPartImportsSatisfiedNotifica
     }
 
     /// <summary>
-    /// Accepts only Bookmark items; Context items pass only while the search text is blank.
-    /// Matching is by upper-cased substring.
+    /// Every item passes while the search text is blank; otherwise a Context passes when its name
+    /// holds the text. Matching is by upper-cased substring.
     /// </summary>
     private void ContextViewOnFilter(object sender, FilterEventArgs e)
     {
@@ -842,11 +842,14 @@ public class ContextViewModel : ISingletonService, IPartImportsSatisfiedNotifica
     }
 
     /// <summary>
-    /// Removes the views without unregistering their shortcuts.
+    /// Removes every view through Remove, so their shortcuts are freed too.
     /// </summary>
     private void RemoveAll()
     {
-        Contexts.Clear();
+        foreach (Context context in Contexts.ToList())
+        {
+            Remove(context);
+        }
     }
 
     /// <summary>
