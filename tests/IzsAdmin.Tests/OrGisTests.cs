@@ -1,5 +1,7 @@
+using System.ComponentModel;
 using Esri.ArcGISRuntime.Geometry;
 using GisPublicContracts.Graphic.TermAction;
+using WELNEVEL.OrGISPlugin.Model.IkisFeatures;
 using WELNEVEL.OrGISPlugin.Utils;
 using Xunit;
 
@@ -15,6 +17,20 @@ public class OrGisTests
     public void MakeCall_number_loses_every_whitespace_run_before_it_goes_to_the_dispatch()
     {
         Assert.Equal("+420603123456", CallUtils.NormalizeNumber(" +420 603\t123 \n 456 "));
+    }
+
+    // A siren's own and shared properties both reach a handler on the notification interface, as a binding attaches.
+    [Fact]
+    public void Siren_changes_reach_a_handler_on_the_notification_interface()
+    {
+        var siren = new MapVoxFeature();
+        var changed = new List<string>();
+        ((INotifyPropertyChanged)siren).PropertyChanged += (_, e) => changed.Add(e.PropertyName);
+
+        siren.Name = "S1";
+        siren.Selected = true;
+
+        Assert.Equal(new[] { "Name", "Selected" }, changed);
     }
 
     // A planned route from WKT, in the order that PlanningRouteViewModel hands it on: each part stays a part, in S-JTSK.

@@ -59,4 +59,10 @@ public abstract class MapFeature : INotifyPropertyChanged
     }
 
     public event PropertyChangedEventHandler? PropertyChanged;
+
+    /// <summary>
+    /// The event's handlers, so derived classes raise their own properties on this one event, the
+    /// one that bindings and handlers subscribe to.
+    /// </summary>
+    protected PropertyChangedEventHandler PropertyChangedHandlers => PropertyChanged;
 }

@@ -45,9 +45,9 @@ public class CampMapTermActionFeature : MapTermActionFeature
         }
     }
     /// <summary>
-    /// This class's own event; properties of the base class do not raise through it.
+    /// Raises on the MapFeature event, as the base classes' properties do.
     /// </summary>
-    public event PropertyChangedEventHandler PropertyChanged;
+    private new PropertyChangedEventHandler PropertyChanged => PropertyChangedHandlers;
 
     /// <summary>
     /// Nothing beyond the base update is done, so Visible keeps its value when the feature is

@@ -211,5 +211,5 @@ public class MapFireUnitFeature : MapFeature
         PropertyChanged.Raise(() => Id);
     }
 
-    public event PropertyChangedEventHandler PropertyChanged;
+    private new PropertyChangedEventHandler PropertyChanged => PropertyChangedHandlers;
 }

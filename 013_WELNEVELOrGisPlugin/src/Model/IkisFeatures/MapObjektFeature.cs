@@ -205,5 +205,5 @@ public class MapObjektFeature : MapFeature
     }
 
 
-    public event PropertyChangedEventHandler PropertyChanged;
+    private new PropertyChangedEventHandler PropertyChanged => PropertyChangedHandlers;
 }

@@ -191,5 +191,5 @@ public class MapPegasFeature : MapFeature
         PropertyChanged.Raise(() => BsmOs);
     }
 
-    public event PropertyChangedEventHandler PropertyChanged;
+    private new PropertyChangedEventHandler PropertyChanged => PropertyChangedHandlers;
 }

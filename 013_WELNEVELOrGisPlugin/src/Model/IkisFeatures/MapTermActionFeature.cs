@@ -425,10 +425,8 @@ namespace WELNEVEL.OrGISPlugin.Model.IkisFeatures
         }
 
         /// <summary>
-        /// This hides the base class event. The setters in this class raise only this event, so
-        /// handlers must subscribe through a MapTermActionFeature reference to see these
-        /// notifications.
+        /// The setters in this class raise on the MapFeature event, which every handler sees.
         /// </summary>
-        public new event PropertyChangedEventHandler PropertyChanged;
+        private new PropertyChangedEventHandler PropertyChanged => PropertyChangedHandlers;
     }
 }

@@ -194,8 +194,8 @@ public class MapVoxFeature : MapFeature
     }
 
     /// <summary>
-    /// Hides the base event, so handlers attached through a MapFeature reference do not get these
+    /// Raises on the MapFeature event, so handlers attached through any reference get these
     /// notifications.
     /// </summary>
-    public new event PropertyChangedEventHandler PropertyChanged;
+    private new PropertyChangedEventHandler PropertyChanged => PropertyChangedHandlers;
 }

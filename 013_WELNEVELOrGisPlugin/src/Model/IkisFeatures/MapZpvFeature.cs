@@ -250,7 +250,7 @@ public class MapZpvFeature : MapFeature
     }
 
     /// <summary>
-    /// Hides the base event; subscribers must attach through the derived type.
+    /// Raises on the MapFeature event, which every subscriber attaches to.
     /// </summary>
-    public new event PropertyChangedEventHandler PropertyChanged;
+    private new PropertyChangedEventHandler PropertyChanged => PropertyChangedHandlers;
 }
