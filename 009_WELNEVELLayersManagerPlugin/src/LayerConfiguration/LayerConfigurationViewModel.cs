@@ -553,13 +553,13 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
             {
                 case ServiceTypeEnum.Server:
 
-                    // Each item's layer is added to the list when its CreateLayer call finishes.
-                    arcGisServerService.Items.ForEach(async layer =>
+                    // Each item's layer is added to the list when its CreateLayer call finishes; the
+                    // list is returned only after the last one.
+                    foreach (var layer in arcGisServerService.Items)
                     {
                         Layer l = await CreateLayer(layer);
                         layers.Add(l);
-                        
-                    });
+                    }
                     break;
                 case ServiceTypeEnum.MapServer:
                     
@@ -615,6 +615,10 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
         /// Depth-first search for the group that directly contains the id. It returns the innermost
         /// direct parent, or null when the layer sits at the top level or is absent.
         /// </summary>
+        // The layers of every map that the window edits, so a group is found on any of them.
+        private IReadOnlyList<Layer> AllMapsLayers => new[] { _mapPlugin.MapView, _overviewMap?.MapView, _secondaryMap?.MapView }
+            .Where(mapView => mapView?.Map != null).SelectMany(mapView => mapView.Map.AllLayers).ToList();
+
         private GroupLayer FindParent(string id, IReadOnlyList<Layer> layers)
         {
             foreach (var layer in layers)
@@ -638,7 +642,7 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
         }
 
         /// <summary>
-        /// Groups are searched on the main map only. Top-level collections are then checked in the
+        /// Groups are searched on every map. Top-level collections are then checked in the
         /// order main, overview, secondary, and base before reference before operational within
         /// each map. The first match wins.
         /// </summary>
@@ -646,7 +650,7 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
         {
             if (layerObject is Layer layer)
             {
-                var parent = FindParent(layer.Id, _mapPlugin.MapView.Map.AllLayers);
+                var parent = FindParent(layer.Id, AllMapsLayers);
                 if (parent != null)
                 {
                     // A grouped layer reports only its parent. Map and collection type stay null
@@ -694,7 +698,7 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
             {
                 if (isGroupParent)
                 {
-                    return FindParent(groupLayer.Id, _mapPlugin.MapView.Map.AllLayers);
+                    return FindParent(groupLayer.Id, AllMapsLayers);
                 }
 
                 return layerObject as GroupLayer;
@@ -702,7 +706,7 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
 
             if (layerObject is Layer layer)
             {
-                return FindParent(layer.Id, _mapPlugin.MapView.Map.AllLayers);
+                return FindParent(layer.Id, AllMapsLayers);
             }
 
             return null;
@@ -853,8 +857,8 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
                 }
                 else
                 {
-                    // Top-level targets always resolve against the main map's collections,
-                    // whatever tree the drop came from.
+                    // Top-level targets resolve against the collection of the map that holds the
+                    // target, as found below; the main map's collections are the fallback.
                     LayerCollection layerCollection = null;
                     if (dropInfo.CollectionType == LayerCollectionType.Basemap)
                     {
@@ -870,6 +874,9 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
                     {
                         layerCollection = _mapPlugin.MapView.Map.Basemap.ReferenceLayers;
                     }
+
+                    var target = FindAndGetParent(dropLayer);
+                    if (target.mapType != null) layerCollection = GetLayersCollection(target.mapType, target.collectionType);
 
                     // IndexOf gives -1 when the target is not in this collection. After then
                     // inserts at 0, while Before falls back to appending.
@@ -1365,9 +1372,11 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
                             else
                             {
                                 // The target has no parent, so the layer goes into the map
-                                // collection that holds the target and is then moved to the tree
-                                // index.
-                                AddToMap(newParent.mapType, newParent.collectionType, dropInfo.DraggedItem as Layer, dropInfo.Index);
+                                // collection that holds the target and is then moved before or
+                                // after the target, as it stands after the removal above.
+                                var index = GetLayersCollection(newParent.mapType, newParent.collectionType)?.IndexOf(targetLayer)
+                                    + (dropInfo.DropPosition == DropPosition.After ? 1 : 0);
+                                AddToMap(newParent.mapType, newParent.collectionType, dropInfo.DraggedItem as Layer, index);
 
                             }
                         }
