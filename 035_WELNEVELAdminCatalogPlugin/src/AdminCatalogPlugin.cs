@@ -320,7 +320,8 @@ namespace WELNEVEL.AdminCatalogPlugin
         {
             if (ConnectionAdministrationModel.NewServiceURL.Contains("?") &&
                 ConnectionAdministrationModel.AddedService != ServiceEnum.WMSOld &&
-                ConnectionAdministrationModel.AddedService != ServiceEnum.WMTS)
+                ConnectionAdministrationModel.AddedService != ServiceEnum.WMTS &&
+                ConnectionAdministrationModel.AddedService != ServiceEnum.GeoRSS)
             {
                 ConnectionAdministrationModel.NewServiceURL =
                     ConnectionAdministrationModel.NewServiceURL.Substring(0,

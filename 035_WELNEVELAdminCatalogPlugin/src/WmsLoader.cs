@@ -314,9 +314,9 @@ namespace WELNEVEL.AdminCatalogPlugin
                 // empty name or password rethrows the error, which ends the loop.
                 while (response == null)
                 {
-                    // The query string is appended directly, so a URL that already contains a
-                    // query gets a second '?'.
-                    Uri getCapUri = new Uri(url + "?service=WMTS&request=GetCapabilities");
+                    // AddParameter builds the query, so the URL may already contain parameters, as
+                    // for WMS.
+                    Uri getCapUri = new Uri(url).AddParameter("service", "WMTS").AddParameter("request", "GetCapabilities");
                     HttpWebRequest request = WebRequest.Create(getCapUri) as HttpWebRequest;
                     if (!string.IsNullOrWhiteSpace(wmts.UserName) && !string.IsNullOrWhiteSpace(wmts.UserPassword))
                     {
