@@ -780,20 +780,23 @@ namespace WELNEVEL.NoteMapPlugin
         {
             var selectedGraphics = _mapVisualizer?.GetAllSelectedGraphics();
             _addEditDescriptionWindow = new AddEditDescriptionWindow(this);
-            // The existing description is preloaded only when exactly one graphic is selected.
-            // With several or none selected the field starts empty and saving overwrites all of
-            // them.
+            // The existing name and description are preloaded only when exactly one graphic is
+            // selected. With several or none selected the fields start empty and saving overwrites
+            // all of them.
             if (selectedGraphics?.Count == 1)
             {
                 // If the selected graphic has no description attribute, the default pair is
-                // returned and the description becomes null.
+                // returned and the description becomes null; the same goes for the name.
                 TextDescription = selectedGraphics.FirstOrDefault()?.Attributes
                     .FirstOrDefault(a => a.Key == "description").Value as String;
+                NameDescription = selectedGraphics.FirstOrDefault()?.Attributes
+                    .FirstOrDefault(a => a.Key == "name").Value as String;
                 _addEditDescriptionWindow.ShowDialog();
             }
             else
             {
                 TextDescription = null;
+                NameDescription = null;
                 _addEditDescriptionWindow.ShowDialog();
             }
         }
@@ -1624,7 +1627,7 @@ namespace WELNEVEL.NoteMapPlugin
         /// <param name="e"></param>
         private async void MapMouseLeftButtonDown(MapPoint mapPoint, Point position, MouseButtonEventArgs e)
         {
-            // The overlay is identified with a tolerance of 5.0 and only the first hit is edited.
+            // The overlay is identified with a tolerance of 5.0 and only the first note hit is edited.
             // A click that hits nothing leaves the current session untouched.
             if (_mapPlugin == null || _mapVisualizer==null)
             {
@@ -1633,7 +1636,8 @@ namespace WELNEVEL.NoteMapPlugin
 
             var identifyGraphics = await _mapPlugin.IdentifyGraphicsOverlayAsync(_mapVisualizer?.NoteGraphicsOverlay, mapPoint, 5.0);
 
-            var selectedGraphics = identifyGraphics?.FirstOrDefault();
+            // Only notes are edited; their measure labels carry no description.
+            var selectedGraphics = identifyGraphics?.FirstOrDefault(g => g.Attributes.ContainsKey("description"));
 
             if (selectedGraphics == null)
             {
