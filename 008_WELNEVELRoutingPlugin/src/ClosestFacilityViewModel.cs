@@ -190,7 +190,8 @@ public class ClosestFacilityViewModel : IPartImportsSatisfiedNotification, INoti
                 }
                 //End: zobrazit trasu pokud je nastavena
             
-                FindNearestCompleted?.Invoke(i);
+                // The facility's Name holds the id of its point, which handlers look up.
+                FindNearestCompleted?.Invoke(long.Parse(result.Facilities[i].Name));
             }
         }
     }
