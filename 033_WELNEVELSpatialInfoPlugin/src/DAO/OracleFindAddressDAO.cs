@@ -34,7 +34,7 @@ namespace WELNEVEL.SpatialInfoPlugin.DAO
 
 
             string query = "SELECT {0}, {1}, rownumber {7} FROM ( " +
-                "SELECT ROW_NUMBER() OVER (ORDER BY SCORE(1) DESC) AS rownumber, {0}, {1} {7} FROM {3} WHERE CONTAINS({4},'{5}',1)>0 AND ROWNUM <= {6})";
+                "SELECT ROW_NUMBER() OVER (ORDER BY SCORE(1) DESC) AS rownumber, {0}, {1} {7} FROM {3} WHERE CONTAINS({4},'{5}',1)>0) WHERE rownumber <= {6}";
             query = string.Format(
                 query,
                 findAddress.XAttribute,                 // 0
@@ -48,8 +48,7 @@ namespace WELNEVEL.SpatialInfoPlugin.DAO
                 );
             if (!string.IsNullOrWhiteSpace(findAddress.Condition))
             {
-                query = query.Remove(query.Length - 1, 1);
-                query += string.Format(" AND {0})", findAddress.Condition);
+                query = query.Insert(query.LastIndexOf(") WHERE rownumber", StringComparison.Ordinal), string.Format(" AND {0}", findAddress.Condition));
             }
             var dataList = await oracleDbHelper.ExecuteReader(query);
 
