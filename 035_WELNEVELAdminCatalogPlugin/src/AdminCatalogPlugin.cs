@@ -1400,7 +1400,12 @@ namespace WELNEVEL.AdminCatalogPlugin
                         mapServerLayer.Url = args.PromptResult;
                         mapServerLayer.GetTokenUrl = RefreshTokenUrl(mapServerLayer.GetTokenUrl, mapServerLayer.Url);
                         mapServerLayer.Items.Clear();
-                        await AGServerLoader.LoadArcGISServerService(mapServerLayer, new ArcGISServer(), new ObservableCollection<ArcGISBaseObject>());
+                        await AGServerLoader.LoadArcGISServerService(mapServerLayer, new ArcGISServer
+                        {
+                            GetTokenUrl = mapServerLayer.GetTokenUrl,
+                            Token = await ArcGisServerTokenManager.GetArcgisServerTokenAsync(mapServerLayer.GetTokenUrl)
+                        , NetworkCredential = mapServerLayer.NetworkCredential
+                        }, new ObservableCollection<ArcGISBaseObject>());
                         var mapServer = AdminCatalogProperties.MapServerList.FirstOrDefault(p => p.Url == mapServerLayer.Url);
 
                         if (mapServer != null)
