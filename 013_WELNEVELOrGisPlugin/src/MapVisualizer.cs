@@ -1688,12 +1688,12 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
             _orModel.CallerSectorGraphic.Geometry = sectorGeometry;
         }
         // Zoom goes to the sector when there is one; otherwise it centres on the caller at scale
-        // 5000. Neither call is awaited.
+        // 5000, when the caller has a point. Neither call is awaited.
         if (_orModel.CallerSectorGraphic?.Geometry != null)
         {
             _mapPlugin.ZoomToAsync(_orModel.CallerSectorGraphic.Geometry.Extent.Expand());
         }
-        else
+        else if (point != null)
         {
             _mapPlugin.ZoomToAsync(point.X, point.Y, 5000);
         }
