@@ -739,9 +739,9 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
                 // the children land in it.
                 var dropI = CreateCopyDropInfo(dropInfo, layer);
 
-                // Each child is started without being awaited, so the layout refresh and
-                // config-changed call below can run before the children exist.
-                groupLayer.ObjectsList.ForEach(async o => await MakeLayersAsync(dropI, o));
+                // Each child is awaited in turn, so the children keep the catalog's order and exist
+                // before the layout refresh and config-changed call below.
+                foreach (var o in groupLayer.ObjectsList) await MakeLayersAsync(dropI, o);
             }
             else if (data is ArcGISServer)
             {
@@ -750,7 +750,7 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
                 RegisterLayerToGroup(groupLayer, dropInfo);
                 var dropI = CreateCopyDropInfo(dropInfo, groupLayer);
                 
-                arcGisServer.Items.ForEach(async arcGisBaseObject => await MakeLayersAsync(dropI, arcGisBaseObject));
+                foreach (var arcGisBaseObject in arcGisServer.Items) await MakeLayersAsync(dropI, arcGisBaseObject);
             }
             else if (data is ArcGISServerGroupLayer)
             {
@@ -759,7 +759,7 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
                 RegisterLayerToGroup(groupLayer, dropInfo);
                 var dropI = CreateCopyDropInfo(dropInfo, groupLayer);
                 
-                groupLayerData.Layers.ForEach(async layer => await MakeLayersAsync(dropI, layer));
+                foreach (var layer in groupLayerData.Layers) await MakeLayersAsync(dropI, layer);
             }
             else if (data is ArcGISServerFolder)
             {
@@ -767,7 +767,7 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
                 var groupLayer = CreateLayerGroup(arcGisServerFolder, dropInfo.DropTargetItem);
                 RegisterLayerToGroup(groupLayer, dropInfo);
                 var dropI = CreateCopyDropInfo(dropInfo, groupLayer);
-                arcGisServerFolder.Items.ForEach(async arcGisBaseObject => await MakeLayersAsync(dropI, arcGisBaseObject));
+                foreach (var arcGisBaseObject in arcGisServerFolder.Items) await MakeLayersAsync(dropI, arcGisBaseObject);
             }
             else if (data is ArcGISServerService)
             {
@@ -1201,8 +1201,10 @@ namespace WELNEVEL.LayersManagerPlugin.LayerConfiguration
 
             if (dropInfo.DraggedItem is GroupLayer)
             {
-                // A group dropped onto itself is refused to avoid making it its own child.
-                if (dropInfo.DraggedItem == dropInfo.DropTargetItem)
+                // A group dropped onto itself or onto a layer inside it is refused to avoid making it
+                // its own child.
+                if (dropInfo.DraggedItem == dropInfo.DropTargetItem || (dropInfo.DropTargetItem is Layer innerLayer
+                    && FindParent(innerLayer.Id, new Layer[] { (GroupLayer)dropInfo.DraggedItem }) != null))
                 {
                     e.Effects = DragDropEffects.None;
                     dragVisual.IsDropPossible = false;
