@@ -1244,11 +1244,12 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
         // before Expand is called.
         var multiPointGeometry = new Multipoint(mapPoints);
         var extent = multiPointGeometry.Extent.Expand();
-        // A degenerate extent (all points identical) first zooms to the default scale. The
-        // unconditional extent zoom that follows still runs afterwards.
+        // A degenerate extent (all points identical) zooms to the default scale instead of the
+        // extent.
         if (extent.XMax == extent.XMin && extent.YMax == extent.YMin)
         {
             await _mapPlugin.ZoomToAsync(extent.XMax, extent.YMax, _properties.DefaultZoomScale);
+            return;
         }
 
         await _mapPlugin.ZoomToAsync(extent);
@@ -1698,7 +1699,7 @@ public class MapVisualizer : INotifyPropertyChanged, ISingletonService, IPartImp
             _mapPlugin.ZoomToAsync(point.X, point.Y, 5000);
         }
         // A caller-to-incident line is drawn only when an incident is selected.
-        var selectedIncident = _orModel.HandledIncidents.FirstOrDefault(incident => incident.Selected);
+        var selectedIncident = _orModel.HandledSelectedIncident.FirstOrDefault(incident => incident.Selected);
         if (selectedIncident != null && _orModel.CallerGraphic != null)
             IncidentToCallerLine(selectedIncident.DynamicFeature.Geometry as GisPublicContracts.IntegrationDTOs.GeometryDTO.Point, _orModel.CallerGraphic.MapPoint);
     }
